@@ -1,0 +1,16 @@
+using System;
+
+namespace Spine {
+	/// <summary>
+	/// Creates each attachment kind listed in AttachmentType for a given skin and attachment name.
+	/// </summary>
+	public interface AttachmentLoader {
+		RegionAttachment NewRegionAttachment (Skin skin, String name, String path);
+		
+		MeshAttachment NewMeshAttachment (Skin skin, String name, String path);
+		
+		SkinnedMeshAttachment NewSkinnedMeshAttachment (Skin skin, String name, String path);
+		
+		BoundingBoxAttachment NewBoundingBoxAttachment (Skin skin, String name);
+	}
+}
