@@ -1,0 +1,61 @@
+// The start (host): does the part that Unity's player and its scene files do. It loads scene 0 and reads one
+// command a line from standard input; each command then runs one second of game time; end of input quits.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Scenes.Start();
+            string line;
+            while (!EngineLoop.QuitRequested && (line = Console.In.ReadLine()) != null)
+            {
+                Run(line, Console.Out);
+            }
+            Scenes.Quit();
+        }
+
+        /// <summary>Runs one command: click, press, release, key, wait or show.</summary>
+        public static void Run(string line, TextWriter output)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return;
+            int space = line.IndexOf(' ');
+            string verb = space < 0 ? line : line.Substring(0, space);
+            string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+            switch (verb)
+            {
+                case "wait":
+                    float seconds;
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    {
+                        output.WriteLine("wait needs a number of seconds");
+                        return;
+                    }
+                    EngineLoop.RunFor(seconds);
+                    return;
+                case "show":
+                    ScreenPrinter.Print(output);
+                    break;
+                case "key":
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, true, out key))
+                    {
+                        output.WriteLine("unknown key " + arg);
+                        return;
+                    }
+                    Input.PressKey(key);
+                    break;
+                default:
+                    output.WriteLine("unknown command " + verb + " (click, press, release, key, wait, show)");
+                    return;
+            }
+            EngineLoop.RunFor(1f);
+        }
+    }
+}

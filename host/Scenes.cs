@@ -1,0 +1,33 @@
+// The start (host): registers the scene builders in build order, as Unity's build settings list the scenes,
+// and starts and quits the game as Unity's player does.
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public static readonly string[] Names = { "Logo", "Title", "Opening", "Menu", "Loading", "StartLevel" };
+
+        /// <summary>A new start: the engine is reset, the scenes registered and scene 0 loaded.</summary>
+        public static void Start()
+        {
+            EngineLoop.Reset();
+            PlayerPrefs.Reload();
+            Register();
+            Application.LoadLevel(0);
+            EngineLoop.EndOfFrame();
+        }
+
+        public static void Register()
+        {
+            for (int i = 0; i < Names.Length; i++) EngineLoop.RegisterScene(i, Names[i], null);
+            EngineLoop.RegisterScene(0, "Logo", LogoScene.Build);
+        }
+
+        public static void Quit()
+        {
+            EngineLoop.BroadcastAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
+        }
+    }
+}

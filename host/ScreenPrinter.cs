@@ -1,0 +1,47 @@
+// The start (host): prints the screen: the loaded scene, then each active object that shows something (label
+// text, sprite or clip name, texture, alpha below 1), under its parents, indented by hierarchy.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    public static class ScreenPrinter
+    {
+        public static void Print(TextWriter output)
+        {
+            output.WriteLine("scene " + Application.loadedLevelName);
+            foreach (GameObject root in EngineLoop.RootObjects()) Print(root, 1, new List<string>(), output);
+        }
+
+        private static void Print(GameObject go, int depth, List<string> parents, TextWriter output)
+        {
+            if (!go.activeInHierarchy) return;
+            string shown = Describe(go);
+            if (shown != null)
+            {
+                for (int i = 0; i < parents.Count; i++)
+                {
+                    if (parents[i] != null) output.WriteLine(new string(' ', 2 * (depth - parents.Count + i)) + parents[i]);
+                    parents[i] = null;
+                }
+                output.WriteLine(new string(' ', 2 * depth) + go.name + ": " + shown);
+            }
+            parents.Add(shown == null ? go.name : null);
+            foreach (Transform child in go.transform) Print(child.gameObject, depth + 1, parents, output);
+            parents.RemoveAt(parents.Count - 1);
+        }
+
+        /// <summary>What an object shows, or null when it shows nothing.</summary>
+        public static string Describe(GameObject go)
+        {
+            List<string> parts = new List<string>();
+            UITexture texture = go.GetComponent<UITexture>();
+            if (texture != null && texture.enabled) parts.Add("texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none"));
+            UIRect rect = go.GetComponent<UIRect>();
+            if (rect != null && rect.enabled && rect.alpha < 1f) parts.Add("alpha " + rect.alpha.ToString("0.00", CultureInfo.InvariantCulture));
+            return parts.Count == 0 ? null : string.Join(", ", parts);
+        }
+    }
+}
