@@ -67,7 +67,7 @@ public class InGamePowerupsController : MonoBehaviour {
         raindropPool.CreatePrefabPool(tempPool);
     }
 
-    public void MakeItRain(float time, PowerUps.PowerUpsType rainType, GameDelegate.VoidDelegate callback) {
+    public void MakeItRain(float time, PowerUps.PowerUpsType rainType, GameDelegate.VoidDelegate callback = null) {
         StartCoroutine(ProduceRaindrop(time, 20, 0.2f, callback));
     }
 

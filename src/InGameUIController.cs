@@ -293,7 +293,7 @@ public class InGameUIController:MonoBehaviour
 			sp_itemIcon.spriteName = "DASHSTART";
 			itemLabel.enabled = false;
 		}
-		else if (type == ConsumablesType.COUPON)
+		else if (type == ConsumablesType.RESURRECT)
 		{
 			sp_itemIcon.spriteName = "REVIVE";
 			itemLabel.text = Localization.Get("COUPON_REVIVE");

@@ -194,7 +194,7 @@ public class KataPlayer : MonoBehaviour
         // in that window are digested at Eat_End.
         if(e.Data.Name=="Building_Shake")
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.BUILDING_SHAKE);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_SHAKE);
         }
         else if (e.Data.Name=="Chewing")
         {
@@ -202,7 +202,7 @@ public class KataPlayer : MonoBehaviour
         }
         else if (e.Data.Name=="Roar")
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.ROAR);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_ROAR);
         }
         else if (e.Data.Name=="L_Eat_Start")
         {
@@ -224,7 +224,7 @@ public class KataPlayer : MonoBehaviour
         }
         else if (e.Data.Name=="Foot_Thump")
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.YASUNA_WALK);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_FOOTSTEPS);
         }
     }
 
@@ -301,7 +301,7 @@ public class KataPlayer : MonoBehaviour
         StopCoroutine("UpdateScale");
         PlayerAnimation(KataPlayerAnimation.Grow, ()=>
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.TRANS_SHRINKING);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_SHRINK);
             StartCoroutine(UpdateScale(1f, 0.6f, 0.2f, 0.3f, ()=>
             {
                 StartCoroutine(UpdateScale(0.6f, 0.0f, 0.2f, 0.3f,()=>
@@ -479,7 +479,7 @@ public class KataPlayer : MonoBehaviour
         }
         else
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.KATA_BITE);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_EAT);
             PlayerAnimation(KataPlayerAnimation.Eat_L, ()=>
             {
                 HookEnd();
@@ -508,7 +508,7 @@ public class KataPlayer : MonoBehaviour
         }
         else
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.KATA_BITE);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_EAT);
             PlayerAnimation(KataPlayerAnimation.Eat_R, ()=>
             {
                 HookEnd();
@@ -546,7 +546,7 @@ public class KataPlayer : MonoBehaviour
         }
         if(audioCatch == null || !audioCatch.inUse)
         {
-            audioCatch = AudioManager.PlayInGameSFX(MyAudio.unitySfx.CATCH);
+            audioCatch = AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_CAPTURE);
         }
             
         charList.Add(character);
@@ -566,7 +566,7 @@ public class KataPlayer : MonoBehaviour
     {
         if(charList.Count>0)
         {
-            AudioManager.PlayInGameSFX(MyAudio.unitySfx.COLLECT);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_GRAB);
             foreach(People character in charList)
             {        
                 AddToPoopList(character.coinVal);
@@ -607,7 +607,7 @@ public class KataPlayer : MonoBehaviour
 
     private void PoopCoin(int val)
     {
-        AudioManager.PlayInGameSFX(MyAudio.unitySfx.BOARDING_BUS);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.GOLD);
         PlayerAnimation(KataPlayerAnimation.Poo_gold);
         
         // Z is forced to 0 so the dropped coin sits on the gameplay plane whatever the exit

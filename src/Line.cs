@@ -31,7 +31,7 @@ public static class Line
         return Vector3.Lerp(a, b, u);
     }
 
-    public static void GizmoDraw(Vector3[] pts, float t)
+    public static void GizmoDraw(Vector3[] pts, float t = 0f)
     {
         Gizmos.color = Color.white;
         

@@ -160,7 +160,7 @@ public class MenuUIController : MonoBehaviour
             {
                 // The top popup is closed only when the controller reports a popup type other than
                 // None.
-                if(GamePrepareManager.Instance.PopupController.GetLastPopupType() != GamePopup.PopupType.None)
+                if(GamePrepareManager.Instance.PopupController.GetLastPopupType() != GamePopup.PopupType.Basic)
                     GamePrepareManager.Instance.PopupController.CloseTopPopup();
             }
         }
@@ -611,7 +611,7 @@ public class MenuUIController : MonoBehaviour
     /// </summary>
     public void ShowTips()
     {
-        if (GameSave.GetInstance().InGameTutorialProcess == GameSave.InGameTutorialState.PLAY_BTN)
+        if (GameSave.GetInstance().InGameTutorialProcess == GameSave.InGameTutState.STARTED)
         {
             ShowPlayTips();
         }

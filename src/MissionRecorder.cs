@@ -64,7 +64,7 @@ public class MissionRecorder : MonoBehaviour {
             lb_missionVal.text = ((int)currentValue).ToString() + "/" + currentMission.value;
         }
         else {
-            AudioManager.PlayInGameSFX((int)AudioGlobal.InGameSFXIdx.SFX_Fireworks_02_0);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.MISSION);
             GameSave.GetInstance().MissionComplete = true;
             missionComplete = true;
             lb_missionVal.text = "Complete!!";

@@ -93,7 +93,7 @@ public class People : MonoBehaviour
 
     private void Dead()
     {
-        AudioManager.PlayInGameSFX(MyAudio.unitySfx.PEOPLE_FALL);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_CROWD);
 
         isDead = true;
         animater.Play(peopleData._SKIN + "_fall");

@@ -104,7 +104,7 @@ public class PeopleManager : MonoBehaviour {
 
         people.InitCharacter(targetRow);
         if(targetRow._UNIQUE) {
-            AudioManager.PlayInGameSFX((int)AudioGlobal.InGameSFXIdx.SFX_A_Start_03_0);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_SPECIAL_CHARACTER);
             uniquePeopleReleased = true;
             // Recalculated at once, so no unique row can be chosen again until Reset.
             CalculateNewRate();

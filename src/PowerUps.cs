@@ -254,7 +254,7 @@ public class PowerUps : SpriteTile
 	
 	public void MoveOnPath(GameDelegate.VoidDelegate callback)
 	{
-		if(moveType != PathMoveManager.PathType.None)
+		if(moveType != PathMoveManager.PathType.NONE)
 			StartCoroutine(UpdatePosOnPath(moveType, callback));
 		
 	}

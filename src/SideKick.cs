@@ -145,7 +145,7 @@ public class SideKick : MonoBehaviour {
 
         usingSkill = false;
         this.stopFollowing = false;
-        AudioManager.PlayInGameSFX(MyAudio.unitySfx.SKILL_SIDE_KICK);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.PET);
         PlayAnimation("idle");
     }
 

@@ -37,11 +37,11 @@ public class TipsBoard : MonoBehaviour {
         gameObject.SetActive(true);
         tipStartPlay.targetObject.SetActive(true);
 
-        tipStartPlay.nextTrigger.gameObject.GetComponent<UILableButton>().icon.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuBoard.MenuState.Play));
+        tipStartPlay.nextTrigger.gameObject.GetComponent<UILableButton>().icon.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuButtonBorad.ButtonID.START));
     }
 
     public void HandleOnClickStart() {
-        AudioManager.PlayInGameSFX((int)SFX.ingame.Button_3);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 
         // The null check makes a second click after the tip has ended do nothing, since the
         // callback was already cleared.
@@ -78,9 +78,9 @@ public class TipsBoard : MonoBehaviour {
     public void HandleOnClickNext()
     {
 		if (tipsContainer [currentTutorialIdx].act == TipAct.POWERUP) {
-			AudioManager.PlayInGameSFX ((int)SFX.ingame.Button_3);
+			AudioManager.PlayInGameSFX ((int)AudioManager.MenuSFXIdx.NEXT);
 		} else if(tipsContainer[currentTutorialIdx].act == TipAct.SK_BUY){
-			AudioManager.PlayInGameSFX ((int)SFX.ingame.Button_3);
+			AudioManager.PlayInGameSFX ((int)AudioManager.MenuSFXIdx.NEXT);
 		}
         Debug.Log("TipsBoard HandleOnClickNext");
         HandleTipAct(tipsContainer[currentTutorialIdx]);
@@ -93,9 +93,9 @@ public class TipsBoard : MonoBehaviour {
         // Steps are matched by GameObject name, so renaming the tip objects in the scene stops the
         // button sprite from being localized.
         if (step.targetObject.name == missionTipGOName) {
-            missionTipDynamicLabel.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuBoard.MenuState.MissionAndItemSelect));
+            missionTipDynamicLabel.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuButtonBorad.ButtonID.MISSION));
         } else if (step.targetObject.name == powerUpTipGOName) {
-            powerUpTipDynamicLabel.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuBoard.MenuState.Upgrade));
+            powerUpTipDynamicLabel.spriteName = Localization.Get(MenuButtonBorad.GetButtonSPName((int)MenuButtonBorad.ButtonID.POWERUP));
         }
 
         // Steps that share one trigger keep a single subscription; swapping only on change avoids

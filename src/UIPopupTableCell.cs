@@ -28,7 +28,7 @@ public class UIPopupTableCell : MonoBehaviour {
 
     protected virtual void HandleOnClickSelect()
     {
-        AudioManager.PlayInGameSFX((int)SFX.SideKickSelect);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.PET);
 
         if (OnClickSelect != null)
         {

@@ -121,7 +121,7 @@ public class SideKickPopup : BasicPopup {
             {
                 tSlot.Selectable = false;
 
-                if (priceData._COSTTYPE == (int)GameCurrency.Cash)
+                if (priceData._COSTTYPE == (int)GameCurrency.GEM)
                 {
                     tSlot.Lock(priceData._GEM);
                 }

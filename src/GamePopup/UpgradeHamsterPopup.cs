@@ -66,10 +66,10 @@ public class UpgradeHamsterPopup : PurchasePopup {
             // cash items, otherwise coins or coupons.
             PriceStatsRow priceData = GamePrepareManager.Instance.CharacterManager.priceStats.GetRow(hamsterData._HAMSTERID);
             
-            if (priceData._COSTTYPE != (int)GameCurrency.Cash)
+            if (priceData._COSTTYPE != (int)GameCurrency.GEM)
             {
                 lb_price.text = priceData._COSTVAL.ToString("N0");
-                if (priceData._COSTTYPE == (int)GameCurrency.Game)
+                if (priceData._COSTTYPE == (int)GameCurrency.COIN)
                 {
                     sp_currency.spriteName = "UI_Coins";
                 }
@@ -90,7 +90,7 @@ public class UpgradeHamsterPopup : PurchasePopup {
 
     protected override void HandleOnClickPurchase()
     {
-        AudioManager.PlayInGameSFX((int)SFX.ComoIn);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
         int loadingId = GamePrepareManager.Instance.PopupController.PopLoading();
 
         // The loading popup is closed whether or not the upgrade succeeds; on failure this popup

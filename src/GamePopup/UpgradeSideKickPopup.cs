@@ -75,7 +75,7 @@ public class UpgradeSideKickPopup : PurchasePopup {
 
             // Not owned: cash items are priced in gems, others in coins or coupons, each showing
             // "FREE" at zero.
-            if (priceData._COSTTYPE != (int)GameCurrency.Cash)
+            if (priceData._COSTTYPE != (int)GameCurrency.GEM)
             {
                 if (priceData._COSTVAL == 0)
                 {
@@ -85,7 +85,7 @@ public class UpgradeSideKickPopup : PurchasePopup {
                 {
                     lb_price.text = priceData._COSTVAL.ToString("N0");
                 }
-                if (priceData._COSTTYPE == (int)GameCurrency.Game)
+                if (priceData._COSTTYPE == (int)GameCurrency.COIN)
                 {
                     sp_currency.spriteName = "UI_Coins";
                 }
@@ -113,7 +113,7 @@ public class UpgradeSideKickPopup : PurchasePopup {
 
     protected override void HandleOnClickPurchase()
     {
-        AudioManager.PlayInGameSFX((int)SFX.ComoIn);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
         if (onUpgradeSideKick != null)
         {
             onUpgradeSideKick(sidekickData._SIDEKICKID);

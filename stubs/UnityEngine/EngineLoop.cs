@@ -53,10 +53,11 @@ namespace UnityEngine
             scenes[buildIndex] = new KeyValuePair<string, Action>(sceneName, build);
         }
 
-        /// <summary>Forgets every object and all time, input and scene state (a new start).</summary>
+        /// <summary>Ends the previous run as a quit does (every object destroyed, with OnDisable and OnDestroy), then
+        /// forgets all time, input and scene state (a new start).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject root in RootObjects()) DestroyNow(root);
             objects.Clear();
             behaviours.Clear();
             pendingStart.Clear();
