@@ -21,9 +21,6 @@ namespace UnityEngine
         private static float fixedAccumulator;
         private static object pendingLevel;
 
-        /// <summary>Physics step run after each FixedUpdate (set by the 2D physics stand-in).</summary>
-        public static Action PhysicsStep;
-
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested;
 
@@ -68,6 +65,7 @@ namespace UnityEngine
             pendingLevel = null;
             QuitRequested = false;
             Coroutines.Clear();
+            Physics2D.Reset();
             Debug.exceptions.Clear();
             Time.Reset();
             Input.Clear();
@@ -248,7 +246,7 @@ namespace UnityEngine
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
                 Broadcast("FixedUpdate");
-                if (PhysicsStep != null) PhysicsStep();
+                Physics2D.Simulate();
                 Time.inFixedStep = false;
                 RunStarts();
             }
