@@ -42,6 +42,11 @@ namespace Host
                 case "show":
                     ScreenPrinter.Print(output);
                     break;
+                case "click":
+                case "press":
+                case "release":
+                    if (!Touch(verb, arg, output)) return;
+                    break;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, true, out key))
@@ -56,6 +61,33 @@ namespace Host
                     return;
             }
             EngineLoop.RunFor(1f);
+        }
+
+        /// <summary>A finger on the active object of that name, delivered through UICamera as NGUI does: press
+        /// (OnPress true, and a touch on the screen for the next frame), release (OnPress false), click (both, then
+        /// OnClick). An object whose collider is off is not hit, as NGUI's raycast would miss it.</summary>
+        public static bool Touch(string verb, string name, TextWriter output)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null)
+            {
+                output.WriteLine("no active object " + name);
+                return false;
+            }
+            Collider collider = go.GetComponent<Collider>();
+            if (collider != null && !collider.enabled)
+            {
+                output.WriteLine(name + " is not hit: its collider is off");
+                return false;
+            }
+            if (verb != "release")
+            {
+                Input.Tap();
+                UICamera.Notify(go, "OnPress", true);
+            }
+            if (verb != "press") UICamera.Notify(go, "OnPress", false);
+            if (verb == "click") UICamera.Notify(go, "OnClick", null);
+            return true;
         }
     }
 }

@@ -1,5 +1,5 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
-// text, sprite or clip name, texture, alpha below 1), under its parents, indented by hierarchy.
+// text, sprite name and fill below 1, texture, alpha below 1), under its parents, indented by hierarchy.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -39,6 +39,14 @@ namespace Host
             List<string> parts = new List<string>();
             UITexture texture = go.GetComponent<UITexture>();
             if (texture != null && texture.enabled) parts.Add("texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none"));
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (sprite != null && sprite.enabled)
+            {
+                parts.Add("sprite " + (string.IsNullOrEmpty(sprite.spriteName) ? "none" : sprite.spriteName));
+                if (sprite.fillAmount < 1f) parts.Add("fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+            }
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null && label.enabled) parts.Add("label \"" + label.text.Replace("\n", "\\n") + "\"");
             UIRect rect = go.GetComponent<UIRect>();
             if (rect != null && rect.enabled && rect.alpha < 1f) parts.Add("alpha " + rect.alpha.ToString("0.00", CultureInfo.InvariantCulture));
             return parts.Count == 0 ? null : string.Join(", ", parts);
