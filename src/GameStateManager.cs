@@ -110,8 +110,9 @@ public class GameStateManager : MonoBehaviour {
 
 	/// <summary>
 	/// Applies the upgrades' levels: LIFE adds life seconds, SEED multiplies the seeds' score,
-	/// MAGNET sets the magnet's time, DASH adds dash seconds and KATA multiplies the kata energy
-	/// drain. The upgrade's icon is what the run shows for life, seeds and magnets.
+	/// MAGNET sets the magnet's time, DASH adds dash seconds and KATA adds seconds to Kata mode
+	/// (a full energy bar drains more slowly). The upgrade's icon is what the run shows for life,
+	/// seeds and magnets.
 	/// </summary>
 	public void UpdateUpgradesState(Upgrades[] upgrades) {
 		foreach (Upgrades up in upgrades) {
@@ -132,7 +133,8 @@ public class GameStateManager : MonoBehaviour {
 					currentStates.hamsterData.dashTime += up.value1;
 					break;
 				case UpgradesType.KATA:
-					currentStates.kataENConsumeSpeed *= up.value1;
+					float kataTime = currentStates.maxKataEN / currentStates.kataENConsumeSpeed + up.value1;
+					currentStates.kataENConsumeSpeed = currentStates.maxKataEN / kataTime;
 					break;
 			}
 		}
