@@ -1,5 +1,6 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
-// text, sprite or clip name, texture, alpha below 1), under its parents, indented by hierarchy.
+// text, sprite or clip name, Spine animation and skin, texture, alpha below 1), under its parents, indented by
+// hierarchy.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -41,6 +42,18 @@ namespace Host
             if (texture != null && texture.enabled) parts.Add("texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none"));
             UIRect rect = go.GetComponent<UIRect>();
             if (rect != null && rect.enabled && rect.alpha < 1f) parts.Add("alpha " + rect.alpha.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+            if (sprite != null && sprite.enabled && sprite.CurrentSprite != null) parts.Add("sprite " + sprite.CurrentSprite.name);
+            if (sprite != null && sprite.enabled && sprite.color.a < 1f) parts.Add("alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dSpriteAnimator animator = go.GetComponent<tk2dSpriteAnimator>();
+            if (animator != null && animator.enabled && animator.CurrentClip != null) parts.Add("clip " + animator.CurrentClip.name);
+            SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();
+            if (skeleton != null && skeleton.enabled && skeleton.state != null)
+            {
+                Spine.TrackEntry track = skeleton.state.GetCurrent(0);
+                parts.Add("animation " + (track != null ? track.ToString() : "none"));
+                if (skeleton.skeleton.Skin != null) parts.Add("skin " + skeleton.skeleton.Skin.Name);
+            }
             return parts.Count == 0 ? null : string.Join(", ", parts);
         }
     }
