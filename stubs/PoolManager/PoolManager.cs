@@ -21,7 +21,7 @@ namespace PathologicalGames
         public SpawnPool Create(string poolName, GameObject owner)
         {
             SpawnPool existing;
-            if (pools.TryGetValue(poolName, out existing) && existing != null)
+            if (pools.TryGetValue(poolName, out existing) && Alive(existing))
             {
                 Debug.LogError("A pool with the name '" + poolName + "' already exists");
                 return null;
@@ -35,7 +35,12 @@ namespace PathologicalGames
         public bool ContainsKey(string poolName)
         {
             SpawnPool pool;
-            return pools.TryGetValue(poolName, out pool) && pool != null;
+            return pools.TryGetValue(poolName, out pool) && Alive(pool);
+        }
+
+        private static bool Alive(SpawnPool pool)
+        {
+            return pool != null && pool.gameObject != null;
         }
 
         public SpawnPool this[string poolName]

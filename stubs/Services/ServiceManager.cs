@@ -13,7 +13,7 @@ public abstract class ServiceManager : MonoBehaviour
     internal static void Post<T>(Action callback) where T : ServiceManager
     {
         T manager = Instance<T>.manager;
-        if (manager == null)
+        if (manager == null || manager.gameObject == null)
         {
             GameObject go = new GameObject(typeof(T).Name);
             DontDestroyOnLoad(go);
