@@ -1,5 +1,6 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
-// text, sprite name and fill below 1, texture, alpha below 1), under its parents, indented by hierarchy.
+// text, sprite or clip name, Spine animation and skin, texture, alpha below 1), under its parents, indented by
+// hierarchy.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -49,6 +50,18 @@ namespace Host
             if (label != null && label.enabled) parts.Add("label \"" + label.text.Replace("\n", "\\n") + "\"");
             UIRect rect = go.GetComponent<UIRect>();
             if (rect != null && rect.enabled && rect.alpha < 1f) parts.Add("alpha " + rect.alpha.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dBaseSprite tkSprite = go.GetComponent<tk2dBaseSprite>();
+            if (tkSprite != null && tkSprite.enabled && tkSprite.CurrentSprite != null) parts.Add("sprite " + tkSprite.CurrentSprite.name);
+            if (tkSprite != null && tkSprite.enabled && tkSprite.color.a < 1f) parts.Add("alpha " + tkSprite.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dSpriteAnimator animator = go.GetComponent<tk2dSpriteAnimator>();
+            if (animator != null && animator.enabled && animator.CurrentClip != null) parts.Add("clip " + animator.CurrentClip.name);
+            SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();
+            if (skeleton != null && skeleton.enabled && skeleton.state != null)
+            {
+                Spine.TrackEntry track = skeleton.state.GetCurrent(0);
+                parts.Add("animation " + (track != null ? track.ToString() : "none"));
+                if (skeleton.skeleton.Skin != null) parts.Add("skin " + skeleton.skeleton.Skin.Name);
+            }
             return parts.Count == 0 ? null : string.Join(", ", parts);
         }
     }
