@@ -37,8 +37,10 @@ namespace UnityEngine
             return !(a == b);
         }
 
+        /// <summary>Unity's rule: a destroyed object equals null, and any object equals itself (so lists can remove it).</summary>
         public override bool Equals(object other)
         {
+            if (ReferenceEquals(this, other)) return true;
             Object o = other as Object;
             if (ReferenceEquals(other, null)) return destroyed;
             return o != null && this == o;
