@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (Unity engine): the object registry, the life cycle (Awake, OnEnable, Start,
-// FixedUpdate, Update, coroutines, LateUpdate, OnDisable, OnDestroy), Destroy at the end of the frame and scene
+// FixedUpdate, Update, coroutines, LateUpdate, OnGUI, OnDisable, OnDestroy), Destroy at the end of the frame and scene
 // loading through the builders that the host registers.
 using System;
 using System.Collections.Generic;
@@ -253,6 +253,8 @@ namespace UnityEngine
             Broadcast("Update");
             Coroutines.Step();
             Broadcast("LateUpdate");
+            GUI.BeginPass();
+            Broadcast("OnGUI");
             Input.Clear();
             EndOfFrame();
         }
