@@ -111,8 +111,9 @@ public class TileMapDataToAsset : MonoBehaviour
 					if( tmpTileIdx == -1 )
 					{
 						tmpTileList.Add( tmpTile );
-						tmpTileIdx = tileController.defaultTilePrefabList.Length + ( tmpTileList.Count - 1 ); 
+						tmpTileIdx = tmpTileList.Count - 1;
 					}
+					tmpTileIdx += tileController.defaultTilePrefabList.Length;
 				}
 				else
 				{
