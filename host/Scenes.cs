@@ -22,6 +22,9 @@ namespace Host
         {
             for (int i = 0; i < Names.Length; i++) EngineLoop.RegisterScene(i, Names[i], null);
             EngineLoop.RegisterScene(0, "Logo", LogoScene.Build);
+            EngineLoop.RegisterScene(1, "Title", TitleScene.Build);
+            EngineLoop.RegisterScene(2, "Opening", OpeningScene.Build);
+            EngineLoop.RegisterScene(4, "Loading", LoadingScene.Build);
         }
 
         public static void Quit()
