@@ -1,6 +1,6 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
-// text, sprite or clip name, Spine animation and skin, texture, alpha below 1), under its parents, indented by
-// hierarchy.
+// text, sprite or clip name, a sprite's width when set, Spine animation and skin, texture, alpha below 1, music
+// playing, an invisible touch area), under its parents, indented by hierarchy.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,6 +10,9 @@ namespace Host
 {
     public static class ScreenPrinter
     {
+        /// <summary>A new widget's width (stubs/NGUI): a sprite sized otherwise (a bar the game stretches) shows its width.</summary>
+        private const int DefaultWidth = 100;
+
         public static void Print(TextWriter output)
         {
             output.WriteLine("scene " + Application.loadedLevelName);
@@ -45,6 +48,7 @@ namespace Host
             {
                 parts.Add("sprite " + (string.IsNullOrEmpty(sprite.spriteName) ? "none" : sprite.spriteName));
                 if (sprite.fillAmount < 1f) parts.Add("fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                if (sprite.width != DefaultWidth) parts.Add("width " + sprite.width);
             }
             UILabel label = go.GetComponent<UILabel>();
             if (label != null && label.enabled) parts.Add("label \"" + label.text.Replace("\n", "\\n") + "\"");
@@ -62,7 +66,17 @@ namespace Host
                 parts.Add("animation " + (track != null ? track.ToString() : "none"));
                 if (skeleton.skeleton.Skin != null) parts.Add("skin " + skeleton.skeleton.Skin.Name);
             }
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.enabled && audio.isPlaying) parts.Add("playing " + audio.clip.name);
+            Collider collider = go.GetComponent<Collider>();
+            if (parts.Count == 0 && collider != null && collider.enabled && Touchable(go)) parts.Add("touch area");
             return parts.Count == 0 ? null : string.Join(", ", parts);
+        }
+
+        /// <summary>An object that takes clicks without showing anything of its own (an invisible button).</summary>
+        private static bool Touchable(GameObject go)
+        {
+            return go.GetComponent<UIEventListener>() != null || go.GetComponent<UIButtonColor>() != null || go.GetComponent<UIEventTrigger>() != null;
         }
     }
 }
