@@ -1,5 +1,6 @@
 // Stand-in for Unity's audio (Unity engine): an AudioSource keeps its clip, volume, loop and whether it is
-// playing; an AudioClip is a blank placeholder with a name and a length. Nothing is heard.
+// playing (a clip that does not loop stops after its length); an AudioClip is a blank placeholder with a name and
+// a length. Nothing is heard.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -16,7 +17,14 @@ namespace UnityEngine
         public float minDistance = 1f;
         public bool ignoreListenerVolume;
 
-        public bool isPlaying { get; private set; }
+        private bool playing;
+        private float startedAt;
+
+        /// <summary>Playing until Stop or Pause, or until a clip that does not loop has played its length.</summary>
+        public bool isPlaying
+        {
+            get { return playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); }
+        }
 
         private void Awake()
         {
@@ -25,17 +33,18 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = clip != null;
+            playing = true;
+            startedAt = Time.realtimeSinceStartup;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playing = false;
         }
 
         public void Pause()
         {
-            isPlaying = false;
+            playing = false;
         }
     }
 
