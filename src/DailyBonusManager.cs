@@ -113,16 +113,18 @@ public class DailyBonusManager : MonoBehaviour
 		int gotCount = GameSave.GetInstance().BonusGotCount;
 		int currDay = GameSave.GetInstance().NumOfPlayDay;
 		int currWeek = 1;
-		// Grants one bonus for each day owed. After 9 granted, week = 9/7+1 = 2 and day = 9%7+2 =
-		// 4, so "DB_02_04". The +2 offset skips day 01. Days with no row are still counted.
+		// Grants one bonus for each day owed. The first play day (day 0) owes none, so the next one
+		// owed is play day gotCount+1, in its week as the list counts it: after 9 granted, play day
+		// 10 gives week = 10/7+1 = 2 and day = 10%7+1 = 4, so "DB_02_04". Days with no row are
+		// still counted.
 		while (currDay - gotCount > 0) {
-			currWeek = gotCount / BonusWeekLength + 1;
-			string bonusID = GetDailyBonusID(currWeek, gotCount % BonusWeekLength + 2);
+			currWeek = (gotCount + 1) / BonusWeekLength + 1;
+			string bonusID = GetDailyBonusID(currWeek, (gotCount + 1) % BonusWeekLength + 1);
 			if (IsDailyBonusDefined(bonusID)) {
 				ReceiveBonus(bonusID);
 			}
 			else {
-				bonusID = GetDailyBonusID(gotCount % BonusWeekLength + 2);
+				bonusID = GetDailyBonusID((gotCount + 1) % BonusWeekLength + 1);
 				if (IsDailyBonusDefined(bonusID)) {
 					ReceiveBonus(bonusID);
 				}

@@ -150,16 +150,19 @@ public class GameSave {
 	}
 
 	/// <summary>
-	/// Loads the profile and reports progress from 0 to 1; a value below 0 means it failed. A new
-	/// calendar day counts as one more play day.
+	/// Loads the profile and reports progress from 0 to 1; a value below 0 means it failed. Each
+	/// calendar day after the first one played counts as one more play day.
 	/// </summary>
 	public void Initialize(GameDelegate.FloatDelegate progress) {
 		progress(0f);
 		try {
 			string today = DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
-			if (PlayerPrefs.GetString("LastPlayDate", "") != today) {
+			string lastPlayDate = PlayerPrefs.GetString("LastPlayDate", "");
+			if (lastPlayDate != today) {
 				PlayerPrefs.SetString("LastPlayDate", today);
-				PlayerPrefs.SetInt("NumOfPlayDay", NumOfPlayDay + 1);
+				if (lastPlayDate != "") {
+					PlayerPrefs.SetInt("NumOfPlayDay", NumOfPlayDay + 1);
+				}
 			}
 			progress(0.5f);
 			PlayerPrefs.Save();
@@ -648,7 +651,8 @@ public class GameSave {
 	#region play days, bonus and rating
 
 	/// <summary>
-	/// The number of days on which the game was started.
+	/// The play day the game is on, counted from 0 on the first day it was started: the daily bonus
+	/// owes one bonus a day after the first, and the rating prompt waits for the second day.
 	/// </summary>
 	public int NumOfPlayDay {
 		get { return PlayerPrefs.GetInt("NumOfPlayDay", 0); }

@@ -164,7 +164,7 @@ namespace Game.Tests
             }
 
             DailyBonusStats bonuses = (DailyBonusStats)tables[typeof(DailyBonusStats)];
-            for (int day = 2; day <= 8; day++)
+            for (int day = 1; day <= 7; day++)
             {
                 Assert.True(Enum.IsDefined(typeof(DailyBonusStats.rowIds), "DB_01_" + day.ToString("00")));
                 Assert.True(Enum.IsDefined(typeof(DailyBonusStats.rowIds), "DBL_" + day.ToString("00")));
