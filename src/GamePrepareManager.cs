@@ -348,13 +348,13 @@ public class GamePrepareManager : MonoBehaviour {
 
 	/// <summary>
 	/// Recursive: each dismissed rank popup pays its coin reward and shows the next one, until the
-	/// level count reaches 0 and tips are shown. The same current rank row is read every time, so
-	/// each step repeats that row's rewards.
+	/// level count reaches 0 and tips are shown. With N ranks gained, the first popup shows the row
+	/// of the current rank - N + 1 and the last one the current rank's row.
 	/// </summary>
 	private void LoadRankPopup(int level) {
 		Debug.Log("Level up again " + level);
 		if (level > 0) {
-			GoogleFu.PlayerRankStatsRow statsRow = PlayerDataManager.GetRankStatsRow();
+			GoogleFu.PlayerRankStatsRow statsRow = PlayerDataManager.GetRankStatsRow(GameSave.GetInstance().PlayerRank - level + 1);
 			Hashtable popupPackage = new Hashtable();
 			popupPackage.Add(POPUP_KEY.TYPE, PopupType.Rank);
 			// Converts the multiplier into a percentage bonus. For example, 1.25 becomes 25, and

@@ -168,9 +168,7 @@ namespace GamePopup
 						break;
 					}
 				case OptionBtnIndex.Notification:
-					// Notification uses sprite slot 3 but reports callback value 8, unlike the
-					// other toggles whose value matches their slot.
-					SetButtonState( 3, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Notification));
+					SetButtonState( 8, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Notification));
 					callback(id, PopupState.EventTrigged, 8);
 					break;
 				case OptionBtnIndex.Crdits:
