@@ -22,6 +22,7 @@ namespace Host
         {
             for (int i = 0; i < Names.Length; i++) EngineLoop.RegisterScene(i, Names[i], null);
             EngineLoop.RegisterScene(0, "Logo", LogoScene.Build);
+            EngineLoop.RegisterScene(3, "Menu", MenuScene.Build);
         }
 
         public static void Quit()
