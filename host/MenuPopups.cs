@@ -113,7 +113,6 @@ namespace Host
             popup.JPLabelToScale = labels.ToArray();
             Builder.Set(popup, "labelSize_original", 24);
             Builder.Set(popup, "labelSize_smaller", 18);
-            popup.screenBtn = Builder.Child<UIEventListener>("screenBtn", popup.gameObject);
             Close(popup, "OptionClose");
             return popup;
         }

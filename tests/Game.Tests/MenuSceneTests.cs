@@ -275,6 +275,7 @@ namespace Game.Tests
             Assert.Equal("Loading", Application.loadedLevelName);
 
             // Back from the first run, which set the in-game tutorial going: the menu tips.
+            Play.Seconds(0.1f);
             GameSave.GetInstance().InGameTutorialProcess = GameSave.InGameTutState.HP_BAR;
             Application.LoadLevel("Menu");
             Play.Seconds(1f);
