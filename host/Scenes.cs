@@ -25,6 +25,7 @@ namespace Host
             EngineLoop.RegisterScene(1, "Title", TitleScene.Build);
             EngineLoop.RegisterScene(2, "Opening", OpeningScene.Build);
             EngineLoop.RegisterScene(4, "Loading", LoadingScene.Build);
+            EngineLoop.RegisterScene(3, "Menu", MenuScene.Build);
         }
 
         public static void Quit()

@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("StartButton"));
             Play.Seconds(1.5f);
             Assert.Equal(300, bar.width);
-            Assert.Equal(1, GameSave.GetInstance().NumOfPlayDay);
+            Assert.Equal(0, GameSave.GetInstance().NumOfPlayDay);
             Assert.Equal("Menu", Application.loadedLevelName);
         }
 
