@@ -351,6 +351,7 @@ namespace Game.Tests
             Play.Seconds(1.5f);
             Click("ResultClose");
             Assert.Equal("3", Text("lb_rank"));
+            Assert.Equal(1400 - 500 - 750, GameSave.GetInstance().PlayerExp);
             Assert.Equal("150", Text("RankPopup(Clone)", "lb_coin"));
             Click("RankClose");
             Assert.Equal("200", Text("RankPopup(Clone)", "lb_coin"));
