@@ -22,7 +22,7 @@ namespace Host
         }
 
         /// <summary>A prefab with its panel (for the depth) and its popup script; with a title key, a title.</summary>
-        private static T Popup<T>(string name, string titleKey) where T : BasicPopup
+        internal static T Popup<T>(string name, string titleKey) where T : BasicPopup
         {
             GameObject go = Builder.Prefab(name);
             Builder.Add<UIPanel>(go);
@@ -32,7 +32,7 @@ namespace Host
             return popup;
         }
 
-        private static UISprite Close(BasicPopup popup, string name)
+        internal static UISprite Close(BasicPopup popup, string name)
         {
             popup.btn_close = MenuScene.Button<UIEventListener>(name, popup.gameObject, "UI_Btn_Close");
             return popup.btn_close.GetComponent<UISprite>();
@@ -220,14 +220,16 @@ namespace Host
 
         private static BasicPopup Mission()
         {
-            MissionPopup popup = Popup<MissionPopup>("MissionPopup", null);
+            MissionPopup popup = Popup<MissionPopup>("MissionPopup", "MISSION_TITLE");
             GameObject go = popup.gameObject;
             Builder.Set(popup, "lb_missionDesc", MenuScene.Label("lb_missionDesc", go, ""));
             UIButton renew = MenuScene.Button<UIButton>("MissionRenew", go, "UI_Btn_Renew");
             Builder.Set(popup, "btn_renew", renew);
-            Builder.Set(popup, "lb_reload", MenuScene.Label("lb_reload", renew.gameObject, ""));
+            Builder.Set(popup, "lb_reload", MenuScene.Text("lb_reload", renew.gameObject, "MISSION_RENEW"));
             Builder.Set(popup, "lb_price", MenuScene.Label("lb_price", renew.gameObject, ""));
-            Builder.Set(popup, "btn_complete", MenuScene.Button<UIButton>("MissionClaim", go, "UI_Btn_Claim"));
+            UIButton claim = MenuScene.Button<UIButton>("MissionClaim", go, "UI_Btn_Claim");
+            MenuScene.Text("label", claim.gameObject, "CLAIM");
+            Builder.Set(popup, "btn_complete", claim);
             Builder.Set(popup, "lb_rewardVal", MenuScene.Label("lb_rewardVal", go, ""));
             Builder.Set(popup, "sp_currency", MenuScene.Sprite("sp_currency", go, "UI_Coins"));
             UISprite fade = MenuScene.Sprite("sp_fade", go, "UI_Fade");
@@ -256,7 +258,7 @@ namespace Host
             popup.subPanels = new UIPanel[0];
             popup.scrollView = Scroll(popup.gameObject, out popup.uiGrid, out popup.sp_leftArrow, out popup.sp_rightArrow);
             popup.go_sdmsg = MenuScene.Sprite("go_sdmsg", popup.gameObject, "UI_SpecialDeal").gameObject;
-            Builder.Set(popup, "packageDataList", new IAPPackageStatsRow[0]);
+            Builder.Set(popup, "packageDataList", MenuExtraPopups.ShopPackages());
 
             GameObject cellGo = Builder.Prefab("PackageCell");
             PackageTableCell cell = Builder.Add<PackageTableCell>(cellGo);

@@ -1,8 +1,8 @@
 // The start (host): the Menu scene (build index 3), as its scene file held it: the UI Root with its UI camera and
 // the menu's boards (account, buttons, characters, leader board, upgrades, tips) under MenuUIController; the
 // "GameManager" object (GameManagerBuilder) with PopupController and one popup prefab per popup class
-// (MenuPopups); an AudioManager with blank clips; the in-game tutorial prefab that START spawns; the AdManager
-// that lives across scenes, made here if no scene made it before.
+// (MenuPopups); an AudioManager with blank clips; the in-game tutorial prefab that START spawns. The AdManager
+// that the Menu calls comes from the first scene (AppServices).
 using System;
 using GamePopup;
 using UnityEngine;
@@ -17,7 +17,6 @@ namespace Host
 
         public static void Build()
         {
-            if (AdManager.Instance == null) Builder.Child<AdManager>("AdManager", null);
             BuildAudio();
 
             GameObject root = Builder.Create("UI Root", null);
@@ -29,6 +28,7 @@ namespace Host
             MenuUIController menu = BuildMenu(cam, camera);
             PopupController popups = Builder.Child<PopupController>("PopupController", prepare.gameObject);
             popups.popupPrefabs = MenuPopups.Build();
+            MenuExtraPopups.AddTo(popups);
             Builder.Set(prepare, "menuUIController", menu);
             Builder.Set(prepare, "popupController", popups);
             prepare.inGameTutorialPrefab = BuildInGameTutorial();

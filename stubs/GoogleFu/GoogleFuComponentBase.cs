@@ -12,11 +12,17 @@ namespace GoogleFu
 
         public abstract void Clear();
 
-        /// <summary>
-        /// The file's first row is the header; in each later row the first cell is the row id and the rest are the
-        /// cells in column order. Without a file the rows are left as they are.
-        /// </summary>
         protected virtual void Awake()
+        {
+            Import();
+        }
+
+        /// <summary>
+        /// The import step (a scene builder also runs it, to copy rows into another component's serialized list as
+        /// the editor did). The file's first row is the header; in each later row the first cell is the row id and
+        /// the rest are the cells in column order. Without a file the rows are left as they are.
+        /// </summary>
+        public void Import()
         {
             TextAsset file = Resources.Load("GoogleFu/" + GetType().Name, typeof(TextAsset)) as TextAsset;
             if (file == null)
