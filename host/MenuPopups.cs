@@ -17,7 +17,7 @@ namespace Host
             {
                 Loading(), Message(), Confirm(), Advance(), Option(), Languages(), Result(), Rank(), DailyBonus(),
                 Tutorial(), Mission(), Shop(), SideKick(), Purchase<PurchasePopup>("PurchasePopup"), UpgradeSideKick(),
-                UpgradeHamster()
+                UpgradeHamster(), Hamster()
             };
         }
 
@@ -275,9 +275,29 @@ namespace Host
             SideKickPopup popup = Popup<SideKickPopup>("SideKickPopup", null);
             popup.subPanels = new UIPanel[0];
             popup.scrollView = Scroll(popup.gameObject, out popup.uiGrid, out popup.sp_leftArrow, out popup.sp_rightArrow);
+            popup.cellPefabs = CharacterCell<SideKickTableCell>("SideKickCell");
+            Close(popup, "SideKickClose");
+            return popup;
+        }
 
-            GameObject cellGo = Builder.Prefab("SideKickCell");
-            SideKickTableCell cell = Builder.Add<SideKickTableCell>(cellGo);
+        /// <summary>The hamster list, laid out as the sidekick list.</summary>
+        private static BasicPopup Hamster()
+        {
+            HamsterPopup popup = Popup<HamsterPopup>("HamsterPopup", null);
+            popup.subPanels = new UIPanel[0];
+            popup.scrollView = Scroll(popup.gameObject, out popup.uiGrid, out popup.sp_leftArrow, out popup.sp_rightArrow);
+            popup.cellPefabs = CharacterCell<HamsterTableCell>("HamsterCell");
+            Close(popup, "HamsterClose");
+            return popup;
+        }
+
+        /// <summary>A character's list cell: a tap on the cell selects, its level-up button buys or levels; the price
+        /// and the lock show only while not owned; stars for the level; name, time, description, picture and grade
+        /// badge as the cell fills them.</summary>
+        private static T CharacterCell<T>(string name) where T : CharacterTableCell
+        {
+            GameObject cellGo = Builder.Prefab(name);
+            T cell = Builder.Add<T>(cellGo);
             cell.cachedTransform = cellGo.transform;
             cell.btn_select = Builder.Add<UIButton>(cellGo);
             Builder.Add<UISprite>(cellGo).spriteName = "UI_Cell_BG";
@@ -294,10 +314,7 @@ namespace Host
             cell.go_lock.SetActive(false);
             cell.sp_selected = MenuScene.Sprite("sp_selected", cellGo, "UI_Cell_Selected");
             cell.sp_selected.enabled = false;
-            popup.cellPefabs = Builder.Fill(cell);
-
-            Close(popup, "SideKickClose");
-            return popup;
+            return Builder.Fill(cell);
         }
 
         private static T Purchase<T>(string name) where T : PurchasePopup

@@ -1,6 +1,7 @@
 // The start (host): does the part that Unity's player and its scene files do. It loads scene 0 and reads one
 // command a line from standard input; each command then runs one second of game time; end of input quits.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -65,10 +66,11 @@ namespace Host
 
         /// <summary>A finger on the active object of that name, delivered through UICamera as NGUI does: press
         /// (OnPress true, and a touch on the screen for the next frame), release (OnPress false), click (both, then
-        /// OnClick). An object whose collider is off is not hit, as NGUI's raycast would miss it.</summary>
+        /// OnClick). An object whose collider is off is not hit, as NGUI's raycast would miss it. NAME#N is the
+        /// N-th active object of that name in the order `show` lists them (list cells all share one name).</summary>
         public static bool Touch(string verb, string name, TextWriter output)
         {
-            GameObject go = GameObject.Find(name);
+            GameObject go = Find(name);
             if (go == null)
             {
                 output.WriteLine("no active object " + name);
@@ -88,6 +90,25 @@ namespace Host
             if (verb != "press") UICamera.Notify(go, "OnPress", false);
             if (verb == "click") UICamera.Notify(go, "OnClick", null);
             return true;
+        }
+
+        /// <summary>The active object of that name; NAME#N the N-th (from 1) of that name, in hierarchy order.</summary>
+        public static GameObject Find(string name)
+        {
+            int hash = name.LastIndexOf('#');
+            int n;
+            if (hash < 0 || !int.TryParse(name.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out n) || n < 1)
+                return GameObject.Find(name);
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in EngineLoop.RootObjects()) Collect(root, name.Substring(0, hash), found);
+            return n <= found.Count ? found[n - 1] : null;
+        }
+
+        private static void Collect(GameObject go, string name, List<GameObject> found)
+        {
+            if (!go.activeInHierarchy) return;
+            if (go.name == name) found.Add(go);
+            foreach (Transform child in go.transform) Collect(child.gameObject, name, found);
         }
     }
 }

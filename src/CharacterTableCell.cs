@@ -21,10 +21,24 @@ public class CharacterTableCell : UIPopupTableCell {
 
     public GameDelegate.IntDelegate OnClickLevelUp;
 
+    private bool selectable;
+
     /// <summary>
-    /// Only an owned character can be selected.
+    /// Only an owned character can be selected; an owned one shows neither price nor lock.
     /// </summary>
-    public bool Selectable;
+    public bool Selectable
+    {
+        get { return selectable; }
+        set
+        {
+            selectable = value;
+            if (value)
+            {
+                go_price.SetActive(false);
+                go_lock.SetActive(false);
+            }
+        }
+    }
 
     protected override void OnEnable()
     {

@@ -416,8 +416,12 @@ public class GameSave {
 
 	#region hamsters and sidekicks
 
+	/// <summary>
+	/// Set by the hamster list (GamePopup.HamsterPopup); SaveHamsterData stores it.
+	/// </summary>
 	public int SelectedHamsterIDX {
 		get { return PlayerPrefs.GetInt("SelectedHamsterIDX", 0); }
+		set { PlayerPrefs.SetInt("SelectedHamsterIDX", value); }
 	}
 
 	public Dictionary<string, object> GetHamsterData() {

@@ -850,10 +850,9 @@ public class MenuUIController : MonoBehaviour
                 {
                     board_upgrade.ShowBoard(null);
                 });
-                // currentSelectIdx may point to a consumable index after a consumable click. Here
-                // it is read as an upgrade index, so the two lists are expected to be at least as
-                // long as each other.
-                board_leader.ShowUpgradesContent(this.upgradesList[currentSelectIdx], GamePrepareManager.Instance.PowerupsManager.IsUpgradesDefined(this.upgradesList[currentSelectIdx].type, this.upgradesList[currentSelectIdx].level + 1));
+                // After a consumable click currentSelectIdx is a consumable index: that item is shown again.
+                if (selectConsumables) board_leader.ShowConsumablesContent(this.consumablesList[currentSelectIdx], true);
+                else board_leader.ShowUpgradesContent(this.upgradesList[currentSelectIdx], GamePrepareManager.Instance.PowerupsManager.IsUpgradesDefined(this.upgradesList[currentSelectIdx].type, this.upgradesList[currentSelectIdx].level + 1));
                 board_btn.ChangeMode(true);
                 break;
         }

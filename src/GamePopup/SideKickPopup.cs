@@ -157,10 +157,10 @@ public class SideKickPopup : BasicPopup {
     public void SelectSideKick(int idx)
     {
         // Select returns false when the cell refuses selection, in which case the previous
-        // selection is kept.
+        // selection is kept. Selecting the selected cell again (after its level-up) keeps it lit.
         if (cellList[idx].Select(true))
         {
-            if (selectedSideKickIndex > -1)
+            if (selectedSideKickIndex > -1 && selectedSideKickIndex != idx)
             {
                 cellList[selectedSideKickIndex].Select(false);
             }
