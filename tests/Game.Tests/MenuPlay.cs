@@ -1,5 +1,5 @@
 // Test helper for the Menu scene's tests: the Menu opened from a new start with a save set up, and taps as the
-// host's click command gives them.
+// host's click command gives them (NAME#N included).
 using System;
 using System.IO;
 using UnityEngine;
@@ -9,12 +9,16 @@ namespace Game.Tests
 {
     public static class MenuPlay
     {
-        /// <summary>A new start with an empty save, loaded as the Title scene leaves it (GameSave.Initialize), with
-        /// a setup of the save, then the Menu and one second of it.</summary>
+        /// <summary>A new start with an empty save whose tutorials are done, loaded as the Title scene leaves it
+        /// (GameSave.Initialize), with a setup of the save, then the Menu and one second of it.</summary>
         public static void Open(Action setup)
         {
             Play.NewStart();
-            Enter(setup);
+            Enter(() =>
+            {
+                TutorialsDone();
+                if (setup != null) setup();
+            });
         }
 
         /// <summary>The save loaded as the Title scene does it, a setup of it, then the Menu and one second of it.</summary>
@@ -41,20 +45,33 @@ namespace Game.Tests
             Play.Seconds(1f);
         }
 
-        public static string Text(string name)
+        /// <summary>A tap and one frame, for a tap that leaves the scene.</summary>
+        public static void Tap(string name)
         {
-            return Play.Find<UILabel>(name).text;
+            StringWriter output = new StringWriter();
+            Assert.True(Host.Program.Touch("click", name, output), output.ToString());
+            Play.Seconds(EngineLoop.FrameStep);
         }
 
-        /// <summary>The text of a label inside an object (a popup's, a button's).</summary>
+        public static GameObject Find(string name)
+        {
+            return Host.Program.Find(name);
+        }
+
+        public static string Text(string name)
+        {
+            return Find(name).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>The text of a label inside an object (a popup's, a button's, a cell's).</summary>
         public static string Text(string parent, string path)
         {
-            return GameObject.Find(parent).transform.Find(path).GetComponent<UILabel>().text;
+            return Find(parent).transform.Find(path).GetComponent<UILabel>().text;
         }
 
         public static UISprite Sprite(string parent, string path)
         {
-            return GameObject.Find(parent).transform.Find(path).GetComponent<UISprite>();
+            return Find(parent).transform.Find(path).GetComponent<UISprite>();
         }
     }
 }
