@@ -12,6 +12,7 @@ namespace Host
         public static void Start()
         {
             EngineLoop.Reset();
+            LayerMatrix.Apply();
             PlayerPrefs.Reload();
             Register();
             Application.LoadLevel(0);
@@ -22,6 +23,7 @@ namespace Host
         {
             for (int i = 0; i < Names.Length; i++) EngineLoop.RegisterScene(i, Names[i], null);
             EngineLoop.RegisterScene(0, "Logo", LogoScene.Build);
+            EngineLoop.RegisterScene(5, "StartLevel", StartLevelScene.Build);
         }
 
         public static void Quit()

@@ -1,6 +1,6 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
 // text, sprite or clip name, Spine animation and skin, texture, alpha below 1), under its parents, indented by
-// hierarchy.
+// hierarchy. A world object (tk2d sprite, Spine skeleton) outside the view of the scene's camera is not shown.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,16 +10,43 @@ namespace Host
 {
     public static class ScreenPrinter
     {
+        private static Camera view;
+
         public static void Print(TextWriter output)
         {
             output.WriteLine("scene " + Application.loadedLevelName);
+            view = WorldCamera();
             foreach (GameObject root in EngineLoop.RootObjects()) Print(root, 1, new List<string>(), output);
+        }
+
+        /// <summary>The scene's camera that is not NGUI's (UI widgets are always on the screen), or null.</summary>
+        private static Camera WorldCamera()
+        {
+            foreach (GameObject root in EngineLoop.RootObjects())
+            {
+                foreach (Camera camera in root.GetComponentsInChildren<Camera>())
+                {
+                    if (camera.enabled && camera.GetComponent<UICamera>() == null) return camera;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A world object whose position is more than 2 units outside the camera's orthographic view.</summary>
+        private static bool OffScreen(GameObject go)
+        {
+            if (view == null || go.GetComponent<UIRect>() != null) return false;
+            if (go.GetComponent<tk2dBaseSprite>() == null && go.GetComponent<SkeletonAnimation>() == null) return false;
+            Vector3 d = go.transform.position - view.transform.position;
+            float halfHeight = view.orthographicSize + 2f;
+            float halfWidth = view.orthographicSize * Screen.width / Screen.height + 2f;
+            return Mathf.Abs(d.x) > halfWidth || Mathf.Abs(d.y) > halfHeight;
         }
 
         private static void Print(GameObject go, int depth, List<string> parents, TextWriter output)
         {
             if (!go.activeInHierarchy) return;
-            string shown = Describe(go);
+            string shown = OffScreen(go) ? null : Describe(go);
             if (shown != null)
             {
                 for (int i = 0; i < parents.Count; i++)

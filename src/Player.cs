@@ -437,7 +437,7 @@ public class Player : MonoBehaviour
                 Run();
             }
 		}
-		else if (aniName == "hit")
+		else if (aniName == "Hit_1")
 		{
 			if (controlState == GameGlobal.ControlState.SLIDE)
 			{

@@ -44,6 +44,12 @@ namespace UnityEngine
             objects.Add(go);
         }
 
+        /// <summary>An object that belongs to no scene (an asset read by Resources): not woken, not destroyed by scene loads.</summary>
+        internal static void Unregister(GameObject go)
+        {
+            objects.Remove(go);
+        }
+
         /// <summary>The host registers a builder per scene: it creates the scene's objects.</summary>
         public static void RegisterScene(int buildIndex, string sceneName, Action build)
         {
