@@ -32,14 +32,16 @@ namespace Host
             return null;
         }
 
-        /// <summary>A world object whose position is more than 2 units outside the camera's orthographic view.</summary>
+        /// <summary>A world object whose sprite (or position) lies more than 2 units outside the camera's orthographic view.</summary>
         private static bool OffScreen(GameObject go)
         {
             if (view == null || go.GetComponent<UIRect>() != null) return false;
-            if (go.GetComponent<tk2dBaseSprite>() == null && go.GetComponent<SkeletonAnimation>() == null) return false;
-            Vector3 d = go.transform.position - view.transform.position;
-            float halfHeight = view.orthographicSize + 2f;
-            float halfWidth = view.orthographicSize * Screen.width / Screen.height + 2f;
+            tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+            if (sprite == null && go.GetComponent<SkeletonAnimation>() == null) return false;
+            Bounds bounds = sprite != null && sprite.CurrentSprite != null ? sprite.CurrentSprite.GetUntrimmedBounds() : new Bounds(Vector3.zero, Vector3.zero);
+            Vector3 d = go.transform.position + bounds.center - view.transform.position;
+            float halfHeight = view.orthographicSize + 2f + bounds.extents.y;
+            float halfWidth = view.orthographicSize * Screen.width / Screen.height + 2f + bounds.extents.x;
             return Mathf.Abs(d.x) > halfWidth || Mathf.Abs(d.y) > halfHeight;
         }
 

@@ -9,8 +9,8 @@ namespace Host
 {
     public static class StartLevelScene
     {
-        /// <summary>Ids of the spawners' default tile prefabs, as the level files use them.</summary>
-        public const int Ground = 0, Platform = 1, Pit = 2, Rock = 3, Crate = 4, Trap = 5;
+        /// <summary>The id of the ground tile (the first of the spawners' default tile prefabs).</summary>
+        private const int Ground = 0;
 
         private static tk2dSpriteCollectionData tileSprites;
 
@@ -64,6 +64,7 @@ namespace Host
         private static StageManager BuildStage(GameObject managerGo)
         {
             StageManager stage = Builder.Child<StageManager>("StageManager", managerGo);
+            // The tile ids of the level files: 0 ground, 1 one-way platform, 2 pit, 3 rock or bar, 4 crate, 5 trap.
             Tile[] tiles = { GroundPrefab(), PlatformPrefab(), PitPrefab(), RockPrefab(), CratePrefab(), TrapPrefab() };
             PowerUps pickup = PickupPrefab("LevelPickup");
             stage.normalTileSpawner = Spawner("NormalTileSpawner", stage, Vector3.zero, tiles, pickup);
@@ -86,6 +87,9 @@ namespace Host
             spawner.defaultTilePrefabList = tiles;
             spawner.defaultPowerUpsPrefab = pickup;
             spawner.safetyZoneFloorData = new TileData(0, 0, Ground, new tk2dRuntime.TileMap.TileInfo { stringVal = "ground" });
+            // Tiles stream 24 units ahead (past the camera's view): the safety zone, which ends 2 units before the
+            // next tile to stream, then lies under the point where the hamster comes back from Kata or the bonus.
+            spawner.preLoadDistance = 24;
             return spawner;
         }
 

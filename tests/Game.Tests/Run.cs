@@ -13,10 +13,16 @@ namespace Game.Tests
         public static InGameManager Start(int coupons = 0)
         {
             Play.NewStart();
+            GameSave.GetInstance().SetAndSaveCouponsQuietly(coupons);
+            return StartPrepared();
+        }
+
+        /// <summary>A run from the save as it stands (after Play.NewStart).</summary>
+        public static InGameManager StartPrepared()
+        {
             GameSave save = GameSave.GetInstance();
             save.InGameTutorialProcess = GameSave.InGameTutState.END;
             save.MenuTutorialProcess = GameSave.MenuTutorialState.END;
-            save.SetAndSaveCouponsQuietly(coupons);
 
             EngineLoop.BeginBuild();
             GamePrepareManager prepare = Host.GameManagerBuilder.Build();

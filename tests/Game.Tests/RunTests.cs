@@ -35,8 +35,7 @@ namespace Game.Tests
             Assert.Equal(2f, player.transform.position.y, 2);
             Assert.InRange(player.transform.position.x, 9f, 13f);
             TileSpawnController tiles = game.stageManager.normalTileSpawner;
-            Assert.InRange(tiles.currentDis, 60, 76);
-            Assert.InRange(Play.Find<UISprite>("Fill").fillAmount, 0.2f, 0.5f);
+            Assert.Equal(60, tiles.currentDis);
             Assert.Equal("Sunny Garden", Play.Find<UILabel>("Stage").text);
             Assert.InRange(game.currentTimeLife, 28.9f, 29.1f);
             Assert.InRange(Play.Find<UISprite>("Value").fillAmount, 0.95f, 0.98f);
@@ -96,7 +95,8 @@ namespace Game.Tests
             Play.Seconds(0.4f);
             Assert.Equal(4f, player.transform.position.y, 2);
             Assert.Equal(GameGlobal.PlayerState.RUN, player.CurrentState);
-            Assert.InRange(tiles.currentDis, 120, 136);
+            Assert.InRange(tiles.currentDis, 84, 92);
+            Assert.InRange(Play.Find<UISprite>("Fill").fillAmount, 0.5f, 0.6f);
 
             // Under 5 s of life the warning blinks.
             game.currentTimeLife = 4f;
