@@ -1,6 +1,7 @@
 // The start (host): prints the screen: the loaded scene, then each active object that shows something (label
-// text, sprite or clip name, Spine animation and skin, texture, alpha below 1), under its parents, indented by
-// hierarchy. A world object (tk2d sprite, Spine skeleton) outside the view of the scene's camera is not shown.
+// text, sprite or clip name, a sprite's fill and flip, Spine animation and skin, texture, alpha below 1), under
+// its parents, indented by hierarchy. A world object (tk2d sprite, Spine skeleton) outside the view of the
+// scene's camera is not shown.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -74,6 +75,7 @@ namespace Host
             {
                 parts.Add("sprite " + (string.IsNullOrEmpty(sprite.spriteName) ? "none" : sprite.spriteName));
                 if (sprite.fillAmount < 1f) parts.Add("fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                if (sprite.flip != UIBasicSprite.Flip.Nothing) parts.Add("flip " + sprite.flip);
             }
             UILabel label = go.GetComponent<UILabel>();
             if (label != null && label.enabled) parts.Add("label \"" + label.text.Replace("\n", "\\n") + "\"");

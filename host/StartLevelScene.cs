@@ -461,9 +461,11 @@ namespace Host
             ui.itemStateBoard = board;
 
             ui.btnLeftEventListener = Button(go, "btn_left", "UI_Btn_Left");
-            ui.jumpIcon = Widget(ui.btnLeftEventListener.gameObject, "JumpIcon", "UI_Icon_Jump");
+            // Both icons are one down arrow; InGameUIController turns the jump one over (the jump is on the left
+            // unless the ControlSwitch setting is on).
+            ui.jumpIcon = Widget(ui.btnLeftEventListener.gameObject, "Arrow", "UI_Icon_Arrow_Down");
             ui.btnRightEventListener = Button(go, "btn_right", "UI_Btn_Right");
-            ui.slideIcon = Widget(ui.btnRightEventListener.gameObject, "SlideIcon", "UI_Icon_Slide");
+            ui.slideIcon = Widget(ui.btnRightEventListener.gameObject, "Arrow", "UI_Icon_Arrow_Down");
             ui.btnPauseEventListener = Button(go, "btn_pause", "UI_Btn_Pause");
 
             ui.go_item = Builder.Create("ItemPrompt", go.transform);
