@@ -28,7 +28,7 @@ public class UIPopupTableCell : MonoBehaviour {
 
     protected virtual void HandleOnClickSelect()
     {
-        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.PET);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 
         if (OnClickSelect != null)
         {

@@ -90,7 +90,7 @@ public class UpgradeHamsterPopup : PurchasePopup {
 
     protected override void HandleOnClickPurchase()
     {
-        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.PURCHASE);
         int loadingId = GamePrepareManager.Instance.PopupController.PopLoading();
 
         // The loading popup is closed whether or not the upgrade succeeds; on failure this popup

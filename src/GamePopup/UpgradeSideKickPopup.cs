@@ -113,7 +113,7 @@ public class UpgradeSideKickPopup : PurchasePopup {
 
     protected override void HandleOnClickPurchase()
     {
-        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.PURCHASE);
         if (onUpgradeSideKick != null)
         {
             onUpgradeSideKick(sidekickData._SIDEKICKID);
