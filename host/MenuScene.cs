@@ -330,8 +330,8 @@ namespace Host
 
         /// <summary>
         /// The in-game tutorial that START spawns until the tutorial is done: hidden until the run sets
-        /// it up (InGameSetup shows it); the steps name their state and message (their bars come with
-        /// the in-game screens).
+        /// it up (InGameSetup shows it); the steps name their state and message and hold the sample
+        /// bar they show (made as the run's bars are).
         /// </summary>
         private static InGameTutorialManager BuildInGameTutorial()
         {
@@ -356,6 +356,8 @@ namespace Host
         private static InGameTutorialManager.TutorialStep TutorialStep(GameObject parent, string name, GameSave.InGameTutState state, string key, float distance)
         {
             GameObject target = Builder.Create(name, parent.transform);
+            // The sample bar the step shows, as the run's HP and kata bars are made.
+            StartLevelScene.Bar(target, state == GameSave.InGameTutState.HP_BAR ? "UI_Icon_Life" : "UI_Icon_Kata");
             target.SetActive(false);
             return new InGameTutorialManager.TutorialStep { targetDistance = distance, targetObject = target, state = state, msgKey = key, msgPos = new Vector3(0, 150, 0) };
         }

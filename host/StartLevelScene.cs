@@ -380,7 +380,12 @@ namespace Host
 
         private static TimeLifeBar Bar(GameObject parent, string name, string icon)
         {
-            GameObject go = Builder.Create(name, parent.transform);
+            return Bar(Builder.Create(name, parent.transform), icon);
+        }
+
+        /// <summary>A time bar (HP or kata) on that object: frame, back, a filled value, the extra segment, the icon.</summary>
+        internal static TimeLifeBar Bar(GameObject go, string icon)
+        {
             TimeLifeBar bar = Builder.Add<TimeLifeBar>(go);
             bar.timerPanel = Builder.Add<UIPanel>(go);
             bar.frameSp = Widget(go, "Frame", "UI_Bar_Frame");

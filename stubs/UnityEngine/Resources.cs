@@ -122,7 +122,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     JsonElement value;
                     if (element.TryGetProperty(f.Name, out value)) f.SetValue(asset, value.Deserialize(f.FieldType, Options));
                 }
