@@ -164,6 +164,15 @@ namespace Game.Tests
             Assert.Equal(score, result.score);
             Assert.InRange(result.runDistance, 180f, 184f);
             Assert.Equal(1, result.stateReach);
+
+            // The Menu shows it in its result popup.
+            Play.Seconds(2.5f);
+            GameObject popup = GameObject.Find("ResultPopup(Clone)");
+            Assert.NotNull(popup);
+            System.Collections.Generic.Dictionary<string, string> texts = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (UILabel label in popup.GetComponentsInChildren<UILabel>()) texts[label.name] = label.text;
+            Assert.Equal(score.ToString("N0"), texts["lb_score"]);
+            Assert.Equal(coins.ToString("N0"), texts["lb_coin"]);
             Assert.Empty(Debug.exceptions);
         }
 
