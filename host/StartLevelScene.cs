@@ -113,12 +113,11 @@ namespace Host
             return sprite;
         }
 
-        private static T Box<T>(GameObject go, Vector2 center, Vector2 size, bool trigger) where T : Collider2D
+        private static BoxCollider2D Box(GameObject go, Vector2 center, Vector2 size, bool trigger)
         {
-            T box = go.AddComponent<T>();
-            BoxCollider2D b = box as BoxCollider2D;
-            b.center = center;
-            b.size = size;
+            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+            box.center = center;
+            box.size = size;
             box.isTrigger = trigger;
             return box;
         }
@@ -127,7 +126,7 @@ namespace Host
         private static Tile GroundPrefab()
         {
             SpriteTile tile = TilePrefab<SpriteTile>("Ground", GameGlobal.GameLayer.Ground, "ground", 30);
-            Box<BoxCollider2D>(tile.gameObject, new Vector2(2f, 1f), new Vector2(4f, 2f), false);
+            Box(tile.gameObject, new Vector2(2f, 1f), new Vector2(4f, 2f), false);
             return tile;
         }
 
@@ -135,8 +134,8 @@ namespace Host
         private static Tile PlatformPrefab()
         {
             Block block = TilePrefab<Block>("Platform", GameGlobal.GameLayer.Blocks, "platform", 6);
-            block.triggerCollider = Box<BoxCollider2D>(block.gameObject, new Vector2(3f, 0.5f), new Vector2(6f, 1f), true);
-            block.cachedCollider = Box<BoxCollider2D>(block.gameObject, new Vector2(3f, 0.5f), new Vector2(6f, 1f), false);
+            block.triggerCollider = Box(block.gameObject, new Vector2(3f, 0.5f), new Vector2(6f, 1f), true);
+            block.cachedCollider = Box(block.gameObject, new Vector2(3f, 0.5f), new Vector2(6f, 1f), false);
             return block;
         }
 
@@ -144,7 +143,7 @@ namespace Host
         private static Tile PitPrefab()
         {
             RegionBlock pit = TilePrefab<RegionBlock>("Pit", GameGlobal.GameLayer.Region, "pit", 6);
-            Box<BoxCollider2D>(pit.gameObject, new Vector2(2f, -2f), new Vector2(4f, 2f), true);
+            Box(pit.gameObject, new Vector2(2f, -2f), new Vector2(4f, 2f), true);
             return pit;
         }
 
@@ -154,7 +153,7 @@ namespace Host
             GameObject go = Builder.Create(name, parent.transform);
             go.layer = (int)GameGlobal.GameLayer.Obstacles;
             CollisionTransfer transfer = Builder.Add<CollisionTransfer>(go);
-            transfer.cachedCollider = Box<BoxCollider2D>(go, center, size, true);
+            transfer.cachedCollider = Box(go, center, size, true);
             transfer.checkCollision = check;
             return transfer;
         }
@@ -227,7 +226,7 @@ namespace Host
         /// <summary>
         /// The hamster: its pivot at its feet. A solid round foot and a trigger body (PlayerBody) meet the ground,
         /// pickups, obstacles and regions; a checker below the feet (PlayerChecker) meets one-way platforms; the
-        /// magnet (Magnetic) meets pickups. The body is a Rigidbody2D, so the ground pushes it back up.
+        /// magnet (Magnetic) meets pickups. It has a Rigidbody2D, so the ground pushes it back up.
         /// </summary>
         private static Player PlayerPrefab()
         {
@@ -242,8 +241,8 @@ namespace Host
             player.footCollider = Part(go, "Foot", GameGlobal.GameLayer.PlayerBody, Vector3.zero).AddComponent<CircleCollider2D>();
             player.footCollider.center = new Vector2(0f, 0.45f);
             player.footCollider.radius = 0.45f;
-            player.standCollider = Box<BoxCollider2D>(Part(go, "Body", GameGlobal.GameLayer.PlayerBody, Vector3.zero), new Vector2(0f, 1f), new Vector2(1.3f, 2f), true);
-            Box<BoxCollider2D>(Part(go, "Checker", GameGlobal.GameLayer.PlayerChecker, Vector3.zero), new Vector2(0f, -0.5f), new Vector2(0.6f, 1f), true);
+            player.standCollider = Box(Part(go, "Body", GameGlobal.GameLayer.PlayerBody, Vector3.zero), new Vector2(0f, 1f), new Vector2(1.3f, 2f), true);
+            Box(Part(go, "Checker", GameGlobal.GameLayer.PlayerChecker, Vector3.zero), new Vector2(0f, -0.5f), new Vector2(0.6f, 1f), true);
             player.magnetCollider = Part(go, "Magnet", GameGlobal.GameLayer.Magnetic, Vector3.zero).AddComponent<CircleCollider2D>();
             player.magnetCollider.center = new Vector2(0f, 1f);
             player.magnetCollider.isTrigger = true;
@@ -271,10 +270,10 @@ namespace Host
             kata.poopExitTrans = Part(go, "PoopExit", GameGlobal.GameLayer.NONE, new Vector3(-2f, 3f, 0f)).transform;
             kata.rightHandTrans = Part(go, "RightHand", GameGlobal.GameLayer.Hook, new Vector3(3f, 6f, 0f)).transform;
             kata.leftHandTrans = Part(go, "LeftHand", GameGlobal.GameLayer.Hook, new Vector3(3f, 9f, 0f)).transform;
-            kata.rightHandCollider = Box<BoxCollider2D>(kata.rightHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
-            kata.leftHandCollider = Box<BoxCollider2D>(kata.leftHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
-            Box<BoxCollider2D>(go, new Vector2(0f, 6f), new Vector2(4f, 12f), true);
-            Box<BoxCollider2D>(Part(go, "Foot", GameGlobal.GameLayer.Foot, Vector3.zero), new Vector2(0f, 0.5f), new Vector2(4f, 1f), true);
+            kata.rightHandCollider = Box(kata.rightHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
+            kata.leftHandCollider = Box(kata.leftHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
+            Box(go, new Vector2(0f, 6f), new Vector2(4f, 12f), true);
+            Box(Part(go, "Foot", GameGlobal.GameLayer.Foot, Vector3.zero), new Vector2(0f, 0.5f), new Vector2(4f, 1f), true);
             kata.maxSpeed = 6f;
             kata.accTime = 0.5f;
             kata.speedDownWhenHook = 0.5f;
@@ -316,7 +315,7 @@ namespace Host
             pups.raindropData = new TileData(0, 0, -1, new tk2dRuntime.TileMap.TileInfo { stringVal = "coin_a", intVal = 201 });
             GameObject box = Builder.Create("RaindropBox", cameraGo.transform);
             box.transform.localPosition = new Vector3(4f, 8f, 10f);
-            pups.raindropBox = Box<BoxCollider2D>(box, Vector2.zero, new Vector2(16f, 2f), true);
+            pups.raindropBox = Box(box, Vector2.zero, new Vector2(16f, 2f), true);
             pups.raindropBox.enabled = false;
             pups.raindropBoxTrans = box.transform;
             return pups;
