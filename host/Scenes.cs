@@ -12,6 +12,7 @@ namespace Host
         public static void Start()
         {
             EngineLoop.Reset();
+            LayerMatrix.Apply();
             PlayerPrefs.Reload();
             Register();
             Application.LoadLevel(0);
@@ -26,6 +27,7 @@ namespace Host
             EngineLoop.RegisterScene(2, "Opening", OpeningScene.Build);
             EngineLoop.RegisterScene(4, "Loading", LoadingScene.Build);
             EngineLoop.RegisterScene(3, "Menu", MenuScene.Build);
+            EngineLoop.RegisterScene(5, "StartLevel", StartLevelScene.Build);
         }
 
         public static void Quit()
