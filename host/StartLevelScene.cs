@@ -37,8 +37,7 @@ namespace Host
             manager.stageManager = BuildStage(managerGo);
             manager.pupsController = BuildPowerupsController(managerGo, cameraGo);
             manager.peopleManager = BuildPeopleManager(managerGo);
-            manager.pathMoveManager = Builder.Child<PathMoveManager>("PathMoveManager", managerGo);
-            manager.pathMoveManager.pathMoveDatas = new PathMoveData[0];
+            manager.pathMoveManager = BuildPathMoves(managerGo);
             manager.playerPreab = PlayerPrefab();
             manager.kataPlayerPreab = KataPlayerPrefab();
             manager.sideKickPreab = SideKickPrefab();
@@ -64,8 +63,14 @@ namespace Host
         private static StageManager BuildStage(GameObject managerGo)
         {
             StageManager stage = Builder.Child<StageManager>("StageManager", managerGo);
-            // The tile ids of the level files: 0 ground, 1 one-way platform, 2 pit, 3 rock or bar, 4 crate, 5 trap.
-            Tile[] tiles = { GroundPrefab(), PlatformPrefab(), PitPrefab(), RockPrefab(), CratePrefab(), TrapPrefab() };
+            // The tile ids of the level files: 0 ground, 1 one-way platform, 2 pit, 3 rock or bar, 4 crate, 5 trap,
+            // 6 tunnel (under the ground), 7 sky tunnel (up to the bonus level).
+            Tile[] tiles =
+            {
+                GroundPrefab(), PlatformPrefab(), PitPrefab(), RockPrefab(), CratePrefab(), TrapPrefab(),
+                TunnelPrefab("Tunnel", Tunnel.TunnelType.Normal, new[] { V(0, 0), V(3, -3), V(13, -3), V(16, 0) }),
+                TunnelPrefab("SkyTunnel", Tunnel.TunnelType.Sky, new[] { V(0, 0), V(4, 5), V(10, 10), V(16, 14) })
+            };
             PowerUps pickup = PickupPrefab("LevelPickup");
             stage.normalTileSpawner = Spawner("NormalTileSpawner", stage, Vector3.zero, tiles, pickup);
             stage.bonusTileSpawner = Spawner("BonusTileSpawner", stage, new Vector3(0f, 40f, 0f), tiles, pickup);
@@ -194,14 +199,57 @@ namespace Host
             return trap;
         }
 
-        /// <summary>A pickup (seed, coin, item): a round trigger on the Powerups layer.</summary>
+        /// <summary>
+        /// A pickup (seed, coin, item): a round trigger on the Powerups layer. One on a path (intVal 10000 and up)
+        /// swings back and forth along it, 2 units long, once in about 6 seconds.
+        /// </summary>
         private static PowerUps PickupPrefab(string name)
         {
             PowerUps pickup = TilePrefab<PowerUps>(name, GameGlobal.GameLayer.Powerups, "pickup", 40);
             Builder.Set(pickup, "animater", Builder.Add<tk2dSpriteAnimator>(pickup.gameObject));
             pickup.cachedCollider = pickup.gameObject.AddComponent<CircleCollider2D>();
             pickup.cachedCollider.isTrigger = true;
+            pickup.pathScale = 2f;
+            pickup.speed = 1f;
+            pickup.loop = true;
+            pickup.pinpong = true;
             return pickup;
+        }
+
+        private static Vector3 V(float x, float y)
+        {
+            return new Vector3(x, y, 0f);
+        }
+
+        /// <summary>A tunnel's mouth on the Region layer, which the hamster's body enters; its path is relative to the tile.</summary>
+        private static Tile TunnelPrefab(string name, Tunnel.TunnelType type, Vector3[] path)
+        {
+            GameObject go = Builder.Prefab(name);
+            go.layer = (int)GameGlobal.GameLayer.Region;
+            Tunnel tunnel = Builder.Add<Tunnel>(go);
+            tunnel.cachedTransform = go.transform;
+            tunnel.usePool = true;
+            tunnel.maxPoolNum = 2;
+            tunnel.type = type;
+            tunnel.path = path;
+            tunnel.entranceCollider = Box(go, new Vector2(0.5f, 1.5f), new Vector2(1f, 3f), true);
+            Sprite(go, type == Tunnel.TunnelType.Sky ? "sky_tunnel" : "tunnel");
+            return tunnel;
+        }
+
+        /// <summary>The paths of moving pickups (PathMoveManager.PathType LEFT, RIGHT, DOWN, UP, CIRCLE), 1 unit long, from the pickup's place.</summary>
+        private static PathMoveManager BuildPathMoves(GameObject managerGo)
+        {
+            PathMoveManager paths = Builder.Child<PathMoveManager>("PathMoveManager", managerGo);
+            paths.pathMoveDatas = new[]
+            {
+                new PathMoveData { movePath = new[] { V(0, 0), V(-1, 0) }, easingType = EasingType.Linear },
+                new PathMoveData { movePath = new[] { V(0, 0), V(1, 0) }, easingType = EasingType.Linear },
+                new PathMoveData { movePath = new[] { V(0, 0), V(0, -1) }, easingType = EasingType.Linear },
+                new PathMoveData { movePath = new[] { V(0, 0), V(0, 1) }, easingType = EasingType.Linear },
+                new PathMoveData { movePath = new[] { V(0, 0), V(0.5f, 0.5f), V(0, 1), V(-0.5f, 0.5f), V(0, 0) }, isCurve = true, easingType = EasingType.Linear }
+            };
+            return paths;
         }
 
         #endregion
@@ -307,12 +355,12 @@ namespace Host
             return people;
         }
 
-        /// <summary>Coin rain: raindrops fall from a box above the camera's view.</summary>
+        /// <summary>Coin rain: raindrops (coins on the DOWN path) fall 10 to 15 units from a box at the top of the camera's view.</summary>
         private static InGamePowerupsController BuildPowerupsController(GameObject managerGo, GameObject cameraGo)
         {
             InGamePowerupsController pups = Builder.Child<InGamePowerupsController>("PowerupsController", managerGo);
             pups.raindropPrefab = PickupPrefab("Raindrop");
-            pups.raindropData = new TileData(0, 0, -1, new tk2dRuntime.TileMap.TileInfo { stringVal = "coin_a", intVal = 201 });
+            pups.raindropData = new TileData(0, 0, -1, new tk2dRuntime.TileMap.TileInfo { stringVal = "coin_a", intVal = 30201 });
             GameObject box = Builder.Create("RaindropBox", cameraGo.transform);
             box.transform.localPosition = new Vector3(4f, 8f, 10f);
             pups.raindropBox = Box(box, Vector2.zero, new Vector2(16f, 2f), true);
@@ -349,7 +397,8 @@ namespace Host
             BGEffect effect = Builder.Add<BGEffect>(effectGo);
             effect.cachedTransform = effectGo.transform;
             effect.effectSp = Builder.Add<tk2dSprite>(effectGo);
-            effect.effectSpIDs = new int[0];
+            effect.effectSp.SetSprite(tileSprites, "sparkle");
+            effect.effectSpIDs = new[] { tileSprites.GetSpriteIdByName("sparkle"), tileSprites.GetSpriteIdByName("star") };
             Builder.Set(controller, "bgEffectPrefab", effect);
             Builder.Set(controller, "bgEffectRoot", layers[0].transform);
             return controller;

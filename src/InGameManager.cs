@@ -721,8 +721,8 @@ public class InGameManager : MonoBehaviour
     public void PickPowerUps(PowerUps target)
     {
         // Score, kata energy and coin bonuses are looked up by igpID, and each applies only if
-        // that table has an entry.
-        if (target.inTunnel != (currentPlayer.CurrentState == GameGlobal.PlayerState.TUNNELING)) return;
+        // that table has an entry. A pickup on the other side of a tunnel is left to be picked later.
+        if (target.inTunnel != (currentPlayer.CurrentState == GameGlobal.PlayerState.TUNNELING)) { target.cachedCollider.enabled = true; return; }
 
         // Score plus
         if (GameStateManager.Instance.CurrentStates.inGamePowupsScoreList.ContainsKey(target.igpID))

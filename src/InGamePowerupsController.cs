@@ -80,7 +80,7 @@ public class InGamePowerupsController : MonoBehaviour {
         int intervalQty = (int)(raindropVal / (time / interval));
         Vector3 raindropPos = Vector3.zero;
         while(t < 1.0f) {
-            t += Time.deltaTime * rate;
+            t += interval * rate;
             for(int i = 0; i < intervalQty; ++i) {
                 // A random point inside the collider box, relative to its center. It is converted
                 // from box-local space at the spawn call.

@@ -16,13 +16,9 @@ public class PathMoveManager : MonoBehaviour {
 
     /// <summary>
     /// Returns a scaled, shifted copy, leaving the stored data untouched. For example, point
-    /// (1,0,0) with scale 2 and pos (5,5,0) gives (7,5,0). Returns null whenever drawPath is NONE,
-    /// whatever type is asked for.
+    /// (1,0,0) with scale 2 and pos (5,5,0) gives (7,5,0).
     /// </summary>
     public PathMoveData GetPathMoveData(PathType type, Vector3 pos, float scale = 1) {
-        if(drawPath == PathType.NONE) {
-            return null;
-        }
         if(pathMoveDatas.Length < (int)type) {
             return null;
         }

@@ -186,12 +186,11 @@ public class Player : MonoBehaviour
             {
                 OnPlayerMove(cachedTransform.position.x);
             }
-            // Path movement ends only when a callback is set. Without a callback the player stays
-            // on the final path point.
-            if (pathMoveTime >= 1.0f && pathMoveCallback != null)
+            // Path movement ends at the final path point; then the callback, if one is set, runs.
+            if (pathMoveTime >= 1.0f)
             {
                 moveOnPath = false;
-                pathMoveCallback();
+                if (pathMoveCallback != null) pathMoveCallback();
             }
         }
         else
@@ -292,8 +291,7 @@ public class Player : MonoBehaviour
                 newPos.x += currentSpeed.x * deltaTime;
                 cachedTransform.position = newPos;
 
-                // Listeners for position changes are not told while in bonus.
-                if (enterBonus == false && OnPlayerMove != null)
+                if (OnPlayerMove != null)
                     OnPlayerMove(cachedTransform.position.x);
                 if (OnSpeedChange != null) 
                 {
