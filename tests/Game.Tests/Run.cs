@@ -9,11 +9,14 @@ namespace Game.Tests
 {
     public static class Run
     {
-        /// <summary>A new start with the tutorials done, then a run prepared by the menu's GameManager and StartLevel loaded.</summary>
-        public static InGameManager Start(int coupons = 0)
+        /// <summary>A new start with the tutorials done and a setup of the save, then a run prepared by the menu's GameManager and StartLevel loaded.</summary>
+        public static InGameManager Start(int coupons = 0, Action<GameSave> setup = null)
         {
             Play.NewStart();
+            // The first scene's first frame: its services (AdManager) start, as when the game opens.
+            EngineLoop.RunFrame();
             GameSave.GetInstance().SetAndSaveCouponsQuietly(coupons);
+            if (setup != null) setup(GameSave.GetInstance());
             return StartPrepared();
         }
 

@@ -96,7 +96,7 @@ namespace Game.Tests
             Assert.Equal(4f, player.transform.position.y, 2);
             Assert.Equal(GameGlobal.PlayerState.RUN, player.CurrentState);
             Assert.InRange(tiles.currentDis, 84, 92);
-            Assert.InRange(Play.Find<UISprite>("Fill").fillAmount, 0.5f, 0.6f);
+            Assert.InRange(Play.Find<UISprite>("Fill").fillAmount, 0.2f, 0.3f);
 
             // Under 5 s of life the warning blinks.
             game.currentTimeLife = 4f;
@@ -154,15 +154,15 @@ namespace Game.Tests
             int score = (int)game.currentScore;
             Assert.True(coins > 0 && score > 0);
 
-            // The first pit of the second level: x 160 + 20.
-            Place(player, 178f, 2f);
+            // The first pit of the second level: x 480 + 20.
+            Place(player, 498f, 2f);
             for (int i = 0; i < 100 && Application.loadedLevelName == "StartLevel"; i++) Play.Seconds(0.02f);
             Assert.Equal("Menu", Application.loadedLevelName);
             GameResultStates result = GameStateManager.Instance.ResultStates;
             Assert.True(result.resultSaved);
             Assert.Equal(coins, result.coin);
             Assert.Equal(score, result.score);
-            Assert.InRange(result.runDistance, 180f, 184f);
+            Assert.InRange(result.runDistance, 500f, 504f);
             Assert.Equal(1, result.stateReach);
 
             // The Menu shows it in its result popup.
