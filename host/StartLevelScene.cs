@@ -64,12 +64,13 @@ namespace Host
         {
             StageManager stage = Builder.Child<StageManager>("StageManager", managerGo);
             // The tile ids of the level files: 0 ground, 1 one-way platform, 2 pit, 3 rock or bar, 4 crate, 5 trap,
-            // 6 tunnel (under the ground), 7 sky tunnel (up to the bonus level).
+            // 6 tunnel (under the ground), 7 sky tunnel (up to the bonus level), 8 building (the kata level).
             Tile[] tiles =
             {
                 GroundPrefab(), PlatformPrefab(), PitPrefab(), RockPrefab(), CratePrefab(), TrapPrefab(),
                 TunnelPrefab("Tunnel", Tunnel.TunnelType.Normal, new[] { V(0, 0), V(3, -3), V(13, -3), V(16, 0) }),
-                TunnelPrefab("SkyTunnel", Tunnel.TunnelType.Sky, new[] { V(0, 0), V(4, 5), V(10, 10), V(16, 14) })
+                TunnelPrefab("SkyTunnel", Tunnel.TunnelType.Sky, new[] { V(0, 0), V(4, 5), V(10, 10), V(16, 14) }),
+                BuildingPrefab()
             };
             PowerUps pickup = PickupPrefab("LevelPickup");
             stage.normalTileSpawner = Spawner("NormalTileSpawner", stage, Vector3.zero, tiles, pickup);
@@ -237,6 +238,37 @@ namespace Host
             return tunnel;
         }
 
+        /// <summary>
+        /// A building of the kata town, 6 wide and 10 high: its trigger 4 units ahead arms its body, which the
+        /// giant's body walks into and its hands shake. 3 hit points; 6 people inside, one let out by each
+        /// shake, the rest at the crash, from the door (citizens), the first floor (athletes) or the second
+        /// (heroes) on its right side. Each shake puffs a smoke.
+        /// </summary>
+        private static Tile BuildingPrefab()
+        {
+            GameObject go = Builder.Prefab("Building");
+            go.layer = (int)GameGlobal.GameLayer.Obstacles;
+            Building building = Builder.Add<Building>(go);
+            building.cachedTransform = go.transform;
+            building.usePool = true;
+            building.maxPoolNum = 4;
+            building.spriteTrans = Builder.Create("Sprite", go.transform).transform;
+            building.sprite = Sprite(building.spriteTrans.gameObject, "building");
+            building.trigger = Transfer(go, "Trigger", new Vector2(-4f, 5f), new Vector2(1f, 10f), true);
+            building.collTransfer = Transfer(go, "Body", new Vector2(3f, 5f), new Vector2(6f, 10f), false);
+            building.shakeLevel = 0.3f;
+            building.hpValue = 3;
+            building.pplValue = 6;
+            building.shakePpl = 1;
+            building.exitPoints = new[] { V(6.5f, 0), V(6.5f, 4), V(6.5f, 6) };
+            Builder.Set(building, "releaseTime", 0.5f);
+            tk2dSprite smoke = Sprite(Builder.Create("Smoke", go.transform), "smoke");
+            smoke.gameObject.SetActive(false);
+            Builder.Set(building, "smokeSample", smoke);
+            Builder.Set(building, "smokeSpIDs", new[] { tileSprites.GetSpriteIdByName("smoke") });
+            return building;
+        }
+
         /// <summary>The paths of moving pickups (PathMoveManager.PathType LEFT, RIGHT, DOWN, UP, CIRCLE), 1 unit long, from the pickup's place.</summary>
         private static PathMoveManager BuildPathMoves(GameObject managerGo)
         {
@@ -305,7 +337,7 @@ namespace Host
             return player;
         }
 
-        /// <summary>The giant hamster of Kata mode: two skeleton layers, a body (Player layer) that meets buildings, hands (Hook) and a foot that meet people.</summary>
+        /// <summary>The giant hamster of Kata mode (12 high): two skeleton layers, a body (Player layer) that meets buildings, hands (Hook) and a foot that meet people.</summary>
         private static KataPlayer KataPlayerPrefab()
         {
             GameObject go = Builder.Prefab("KataPlayer");
@@ -316,10 +348,12 @@ namespace Host
             kata.skeletonAnimationR = Skeleton(Builder.Create("SkeletonR", go.transform), "Kata");
             kata.skeletonAnimationL = Skeleton(Builder.Create("SkeletonL", go.transform), "Kata");
             kata.poopExitTrans = Part(go, "PoopExit", GameGlobal.GameLayer.NONE, new Vector3(-2f, 3f, 0f)).transform;
-            kata.rightHandTrans = Part(go, "RightHand", GameGlobal.GameLayer.Hook, new Vector3(3f, 6f, 0f)).transform;
-            kata.leftHandTrans = Part(go, "LeftHand", GameGlobal.GameLayer.Hook, new Vector3(3f, 9f, 0f)).transform;
-            kata.rightHandCollider = Box(kata.rightHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
-            kata.leftHandCollider = Box(kata.leftHandTrans.gameObject, Vector2.zero, new Vector2(2f, 2f), true);
+            // The hands grab in front of the body: the right one (lower hook) along the ground, the left one
+            // (upper hook) at the height of the buildings' upper floors.
+            kata.rightHandTrans = Part(go, "RightHand", GameGlobal.GameLayer.Hook, new Vector3(3.5f, 1.5f, 0f)).transform;
+            kata.leftHandTrans = Part(go, "LeftHand", GameGlobal.GameLayer.Hook, new Vector3(3.5f, 5f, 0f)).transform;
+            kata.rightHandCollider = Box(kata.rightHandTrans.gameObject, Vector2.zero, new Vector2(2.5f, 3f), true);
+            kata.leftHandCollider = Box(kata.leftHandTrans.gameObject, Vector2.zero, new Vector2(2.5f, 4f), true);
             Box(go, new Vector2(0f, 6f), new Vector2(4f, 12f), true);
             Box(Part(go, "Foot", GameGlobal.GameLayer.Foot, Vector3.zero), new Vector2(0f, 0.5f), new Vector2(4f, 1f), true);
             kata.maxSpeed = 6f;

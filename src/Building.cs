@@ -47,7 +47,7 @@ public class Building : TriggerObstacle
 	public void InitData()
 	{
 		shaking = false;
-		crashed = false;
+		crashed = isCrashed = false;
 		collided = false;
 		releasing = false;
 		
@@ -161,7 +161,7 @@ public class Building : TriggerObstacle
 	
 	public override void Crash ()
 	{
-		crashed = true;
+		crashed = isCrashed = true;
 		
 		collTransfer.checkCollision = false;
 		trigger.checkCollision = false;
