@@ -15,17 +15,17 @@ namespace Game.Tests
             Play.NewStart();
             // The first scene's first frame: its services (AdManager) start, as when the game opens.
             EngineLoop.RunFrame();
-            GameSave.GetInstance().SetAndSaveCouponsQuietly(coupons);
-            if (setup != null) setup(GameSave.GetInstance());
+            GameSave save = GameSave.GetInstance();
+            save.SetAndSaveCouponsQuietly(coupons);
+            save.InGameTutorialProcess = GameSave.InGameTutState.END;
+            save.MenuTutorialProcess = GameSave.MenuTutorialState.END;
+            if (setup != null) setup(save);
             return StartPrepared();
         }
 
         /// <summary>A run from the save as it stands (after Play.NewStart).</summary>
         public static InGameManager StartPrepared()
         {
-            GameSave save = GameSave.GetInstance();
-            save.InGameTutorialProcess = GameSave.InGameTutState.END;
-            save.MenuTutorialProcess = GameSave.MenuTutorialState.END;
 
             EngineLoop.BeginBuild();
             GamePrepareManager prepare = Host.GameManagerBuilder.Build();
