@@ -191,14 +191,15 @@ namespace GamePopup
 		}
 
 		/// <summary>
-		/// Only Music, SFX and ControlSwitch are refreshed here; other buttons keep their prefab
-		/// sprites on open.
+		/// Music, SFX, ControlSwitch and Notification are refreshed here; other buttons keep their
+		/// prefab sprites on open.
 		/// </summary>
 		public void SetButtonStates()
 		{
 			SetButtonState(0, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music));
 			SetButtonState(1, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.SFX));
 			SetButtonState(2, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.ControlSwitch));
+			SetButtonState(8, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Notification));
 		}
 		private void SetButtonState(int idx, bool state)
 		{
