@@ -260,9 +260,10 @@ public class GamePrepareManager : MonoBehaviour {
 			expMultipleDict = GameSave.GetInstance().LastGameExpMultipleDict;
 			score = GameSave.GetInstance().LastGameScore;
 			coin = GameSave.GetInstance().LastGameCoin;
-			// Experience is derived from distance, not taken from the save. For example, a
-			// distance of 1234 with a multiple of 0.5 gives 617; the (int) cast truncates.
-			exp = (int)(GameSave.GetInstance().LastGameRunDistance * GameStateManager.Instance.ResultStates.disExpMultiple);
+			// Experience is derived from distance and the Double EXP item's multiple, not taken from
+			// the save. For example, a distance of 1234 with a multiple of 0.5 gives 617, or 1234
+			// with the item; the (int) cast truncates.
+			exp = (int)(GameSave.GetInstance().LastGameRunDistance * GameStateManager.Instance.ResultStates.disExpMultiple * Convert.ToSingle(expMultipleDict["EXTRAEXP"]));
 			pplDict = GameSave.GetInstance().LastGameCollectPeople;
 		} else {
 			scoreMultipleDict = GameStateManager.Instance.ResultStates.scoreMultipleDict;
@@ -270,7 +271,7 @@ public class GamePrepareManager : MonoBehaviour {
 			expMultipleDict = GameStateManager.Instance.ResultStates.expMultipleDict;
 			score = GameStateManager.Instance.ResultStates.score;
 			coin = GameStateManager.Instance.ResultStates.coin;
-			exp = (int)(GameStateManager.Instance.ResultStates.runDistance * GameStateManager.Instance.ResultStates.disExpMultiple);
+			exp = (int)(GameStateManager.Instance.ResultStates.runDistance * GameStateManager.Instance.ResultStates.disExpMultiple * Convert.ToSingle(expMultipleDict["EXTRAEXP"]));
 			pplDict = GameStateManager.Instance.ResultStates.collectPeopleDict;
 		}
 		OnSceneDebug.Log("GamePrepareManager.LoadResultPopup() [init] with score: " + score + " coin: " + coin + " exp: " + exp);

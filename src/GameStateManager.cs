@@ -5,7 +5,7 @@ using GoogleFu;
 
 /// <summary>
 /// The last run's result, carried from the StartLevel scene back to the menu's result popup. Exp
-/// is runDistance * disExpMultiple.
+/// is runDistance * disExpMultiple * expMultipleDict["EXTRAEXP"].
 /// </summary>
 public class GameResultStates {
 	public bool resultSaved;

@@ -56,6 +56,37 @@ namespace Game.Tests
             Assert.Equal(15f, run.additionalTimeLife);
         }
 
+        [Fact]
+        public void DoubleExpPaysTwiceTheRunsExpAlsoFromTheRecordAfterARestart()
+        {
+            InGameManager game = Run.Start(0, save =>
+            {
+                save.AddConsumableQty(ConsumablesType.EXTRAEXP, 2, null);
+                save.SetConsumablesState(ConsumablesType.EXTRAEXP, true);
+            });
+            Play.Seconds(3f);
+            game.EndGame(false);
+            Play.Seconds(2.5f);
+            int exp = (int)(GameStateManager.Instance.ResultStates.runDistance * 2f);
+            Assert.Equal(exp.ToString("N0"), Text("ResultPopup(Clone)", "lb_exp"));
+            Click("ResultClose");
+            Assert.Equal(exp, Save.PlayerExp);
+
+            // A run left by quitting the game: the Menu shows it from the saved record after a restart.
+            Tap("btn_play");
+            Play.Seconds(4f);
+            Assert.Equal("StartLevel", Application.loadedLevelName);
+            Host.Scenes.Quit();
+            int second = (int)(Save.LastGameRunDistance * 2f);
+            Host.Scenes.Start();
+            Enter(null);
+            Play.Seconds(1.5f);
+            Assert.Equal(second.ToString("N0"), Text("ResultPopup(Clone)", "lb_exp"));
+            Click("ResultClose");
+            Assert.Equal(exp + second, Save.PlayerExp);
+            Assert.Equal(0, Save.GetConsumableQty(ConsumablesType.EXTRAEXP, true));
+        }
+
         // The rules.
 
         [Fact]
@@ -75,10 +106,10 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("btn_buy"));
 
             // Back on the page after an item was picked, the item is shown again, not a buy of an upgrade.
-            Click("Cons_RESURRECT");
+            Click("Cons_EXTRAEXP");
             Click("btn_powerUp");
             Click("btn_powerUp");
-            Assert.Equal("Revive", Text("lb_name"));
+            Assert.Equal("Double EXP", Text("lb_name"));
             Assert.Null(GameObject.Find("btn_buy"));
         }
 

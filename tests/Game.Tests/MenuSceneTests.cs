@@ -37,7 +37,7 @@ namespace Game.Tests
             result.score = score;
             result.coin = coin;
             result.runDistance = distance;
-            result.scoreMultipleDict["RANK"] = 1f;
+            GameStateManager.Instance.SaveInGameMultiple();
             GameStateManager.Instance.SaveGameRecord();
         }
 

@@ -21,7 +21,7 @@ namespace Game.Tests
         {
             GameResultStates result = GameStateManager.Instance.ResultStates;
             result.score = 10;
-            result.scoreMultipleDict["RANK"] = 1f;
+            GameStateManager.Instance.SaveInGameMultiple();
             foreach (string id in people) result.collectPeopleDict[id] = 1;
             GameStateManager.Instance.SaveGameRecord();
         }
