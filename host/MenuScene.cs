@@ -13,7 +13,8 @@ namespace Host
     {
         /// <summary>The power-up buttons in their order on the board.</summary>
         public static readonly UpgradesType[] UpgradesOrder = { UpgradesType.LIFE, UpgradesType.SEED, UpgradesType.MAGNET, UpgradesType.DASH, UpgradesType.KATA };
-        public static readonly ConsumablesType[] ConsumablesOrder = (ConsumablesType[])Enum.GetValues(typeof(ConsumablesType));
+        /// <summary>The items a run uses, in their order on the board; the board's fifth place is a spare.</summary>
+        public static readonly ConsumablesType[] ConsumablesOrder = { ConsumablesType.ADDLIFE, ConsumablesType.PUPSEX, ConsumablesType.DASHSTART, ConsumablesType.EXTRAEXP };
 
         public static void Build()
         {
@@ -228,8 +229,8 @@ namespace Host
             UpgradeBoard board = Board<UpgradeBoard>("UpgradeBoard", parent, new Vector3(-250, 0, 0), new Vector3(-700, 0, 0));
             UpsButton[] upgrades = new UpsButton[UpgradesOrder.Length];
             for (int i = 0; i < upgrades.Length; i++) upgrades[i] = UpgradeButton("Upgrade_" + UpgradesOrder[i], board.gameObject);
-            ConsButton[] consumables = new ConsButton[ConsumablesOrder.Length];
-            for (int i = 0; i < consumables.Length; i++) consumables[i] = ConsumableButton("Cons_" + ConsumablesOrder[i], board.gameObject);
+            ConsButton[] consumables = new ConsButton[ConsumablesOrder.Length + 1];
+            for (int i = 0; i < consumables.Length; i++) consumables[i] = ConsumableButton(i < ConsumablesOrder.Length ? "Cons_" + ConsumablesOrder[i] : "Cons_Spare", board.gameObject);
             Builder.Set(board, "btn_upgrades", upgrades);
             Builder.Set(board, "btn_consumables", consumables);
             UISprite selector = Sprite("selector", board.gameObject, "UI_Upg_Selector");

@@ -85,14 +85,14 @@ namespace GoogleFu{
 
 
 	/// <summary>
-	/// Consumables, one row per ConsumablesType name, in the enum's order.
+	/// Consumables the power-up page sells, one row per ConsumablesType name in the enum's order but
+	/// RESURRECT (the run's revive costs a coupon).
 	/// </summary>
 	public class ConsumablesStats : GoogleFuComponentBase
 	{
 		// a memeber to hold the very row IDs predefined in the GooleSheetURL
 		public string[] rowNames = {
-			 "RESURRECT"
-			,"ADDLIFE"
+			 "ADDLIFE"
 			,"PUPSEX"
 			,"DASHSTART"
 			,"EXTRAEXP"
@@ -100,8 +100,7 @@ namespace GoogleFu{
 		
 		// create our enumeration 
 		public enum rowIds {
-			 RESURRECT
-			,ADDLIFE
+			 ADDLIFE
 			,PUPSEX
 			,DASHSTART
 			,EXTRAEXP

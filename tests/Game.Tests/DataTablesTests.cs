@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GoogleFu;
 using UnityEngine;
 using Xunit;
@@ -126,7 +127,7 @@ namespace Game.Tests
                 Assert.Equal(upgrades.rowNames[i], Enum.Parse(typeof(UpgradesType), u._TYPE) + "_" + u._LEVEL.ToString("00"));
             }
             ConsumablesStats consumables = (ConsumablesStats)tables[typeof(ConsumablesStats)];
-            Assert.Equal(Enum.GetNames(typeof(ConsumablesType)), consumables.rowNames);
+            Assert.Equal(Enum.GetNames(typeof(ConsumablesType)).Skip(1), consumables.rowNames);
             for (int i = 0; i < consumables.Rows.Count; i++)
             {
                 Assert.Equal(consumables.rowNames[i], consumables.Rows[i]._TYPE);

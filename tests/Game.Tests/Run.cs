@@ -34,7 +34,7 @@ namespace Game.Tests
             List<Upgrades> upgrades = new List<Upgrades>();
             foreach (UpgradesType type in Enum.GetValues(typeof(UpgradesType))) upgrades.Add(powerups.GetUpgrades(type));
             List<Consumables> consumables = new List<Consumables>();
-            foreach (ConsumablesType type in Enum.GetValues(typeof(ConsumablesType))) consumables.Add(powerups.GetConsumables(type));
+            foreach (ConsumablesType type in Host.MenuScene.ConsumablesOrder) consumables.Add(powerups.GetConsumables(type));
             prepare.PrepareNewInGame(upgrades.ToArray(), consumables.ToArray());
 
             Application.LoadLevel("StartLevel");
