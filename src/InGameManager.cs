@@ -1016,8 +1016,10 @@ public class InGameManager : MonoBehaviour
 
     private void SaveGameRecord(bool saveToRecord)
     {
-        // The session coupon delta, negative after a revive, is folded into the saved count here.
+        // The session coupon delta, negative after a revive, is folded into the saved count here,
+        // once: it is cleared, so an end reached again saves the same count.
         GameSave.GetInstance().SetAndSaveCouponsQuietly(GameSave.GetInstance().Coupons + currentCoupon);
+        currentCoupon = 0;
         GameStateManager.Instance.ResultStates.score = (int)currentScore;
         GameStateManager.Instance.ResultStates.coin = currentCoin;
 

@@ -217,6 +217,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARevivesCouponIsTakenOnceThoughBothCollidersEnterThePit()
+        {
+            InGameManager game = Run.Start(2);
+            Player player = game.currentPlayer;
+            Play.Seconds(1f);
+            game.currentTimeLife = 0.5f;
+            Play.Seconds(1.6f);
+            Touch("click", "btn_item");
+            // Out of the revive and its invincibility, which keeps the hamster over pits.
+            Play.Seconds(1.3f + player.invincibleTime);
+
+            Place(player, 498f, 2f);
+            for (int i = 0; i < 100 && Application.loadedLevelName == "StartLevel"; i++) Play.Seconds(0.02f);
+            Assert.Equal("Menu", Application.loadedLevelName);
+            Assert.Equal(1, GameSave.GetInstance().Coupons);
+        }
+
+        [Fact]
         public void PauseStopsTheRunContinueCountsDownAndExitAsksFirst()
         {
             InGameManager game = Run.Start();
