@@ -149,7 +149,11 @@ namespace Host
             popup.lb_exp = MenuScene.Number("lb_exp", go, null);
             popup.sp_expIcon = MenuScene.Sprite("sp_expIcon", go, "UI_Exp");
             popup.pplIcons = new UISprite[5];
-            for (int i = 0; i < popup.pplIcons.Length; i++) popup.pplIcons[i] = MenuScene.Sprite("ppl" + (i + 1), go, null);
+            for (int i = 0; i < popup.pplIcons.Length; i++)
+            {
+                popup.pplIcons[i] = MenuScene.Sprite("ppl" + (i + 1), go, null);
+                popup.pplIcons[i].enabled = false;
+            }
             popup.disableSpName = "UI_Btn_Disable";
             popup.enableSpName = "UI_Btn_Enable";
             popup.btn_share = MenuScene.Button<UIEventListener>("ResultShare", go, popup.enableSpName);
