@@ -332,7 +332,8 @@ namespace Host
         /// <summary>
         /// The in-game tutorial that START spawns until the tutorial is done: hidden until the run sets
         /// it up (InGameSetup shows it); the steps name their state and message and hold the sample
-        /// bar they show (made as the run's bars are).
+        /// bar they show (made as the run's bars are). The touch area lies on the dim layer, so it is
+        /// live only while a tip shows.
         /// </summary>
         private static InGameTutorialManager BuildInGameTutorial()
         {
@@ -343,7 +344,7 @@ namespace Host
             tutorial.msgLable.enabled = false;
             tutorial.bgDim = Sprite("bgDim", go, "UI_Dim").gameObject;
             tutorial.bgDim.SetActive(false);
-            tutorial.eventTrigger = Builder.Child<UIEventTrigger>("InGameTutorialNext", go);
+            tutorial.eventTrigger = Builder.Child<UIEventTrigger>("InGameTutorialNext", tutorial.bgDim);
             tutorial.anchors = new UIAnchor[0];
             tutorial.normalTutorialSteps = new[]
             {
