@@ -329,7 +329,9 @@ namespace Host
             player.sideKickPoint = Part(go, "SideKickPoint", GameGlobal.GameLayer.NONE, new Vector3(-1.5f, 3f, 0f)).transform;
 
             player.maxFallSpeed = -15f;
-            player.jumpSpeed = 14f;
+            // High enough that a jump onto level 1's platform (top at y 4) comes down on it falling, as Player
+            // lands only from FALLING.
+            player.jumpSpeed = 15.5f;
             player.gravity = -40f;
             player.invincibleTime = 2f;
             player.flashTime = 6;

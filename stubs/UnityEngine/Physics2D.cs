@@ -175,9 +175,10 @@ namespace UnityEngine
             return result;
         }
 
+        /// <summary>Shapes that touch count as a contact, as in Unity.</summary>
         private static bool Overlap(Vector4 a, Vector4 b)
         {
-            return a.x < b.z && b.x < a.z && a.y < b.w && b.y < a.w;
+            return a.x <= b.z && b.x <= a.z && a.y <= b.w && b.y <= a.w;
         }
 
         private static Vector4 Union(Dictionary<Rigidbody2D, Vector4> boxes, Rigidbody2D body, Vector4 box)

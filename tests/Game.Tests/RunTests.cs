@@ -138,9 +138,9 @@ namespace Game.Tests
             Assert.Null(player.skeletonAnimation.state.GetCurrent(1));
             Place(player, 94f, 2f);
             life = game.currentTimeLife;
-            Play.Seconds(1.2f);
+            for (int i = 0; i < 60 && player.CurrentState != GameGlobal.PlayerState.HIT; i++) Play.Seconds(0.02f);
             Assert.Equal(GameGlobal.PlayerState.HIT, player.CurrentState);
-            Assert.InRange(life - game.currentTimeLife, damage + 1.1f, damage + 1.3f);
+            Assert.InRange(life - game.currentTimeLife, damage + 0.8f, damage + 1f);
             Assert.Empty(Debug.exceptions);
         }
 
