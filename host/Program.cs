@@ -1,5 +1,6 @@
 // The start (host): does the part that Unity's player and its scene files do. It loads scene 0 and reads one
-// command a line from standard input; each command then runs one second of game time; end of input quits.
+// command a line from standard input; each command then runs one second of game time (a touch may give another
+// time); end of input quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,8 +47,18 @@ namespace Host
                 case "click":
                 case "press":
                 case "release":
-                    if (!Touch(verb, arg, output)) return;
-                    break;
+                    // An optional game time to run afterwards, e.g. `press btn_right 0.3`.
+                    float after;
+                    int last = arg.LastIndexOf(' ');
+                    if (last > 0 && float.TryParse(arg.Substring(last + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out after)) arg = arg.Substring(0, last).TrimEnd();
+                    else after = 1f;
+                    GameObject target = Target(arg, output);
+                    if (target == null) return;
+                    // As in Unity's player, the touch comes after the frame's fixed step, and a level that it loads
+                    // replaces the scene at the end of that frame.
+                    EngineLoop.RunFrame(() => Deliver(verb, target));
+                    EngineLoop.RunFor(after - EngineLoop.FrameStep);
+                    return;
                 case "key":
                     KeyCode key;
                     if (!Enum.TryParse(arg, true, out key))
@@ -70,18 +81,32 @@ namespace Host
         /// N-th active object of that name in the order `show` lists them (list cells all share one name).</summary>
         public static bool Touch(string verb, string name, TextWriter output)
         {
+            GameObject go = Target(name, output);
+            if (go == null) return false;
+            Deliver(verb, go);
+            return true;
+        }
+
+        /// <summary>The object that a touch on that name hits, or null (said on the output).</summary>
+        private static GameObject Target(string name, TextWriter output)
+        {
             GameObject go = Find(name);
             if (go == null)
             {
                 output.WriteLine("no active object " + name);
-                return false;
+                return null;
             }
             Collider collider = go.GetComponent<Collider>();
             if (collider != null && !collider.enabled)
             {
                 output.WriteLine(name + " is not hit: its collider is off");
-                return false;
+                return null;
             }
+            return go;
+        }
+
+        private static void Deliver(string verb, GameObject go)
+        {
             if (verb != "release")
             {
                 Input.Tap();
@@ -89,7 +114,6 @@ namespace Host
             }
             if (verb != "press") UICamera.Notify(go, "OnPress", false);
             if (verb == "click") UICamera.Notify(go, "OnClick", null);
-            return true;
         }
 
         /// <summary>The active object of that name; NAME#N the N-th (from 1) of that name, in hierarchy order.</summary>

@@ -241,8 +241,9 @@ namespace UnityEngine
             pendingLevel = level;
         }
 
-        /// <summary>Runs one frame of 0.02 s (scaled by Time.timeScale).</summary>
-        public static void RunFrame()
+        /// <summary>Runs one frame of 0.02 s (scaled by Time.timeScale). The host's input, when given, is handled after
+        /// the fixed steps and before Update, as in Unity's player.</summary>
+        public static void RunFrame(Action input = null)
         {
             Time.BeginFrame(FrameStep);
             RunStarts();
@@ -256,6 +257,7 @@ namespace UnityEngine
                 Time.inFixedStep = false;
                 RunStarts();
             }
+            if (input != null) input();
             Broadcast("Update");
             Coroutines.Step();
             Broadcast("LateUpdate");
