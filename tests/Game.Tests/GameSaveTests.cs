@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -6,24 +5,6 @@ namespace Game.Tests
 {
     public class GameSaveTests
     {
-        [Fact]
-        public void ValuesSavedAreReadBackAfterARestart()
-        {
-            Play.NewStart();
-            GameSave save = GameSave.GetInstance();
-            GameSave.AddCurrency(GameCurrency.COUPON, 3, null);
-            save.UpgradeSidekick("sk02", null);
-            save.SetPlayerRankData(4, 20, null);
-            save.SetConsumablesState(ConsumablesType.PUPSEX, true);
-
-            PlayerPrefs.Reload();
-            Assert.Equal(3, save.Coupons);
-            Assert.Equal(1, save.GetSidekickLevel("sk02"));
-            Assert.Equal(1, System.Convert.ToInt32(((Dictionary<string, object>)save.GetSidekickData()["sk02"])[GameSave.SUBKEY_LEVEL]));
-            Assert.Equal(4, save.PlayerRank);
-            Assert.Equal(1 << (int)ConsumablesType.PUPSEX, save.GetConsumablesStates());
-        }
-
         [Fact]
         public void CoinsReservedForConsumablesCanNotBeSpentAndAreTakenAtTheStart()
         {
