@@ -1,4 +1,5 @@
-// Tests of the Menu's power-up page (M8, M9): one a job, then the rules of levels, coins and reserved items.
+// Tests of the Menu's power-up page (M8, M9; M6, the start, with them): one a job, then the rules of levels, coins
+// and reserved items.
 using UnityEngine;
 using Xunit;
 using static Game.Tests.MenuPlay;

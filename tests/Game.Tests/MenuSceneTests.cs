@@ -1,5 +1,5 @@
-// Tests of the Menu scene (host/MenuScene.cs, host/MenuPopups.cs): one a job (M2-M7, M14, M17, M18, M22-M24), then
-// the rules they rest on.
+// Tests of the Menu scene (host/MenuScene.cs, host/MenuPopups.cs): one a job (M2-M4, M7, M14, M17, M18, M22-M24), then
+// the rules they rest on (M5's among them; M6 is in MenuPowerUpsTests).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -147,55 +147,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RankUpShowsTheNewRanksRewardAndPaysItOnClose()
-        {
-            OpenMenu(() => LastRun(10, 0, 600f));
-            Play.Seconds(1.5f);
-            Click("ResultClose");
-            Assert.Equal("2", Text("lb_rank"));
-            Assert.Equal("2%", Text("RankPopup(Clone)", "lb_levelBonus"));
-            Assert.Equal("150", Text("RankPopup(Clone)", "lb_coin"));
-
-            Click("RankClose");
-            Assert.Null(GameObject.Find("RankPopup(Clone)"));
-            Assert.Equal(3150, GameSave.GetInstance().TotalCoins);
-        }
-
-        [Fact]
-        public void StartTakesTheReservedItemsSetsUpTheRunAndLoadsIt()
-        {
-            OpenMenu(() =>
-            {
-                GameSave.GetInstance().SetConsumablesState(ConsumablesType.ADDLIFE, true);
-                GameSave.GetInstance().SetConsumableTempBuy(ConsumablesType.ADDLIFE, true);
-                GameSave.GetInstance().TampUsedCoins = 300;
-            });
-            Tap("btn_play");
-
-            Assert.Equal("Loading", Application.loadedLevelName);
-            Assert.Equal(2700, GameSave.GetInstance().Coins);
-            Assert.Equal(1, GameSave.GetInstance().GetConsumableQty(ConsumablesType.ADDLIFE, true));
-            GameStates run = GameStateManager.Instance.CurrentStates;
-            Assert.Equal("hs01", run.hamsterData.skin);
-            Assert.Equal(1 << (int)ConsumablesType.ADDLIFE, run.consStates);
-            Assert.Equal(15f, run.additionalTimeLife);
-            Assert.True(run.playBGM);
-            Assert.True(InGameTutorialManager.Instance != null);
-        }
-
-        [Fact]
         public void PowerUpButtonAndBackKeySwitchThePages()
         {
-            OpenMenu(() =>
-            {
-                TutorialsDone();
-                GameSave.GetInstance().SetConsumablesState(ConsumablesType.ADDLIFE, true);
-            });
+            OpenMenu(TutorialsDone);
             Click("btn_powerUp");
             Assert.Equal("UI_Btn_Back_EN", Sprite("btn_powerUp"));
             Assert.Equal("Life Lv.1", Text("lb_name"));
-            Assert.Equal(300, GameSave.GetInstance().TampUsedCoins);
-            Assert.Equal("2,700", Text("Coin_field"));
 
             Key(KeyCode.Escape);
             Assert.Equal("UI_Btn_PowerUp_EN", Sprite("btn_powerUp"));
