@@ -1,35 +1,16 @@
 // Tests of the Menu scene (host/MenuScene.cs, host/MenuPopups.cs): one a job (M2-M4, M7, M14, M17, M18, M22-M24), then
 // the rules they rest on (M5's among them; M6 is in MenuPowerUpsTests).
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using GamePopup;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.MenuPlay;
 
 namespace Game.Tests
 {
     public class MenuSceneTests
     {
-        /// <summary>A new start with an empty save, loaded as the Title scene leaves it (GameSave.Initialize), with
-        /// a setup of the save, then the Menu and one second of it.</summary>
-        private static void OpenMenu(Action setup)
-        {
-            Play.NewStart();
-            GameSave.GetInstance().Initialize(p => { });
-            if (setup != null) setup();
-            Application.LoadLevel("Menu");
-            Play.Seconds(1f);
-        }
-
-        /// <summary>Both tutorials done, as after the first runs.</summary>
-        private static void TutorialsDone()
-        {
-            GameSave.GetInstance().InGameTutorialProcess = GameSave.InGameTutState.END;
-            GameSave.GetInstance().MenuTutorialProcess = GameSave.MenuTutorialState.END;
-        }
-
         /// <summary>The last run's result as the run leaves it in the save.</summary>
         private static void LastRun(int score, int coin, float distance)
         {
@@ -41,38 +22,10 @@ namespace Game.Tests
             GameStateManager.Instance.SaveGameRecord();
         }
 
-        /// <summary>A tap as the host's click command gives it, then one second.</summary>
-        private static void Click(string name)
-        {
-            StringWriter output = new StringWriter();
-            Assert.True(Host.Program.Touch("click", name, output), output.ToString());
-            Play.Seconds(1f);
-        }
-
-        /// <summary>A tap and one frame, for a tap that leaves the scene (the next scene may go on at once).</summary>
-        private static void Tap(string name)
-        {
-            StringWriter output = new StringWriter();
-            Assert.True(Host.Program.Touch("click", name, output), output.ToString());
-            Play.Seconds(EngineLoop.FrameStep);
-        }
-
         private static void Key(KeyCode key)
         {
             Input.PressKey(key);
             Play.Seconds(1f);
-        }
-
-        private static string Text(string name)
-        {
-            return Play.Find<UILabel>(name).text;
-        }
-
-        /// <summary>The text of a label inside an object (a popup's, a button's): labels of the same name may be
-        /// elsewhere on the screen.</summary>
-        private static string Text(string parent, string path)
-        {
-            return GameObject.Find(parent).transform.Find(path).GetComponent<UILabel>().text;
         }
 
         private static string Sprite(string name)
@@ -88,7 +41,7 @@ namespace Game.Tests
         [Fact]
         public void MenuOpensWithTheSaveAndItsStaminaHearts()
         {
-            OpenMenu(() =>
+            Open(() =>
             {
                 GameSave.AddCurrency(GameCurrency.COUPON, 7);
                 GameSave.GetInstance().HighestGameScoreAllTime = 12345;
@@ -115,7 +68,7 @@ namespace Game.Tests
         [Fact]
         public void OptionsReplayTheIntroAfterAConfirm()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             Click("btn_setting");
             Click("Opening");
             Assert.Equal("Watch the opening story again?", Text("ConfirmPopup(Clone)", "lb_msg"));
@@ -129,7 +82,7 @@ namespace Game.Tests
         [Fact]
         public void ResultPopupCountsUpTheRunAndBanksItOnClose()
         {
-            OpenMenu(() => LastRun(1234, 50, 100f));
+            Open(() => LastRun(1234, 50, 100f));
             Play.Seconds(1.5f);
             Assert.Equal("1,234", Text("ResultPopup(Clone)", "lb_score"));
             Assert.Equal("50", Text("ResultPopup(Clone)", "lb_coin"));
@@ -149,7 +102,7 @@ namespace Game.Tests
         [Fact]
         public void PowerUpButtonAndBackKeySwitchThePages()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             Click("btn_powerUp");
             Assert.Equal("UI_Btn_Back_EN", Sprite("btn_powerUp"));
             Assert.Equal("Life Lv.1", Text("lb_name"));
@@ -163,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void OptionTogglesSwitchTheSettingsAndTheSound()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             Click("btn_setting");
             Click("Music");
             Assert.False(GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music));
@@ -186,7 +139,7 @@ namespace Game.Tests
         [Fact]
         public void LanguagePickedInOptionsChangesTheLabels()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             Click("btn_setting");
             Click("Languages");
             Assert.Equal("UI_Lang_On", Sprite("EN"));
@@ -203,11 +156,7 @@ namespace Game.Tests
         [Fact]
         public void DailyBonusShowsTheWeekAndClaimPaysTheOwedDays()
         {
-            OpenMenu(() =>
-            {
-                TutorialsDone();
-                PlayerPrefs.SetInt("NumOfPlayDay", 2);
-            });
+            Open(() => PlayerPrefs.SetInt("NumOfPlayDay", 2));
             Assert.Equal("UI_DailyBonus_Day", Sprite("Day1"));
             Assert.True(Play.Find<UISprite>("Day1").transform.Find("sp_got").GetComponent<UISprite>().enabled);
             Assert.Equal("UI_DailyBonus_Today", Sprite("Day2"));
@@ -225,7 +174,8 @@ namespace Game.Tests
         [Fact]
         public void FirstRunTipsLeadToTheRunThenThroughTheMenu()
         {
-            OpenMenu(null);
+            Play.NewStart();
+            Enter(null);
             Assert.NotNull(GameObject.Find("PlayTip"));
             Tap("btn_tipStart");
             Assert.Equal(GameSave.MenuTutorialState.PLAY_BTN, GameSave.GetInstance().MenuTutorialProcess);
@@ -260,7 +210,7 @@ namespace Game.Tests
         [Fact]
         public void BackKeyClosesTheTopPopupOrAsksToQuit()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             Click("btn_setting");
             Key(KeyCode.Escape);
             Assert.Equal(0, Popups.NumOfPopupInScene());
@@ -283,7 +233,7 @@ namespace Game.Tests
         [Fact]
         public void EachResultIsBankedOnceAndTheBestScoreKept()
         {
-            OpenMenu(() => LastRun(1234, 50, 10f));
+            Open(() => LastRun(1234, 50, 10f));
             Play.Seconds(1.5f);
             Click("ResultClose");
             Application.LoadLevel("Menu");
@@ -304,7 +254,7 @@ namespace Game.Tests
         [Fact]
         public void ARankPopupShowsForEachRankGainedWithThatRanksReward()
         {
-            OpenMenu(() => LastRun(10, 0, 1400f));
+            Open(() => LastRun(10, 0, 1400f));
             Play.Seconds(1.5f);
             Click("ResultClose");
             Assert.Equal("3", Text("lb_rank"));
@@ -321,9 +271,8 @@ namespace Game.Tests
         [Fact]
         public void EveryOwedBonusDayIsCountedFromItsWeekOrTheFallbackRows()
         {
-            OpenMenu(() =>
+            Open(() =>
             {
-                TutorialsDone();
                 PlayerPrefs.SetInt("NumOfPlayDay", 9);
                 GameSave.GetInstance().BonusGotCount = 5;
             });
@@ -345,7 +294,7 @@ namespace Game.Tests
         [Fact]
         public void QueuedPopupWaitsUntilNoneIsShownAndClosingTheTopMakesTheNextTop()
         {
-            OpenMenu(TutorialsDone);
+            Open(null);
             List<string> reports = new List<string>();
             PopupCallback report = (id, state, value) => reports.Add(id + " " + state);
             int first = Popups.PopImmediate(Message("first"), report);
