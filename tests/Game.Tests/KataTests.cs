@@ -1,31 +1,20 @@
 // Tests of Kata mode and its town (jobs G16-G18: the giant, buildings, people), the sidekick (G19), the
 // hamster's skill (G20), the in-game tutorial (G22) and the run's mission (G23, M13's run half), with the rules
 // of buildings, people and the mission recorder.
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
     public class KataTests
     {
-        private static void Touch(string verb, string button)
-        {
-            Assert.True(Host.Program.Touch(verb, button, TextWriter.Null), button);
-        }
-
-        private static string Track(SkeletonAnimation skeleton, int track)
-        {
-            Spine.TrackEntry entry = skeleton.state.GetCurrent(track);
-            return entry == null ? null : entry.ToString();
-        }
-
         /// <summary>A run whose kata bar is filled at once on the empty ground at the end of level 1: the giant walks in the kata town.</summary>
         private static InGameManager KataRun(string mission)
         {
             InGameManager game = Run.Start(0, save => save.CurrentMissionId = mission);
-            game.currentPlayer.cachedTransform.position = new Vector3(440f, 2f, 0f);
+            Place(game.currentPlayer, 440f);
             Play.Seconds(0.5f);
             game.AddKataEN(game.CurrentGameStates.maxKataEN);
             while (game.gameMode != GameGlobal.GameMode.Kata || game.inModeTransition) Play.Seconds(0.1f);
@@ -47,11 +36,11 @@ namespace Game.Tests
         {
             InGameManager game = Run.Start();
             Player player = game.currentPlayer;
-            player.cachedTransform.position = new Vector3(414f, 2f, 0f);
+            Place(player, 414f);
             Play.Seconds(1f);
             Assert.Equal(100f, game.currentKataEN);
             Assert.Equal(GameGlobal.PlayerState.KATA, player.CurrentState);
-            Assert.Equal("Grow", Track(player.skeletonAnimation, 0));
+            Assert.Equal("Grow", Animation(player));
             Play.Seconds(1f);
             Assert.True(player.transform.localScale.x > 2f);
             while (game.gameMode != GameGlobal.GameMode.Kata) Play.Seconds(0.1f);
@@ -257,7 +246,7 @@ namespace Game.Tests
             Assert.False(player.Dashing);
             Play.Seconds(0.3f);
             Assert.True(player.Dashing);
-            Assert.Equal("Ingame_Dash", Track(player.skeletonAnimation, 0));
+            Assert.Equal("Ingame_Dash", Animation(player));
             float life = game.currentTimeLife;
             Play.Seconds(1.5f);
             Assert.False(player.Dashing);
@@ -303,7 +292,7 @@ namespace Game.Tests
                 Play.Seconds(0.5f);
             }
             // The last one when the giant has walked in the kata town; then the tutorial is over.
-            game.currentPlayer.cachedTransform.position = new Vector3(414f, 2f, 0f);
+            Place(game.currentPlayer, 414f);
             while (Time.timeScale > 0f) Play.Seconds(0.1f);
             Assert.Equal(GameGlobal.GameMode.Kata, game.gameMode);
             Assert.Equal("Kata mode! Smash buildings and catch people before the bar runs out!", tutorial.msgLable.text);
@@ -326,7 +315,7 @@ namespace Game.Tests
                 Transform panel = game.missionRecorder.transform;
                 Play.Seconds(2.5f);
                 // RD_01: run 300 m. The panel has slid in; the count goes on up to the target, where it is done.
-                game.currentPlayer.cachedTransform.position = new Vector3(296f, 2f, 0f);
+                Place(game.currentPlayer, 296f);
                 Play.Seconds(0.2f);
                 if (tutorialDone)
                 {

@@ -4,22 +4,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
     public class PowerUpsTests
     {
-        private static void Place(Player player, float x, float y = 2f)
-        {
-            player.cachedTransform.position = new Vector3(x, y, 0f);
-        }
-
-        private static string Track(Player player, int track)
-        {
-            Spine.TrackEntry entry = player.skeletonAnimation.state.GetCurrent(track);
-            return entry == null ? null : entry.ToString();
-        }
-
         /// <summary>The spawned pickup of the level at that place (level coordinates).</summary>
         private static PowerUps Pickup(TileSpawnController spawner, float x, float y)
         {
@@ -45,7 +35,7 @@ namespace Game.Tests
             Play.Seconds(0.5f);
             Assert.True(player.MagnetActived);
             Assert.Equal(8f, player.magnetCollider.radius);
-            Assert.Equal("Magnet_effect", Track(player, 2));
+            Assert.Equal("Magnet_effect", Track(player.skeletonAnimation, 2));
             Play.Seconds(2f);
             Assert.Equal(26, game.currentCoin);
             Assert.Equal(26, game.uiController.Coin);
@@ -77,7 +67,7 @@ namespace Game.Tests
             Place(player, 236f);
             Play.Seconds(0.8f);
             Assert.True(player.Dashing);
-            Assert.Equal("Ingame_Dash", Track(player, 0));
+            Assert.Equal("Ingame_Dash", Animation(player));
             Assert.Equal(3.2f, player.standCollider.size.y);
             float life = game.currentTimeLife, x = player.transform.position.x;
             Play.Seconds(1f);
@@ -90,7 +80,7 @@ namespace Game.Tests
             // The dash (3 s) ends with its end clip, then the hamster blinks.
             Play.Seconds(1f);
             Assert.False(player.Dashing);
-            Assert.Equal("Invincible", Track(player, 1));
+            Assert.Equal("Invincible", Track(player.skeletonAnimation, 1));
             Assert.Equal(2f, player.standCollider.size.y);
             Assert.Empty(Debug.exceptions);
         }
@@ -112,7 +102,7 @@ namespace Game.Tests
             Play.Seconds(0.5f);
             Assert.False(game.uiController.go_item.activeSelf);
             Assert.True(player.ultraDashing && player.Dashing && player.MagnetActived);
-            Assert.Equal("Dash_Consumable", Track(player, 0));
+            Assert.Equal("Dash_Consumable", Animation(player));
             Assert.Equal(1 << (int)ConsumablesType.DASHSTART, GameSave.GetInstance().GetConsumableUsedData());
             float life = game.currentTimeLife, x = player.transform.position.x;
             Play.Seconds(1f);
@@ -189,7 +179,7 @@ namespace Game.Tests
                 Assert.Equal(extend, player.MagnetActived);
                 Play.Seconds(0.2f);
                 Assert.False(player.MagnetActived);
-                Assert.Null(Track(player, 2));
+                Assert.Null(Track(player.skeletonAnimation, 2));
                 Assert.Equal(0.5f, player.magnetCollider.radius);
                 Assert.Empty(Debug.exceptions);
             }

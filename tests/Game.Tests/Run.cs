@@ -1,9 +1,11 @@
 // Test helper: prepares a run the way the Menu's START does it (GamePrepareManager.PrepareNewInGame with the
-// upgrades and consumables of the save) and loads the StartLevel scene.
+// upgrades and consumables of the save) and loads the StartLevel scene; then presses the run's buttons, puts the
+// hamster at a place and reads the animations played.
 using System;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -41,6 +43,31 @@ namespace Game.Tests
             EngineLoop.EndOfFrame();
             EngineLoop.RunFrame();
             return InGameManager.Instance;
+        }
+
+        /// <summary>A press or release of an in-game button as the host delivers it.</summary>
+        public static void Touch(string verb, string button)
+        {
+            Assert.True(Host.Program.Touch(verb, button, TextWriter.Null), button);
+        }
+
+        /// <summary>The hamster put at a place of the level, on the ground unless told otherwise.</summary>
+        public static void Place(Player player, float x, float y = 2f)
+        {
+            player.cachedTransform.position = new Vector3(x, y, 0f);
+        }
+
+        /// <summary>The animation a skeleton plays on a track, or null.</summary>
+        public static string Track(SkeletonAnimation skeleton, int track)
+        {
+            Spine.TrackEntry entry = skeleton.state.GetCurrent(track);
+            return entry == null ? null : entry.ToString();
+        }
+
+        /// <summary>The hamster's animation (track 0).</summary>
+        public static string Animation(Player player)
+        {
+            return Track(player.skeletonAnimation, 0);
         }
 
         public static string Screen()

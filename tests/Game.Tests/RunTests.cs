@@ -1,29 +1,13 @@
 // Tests of the run (StartLevel scene, jobs G1-G4, G10-G13, G21): a run prepared as the menu does it, driven by
 // frames and by presses on the in-game buttons as the host delivers them.
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
     public class RunTests
     {
-        private static void Touch(string verb, string button)
-        {
-            Assert.True(Host.Program.Touch(verb, button, TextWriter.Null), button);
-        }
-
-        private static string Animation(Player player)
-        {
-            Spine.TrackEntry track = player.skeletonAnimation.state.GetCurrent(0);
-            return track == null ? null : track.ToString();
-        }
-
-        private static void Place(Player player, float x, float y)
-        {
-            player.cachedTransform.position = new Vector3(x, y, 0f);
-        }
-
         [Fact]
         public void TheHamsterRunsTheStreamedLevelJumpsSlidesAndLandsOnPlatformsOnlyFromAbove()
         {
