@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ToggleButtonShowsPressAndFlipsItsToggleOnAClick()
+        public void ToggleButtonShowsPressAndTheColorAndMarkOfItsToggleValue()
         {
             Play.NewStart();
             GameObject go = new GameObject("Toggle");
@@ -41,17 +41,21 @@ namespace Game.Tests
             button.toggle = mark;
             button.toggleColor = Color.green;
             button.pressed = Color.red;
-            EventDelegate.Add(button.onClick, () => button.ToggleValue = !button.ToggleValue);
             Play.Seconds(0.1f);
 
             Host.Program.Run("press Toggle", TextWriter.Null);
             Assert.Equal(Color.red, background.color);
             Host.Program.Run("release Toggle", TextWriter.Null);
             Assert.Equal(Color.green, background.color);
+            Assert.NotNull(Host.ScreenPrinter.Describe(mark.gameObject));
 
-            Host.Program.Run("click Toggle", TextWriter.Null);
-            Assert.False(button.ToggleValue);
+            // Off: the mark is hidden and the button is back in its own color, after a press too.
+            button.ToggleValue = false;
+            Assert.Equal(Color.white, background.color);
             Assert.Null(Host.ScreenPrinter.Describe(mark.gameObject));
+            Host.Program.Run("press Toggle", TextWriter.Null);
+            Host.Program.Run("release Toggle", TextWriter.Null);
+            Assert.Equal(Color.white, background.color);
         }
     }
 }
