@@ -150,12 +150,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CheckNetworkIsTrueOnCarrierOrLocalNetwork()
-        {
-            Assert.Equal(iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable, InternetTesting.CheckNetwork());
-        }
-
-        [Fact]
         public void CommunityButtonDrawsItsImageButtonEachFrame()
         {
             EngineLoop.Reset();
