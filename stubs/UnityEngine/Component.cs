@@ -138,10 +138,5 @@ namespace UnityEngine
         {
             Coroutines.Stop(this, null);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -62,12 +62,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!obj) return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

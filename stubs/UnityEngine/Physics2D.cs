@@ -88,11 +88,6 @@ namespace UnityEngine
             IgnoreLayerCollision(layer1, layer2, true);
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return ignored[layer1, layer2];
-        }
-
         internal static void Reset()
         {
             touching.Clear();

@@ -31,12 +31,6 @@ namespace UnityEngine
             set { mLocalScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return mLocalRotation.eulerAngles; }
-            set { mLocalRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return mParent == null ? mLocalPosition : mParent.TransformPoint(mLocalPosition); }
@@ -122,15 +116,6 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.mParent)
-            {
-                if (t == other) return true;
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
@@ -157,11 +142,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulerAngles)
         {
             mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
         }
     }
 }

@@ -19,11 +19,6 @@ public class tk2dBaseSprite : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceB
         set { collection = value; }
     }
 
-    public int spriteId
-    {
-        get { return _spriteId; }
-    }
-
     public Color color
     {
         get { return _color; }
