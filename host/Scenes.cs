@@ -6,8 +6,6 @@ namespace Host
 {
     public static class Scenes
     {
-        public static readonly string[] Names = { "Logo", "Title", "Opening", "Menu", "Loading", "StartLevel" };
-
         /// <summary>A new start: the engine is reset, the scenes registered and scene 0 loaded.</summary>
         public static void Start()
         {
@@ -21,7 +19,6 @@ namespace Host
 
         public static void Register()
         {
-            for (int i = 0; i < Names.Length; i++) EngineLoop.RegisterScene(i, Names[i], null);
             EngineLoop.RegisterScene(0, "Logo", LogoScene.Build);
             EngineLoop.RegisterScene(1, "Title", TitleScene.Build);
             EngineLoop.RegisterScene(2, "Opening", OpeningScene.Build);
