@@ -85,8 +85,8 @@ namespace GoogleFu{
 
 
 	/// <summary>
-	/// Consumables the power-up page sells, one row per ConsumablesType name in the enum's order but
-	/// RESURRECT (the run's revive costs a coupon).
+	/// Consumables the power-up page sells, one row per ConsumablesType name, in the enum's order;
+	/// RESURRECT has none (the run's revive costs a coupon).
 	/// </summary>
 	public class ConsumablesStats : GoogleFuComponentBase
 	{
