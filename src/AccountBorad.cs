@@ -70,13 +70,13 @@ public class AccountBorad : UIBoard
 	void HandleOnCouponValueChange (int value)
 	{
 		int setValue = value;
+		if(couponNumber == null)
+		{
+			Debug.Log("Brute Force Solution at AcountBoard!!");
+			couponNumber = GameObject.Find("Coupon_field").GetComponent<PulsateNumber>();
+		}
 		if(setValue !=  couponNumber.CurrentNum)
 		{
-			if(couponNumber == null)
-			{
-				Debug.Log("Brute Force Solution at AcountBoard!!");
-				couponNumber = GameObject.Find("Coupon_field").GetComponent<PulsateNumber>();
-			}
 			couponNumber.Add(setValue - couponNumber.TargetNum);
 		}
 	}

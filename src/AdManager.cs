@@ -337,11 +337,14 @@ public class AdManager : MonoBehaviour
 	private void didDismissInterstitialEvent(string location)
 	{
 		// Closes the popup opened in didShowInterstitialEvent; the id is reset either way so a
-		// later show does not close a stale popup.
+		// later show does not close a stale popup. The shown ad is used up, so the next request
+		// caches a new one.
 		if (loadingPopupId > 0) {
 			GamePrepareManager.Instance.PopupController.CloseByID(loadingPopupId);
 		}
 		loadingPopupId = -1;
+		interstitialShowed = false;
+		interstitialReady = false;
 	}
 	
 	private void didCloseInterstitialEvent(string location)

@@ -127,6 +127,8 @@ public class AudioManager : MonoBehaviour
     public UnityEngine.AudioClip[] musicList;
     private int currentTrackID;
     private AudioSource musicSource;
+    private float musicVolume = 1f;
+    private IEnumerator musicChange;
 
     public AudioClip[] sfxList;
 
@@ -141,13 +143,13 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored while music is already playing; use ChangeBGM to switch tracks. trackId must index
-    /// musicList.
+    /// Ignored while music is already playing from a live source; use ChangeBGM to switch tracks.
+    /// trackId must index musicList.
     /// </summary>
     public static void PlayMuisc(int trackId)
     {
 
-        if (!audioManager.playingMusic && audioManager.musicList != null
+        if ((!audioManager.playingMusic || audioManager.musicSource == null) && audioManager.musicList != null
             && audioManager.musicList.Length > 0)
         {
             audioManager.currentTrackID = trackId;
@@ -181,8 +183,9 @@ public class AudioManager : MonoBehaviour
 
     public void AddMusicSource()
     {
-        // Stops any running fade so it cannot change the clip or volume of the new source.
-        StopAllCoroutines();
+        // Stops any running fade so it cannot change the clip or volume of the new source; the
+        // effects' slot timers keep running.
+        if (musicChange != null) StopCoroutine(musicChange);
         if (musicSource == null)
         {
             GameObject _x = new GameObject();
@@ -217,7 +220,8 @@ public class AudioManager : MonoBehaviour
             else
             {
                 audioManager.playingMusic = true;
-                audioManager.StartCoroutine(audioManager.ChangeMusicSource(trackId, fadeTime));
+                audioManager.musicChange = audioManager.ChangeMusicSource(trackId, fadeTime);
+                audioManager.StartCoroutine(audioManager.musicChange);
             }
         }
     }
@@ -231,7 +235,7 @@ public class AudioManager : MonoBehaviour
         while (t < 1)
         {
             t += Time.deltaTime * rate;
-            audioManager.musicSource.volume = Mathf.Lerp(1, 0, t);
+            audioManager.musicSource.volume = Mathf.Lerp(musicVolume, 0, t);
             yield return null;
 
         }
@@ -244,7 +248,7 @@ public class AudioManager : MonoBehaviour
         while (t < 1)
         {
             t += Time.deltaTime * rate;
-            audioManager.musicSource.volume = Mathf.Lerp(0, 1, t);
+            audioManager.musicSource.volume = Mathf.Lerp(0, musicVolume, t);
             yield return null;
 
         }
@@ -333,6 +337,7 @@ public class AudioManager : MonoBehaviour
     {
         if (audioManager && audioManager.musicSource)
         {
+            audioManager.musicVolume = val;
             audioManager.musicSource.volume = val;
         }
     }

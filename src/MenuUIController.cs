@@ -217,7 +217,7 @@ public class MenuUIController : MonoBehaviour
 	
 	/// <summary>
 	/// Starts a run once the temporary consumable purchase succeeds. The startingInGame flag blocks
-	/// repeat presses while that purchase is pending.
+	/// repeat presses while that purchase is pending, and is cleared when it reports back.
 	/// </summary>
 	private void StartInGame()
     {
@@ -225,11 +225,10 @@ public class MenuUIController : MonoBehaviour
             return;
 
         startingInGame = true;
-        // The flag is cleared only on a successful purchase. If the callback reports failure,
-        // startingInGame stays true and every later START press is ignored until the scene
-        // reloads.
+        // The flag is cleared whatever the purchase reports, so a failed one leaves START usable.
         GameSave.GetInstance().PurchaseTempConsumables((purchased) =>
         {
+            startingInGame = false;
             if (purchased)
             {
                 // Coroutines are stopped before leaving, so a pending bonus popup or fan-page
@@ -243,7 +242,6 @@ public class MenuUIController : MonoBehaviour
                 GamePrepareManager.Instance.PrepareNewInGame(this.upgradesList, this.consumablesList);
                 AdManager.Instance.ShouldShowBanner = false;
                 AdManager.Instance.ShouldShowInterstitial = false;
-                startingInGame = false;
                 Application.LoadLevel("Loading");
             }
         });
@@ -869,9 +867,9 @@ public class MenuUIController : MonoBehaviour
             }
             else
             {
-                // The type is captured before the async calls, because currentSelectIdx can change
-                // while they are pending. The refreshed entry is still written to whatever index
-                // is selected when the callback runs.
+                // The index and type are captured before the async calls, because currentSelectIdx
+                // can change while they are pending.
+                int targetIdx = currentSelectIdx;
                 UpgradesType targetType = this.upgradesList[currentSelectIdx].type;
                 // Coins are spent first, and the upgrade is bought only after spending succeeds.
                 GamePrepareManager.Instance.UsingCoinWithLoading(this.upgradesList[currentSelectIdx].upgradeCost, (success) =>
@@ -879,14 +877,14 @@ public class MenuUIController : MonoBehaviour
                     // Do upgrades
                     if (success)
                     {
-                        GamePrepareManager.Instance.PowerupsManager.PurchaseUpgrades(this.upgradesList[currentSelectIdx].type, (upgradeSuccess) =>
+                        GamePrepareManager.Instance.PowerupsManager.PurchaseUpgrades(targetType, (upgradeSuccess) =>
                         {
                             if (upgradeSuccess)
                             {
                                 FlurryManager.LogPowerupUpgraded(System.Enum.GetName(typeof(UpgradesType), targetType), GameSave.GetInstance().GetUpgradesLevel(targetType, true));
-                                this.upgradesList[currentSelectIdx] = GamePrepareManager.Instance.PowerupsManager.GetUpgrades(targetType);
-                                board_upgrade.UpdateUpgradesButtons(this.upgradesList[currentSelectIdx], currentSelectIdx);
-                                board_leader.ShowUpgradesContent(this.upgradesList[currentSelectIdx], GamePrepareManager.Instance.PowerupsManager.IsUpgradesDefined(targetType, this.upgradesList[currentSelectIdx].level + 1));
+                                this.upgradesList[targetIdx] = GamePrepareManager.Instance.PowerupsManager.GetUpgrades(targetType);
+                                board_upgrade.UpdateUpgradesButtons(this.upgradesList[targetIdx], targetIdx);
+                                board_leader.ShowUpgradesContent(this.upgradesList[targetIdx], GamePrepareManager.Instance.PowerupsManager.IsUpgradesDefined(targetType, this.upgradesList[targetIdx].level + 1));
                             }
                         });
                     }

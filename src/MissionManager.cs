@@ -197,6 +197,9 @@ public class MissionManager : MonoBehaviour {
                     NextMission();
                     GameSave.GetInstance().SaveMisstionData(callback);
                 }
+                else {
+                    callback(false);
+                }
             });
         }
     }

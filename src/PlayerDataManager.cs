@@ -43,16 +43,16 @@ public class PlayerDataManager : MonoBehaviour {
         // The current rank must have a row, or this dereferences null.
         int maxExp = GetRankStatsRow(currentRank)._EXP;
         int levelUp = 0;
-        if(currentExp + expVal > maxExp) {
+        if(currentExp + expVal > maxExp && IsPlayerRankDefined(currentRank + 1)) {
             int totalExp = currentExp + expVal - maxExp;
             while(IsPlayerRankDefined(currentRank + 1)) {
                 levelUp++;
                 currentRank += 1;
                 maxExp = GetRankStatsRow(currentRank)._EXP;
-                if(totalExp < maxExp) {
+                if(totalExp <= maxExp) {
                     break;
                 }
-                else {
+                else if(IsPlayerRankDefined(currentRank + 1)) {
                     totalExp -= maxExp;
                 }
             }

@@ -134,6 +134,11 @@ namespace UnityEngine
             Coroutines.Stop(this, methodName);
         }
 
+        public void StopCoroutine(IEnumerator routine)
+        {
+            Coroutines.StopRoutine(this, routine);
+        }
+
         public void StopAllCoroutines()
         {
             Coroutines.Stop(this, null);

@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly string methodName;
+        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal float resumeTime;
@@ -33,6 +34,7 @@ namespace UnityEngine
         {
             this.owner = owner;
             this.methodName = methodName;
+            this.routine = routine;
             stack.Push(routine);
         }
     }
@@ -65,6 +67,14 @@ namespace UnityEngine
             foreach (Coroutine co in running.ToArray())
             {
                 if (co.owner == (object)owner && (methodName == null || co.methodName == methodName)) Finish(co);
+            }
+        }
+
+        public static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (Coroutine co in running.ToArray())
+            {
+                if (co.owner == (object)owner && co.routine == routine) Finish(co);
             }
         }
 

@@ -134,6 +134,13 @@ namespace Game.Tests
 
             Click("Music");
             Assert.True(Play.Find<AudioSource>("MusicSource").isPlaying);
+
+            // Music started while an effect plays leaves the effect's slot to be freed after its clip.
+            Click("SFX");
+            Click("Music");
+            AudioObject effect = AudioManager.PlayInGameSFX(0);
+            Click("Music");
+            Assert.False(effect.inUse);
         }
 
         [Fact]
@@ -266,6 +273,26 @@ namespace Game.Tests
             Click("RankClose");
             Assert.Null(GameObject.Find("RankPopup(Clone)"));
             Assert.Equal(3350, GameSave.GetInstance().TotalCoins);
+        }
+
+        [Fact]
+        public void ExpThatFillsARankExactlyStaysInItAndTheTopRankKeepsItsSurplus()
+        {
+            Open(() => LastRun(10, 0, 1250f));
+            Play.Seconds(1.5f);
+            Click("ResultClose");
+            Assert.Equal(2, GameSave.GetInstance().PlayerRank);
+            Assert.Equal(750, GameSave.GetInstance().PlayerExp);
+
+            Open(() =>
+            {
+                GameSave.GetInstance().SetPlayerRankData(99, 24900, null);
+                LastRun(10, 0, 200f);
+            });
+            Play.Seconds(1.5f);
+            Click("ResultClose");
+            Assert.Equal(99, GameSave.GetInstance().PlayerRank);
+            Assert.Equal(25100, GameSave.GetInstance().PlayerExp);
         }
 
         [Fact]
