@@ -48,7 +48,8 @@ public class BackGroundController : MonoBehaviour
 		{
 			createEffect = true;
 			bgEffectRoot = backgrounds[ bcData.effectRootIdx ].transform;
-			// Started by name so StopCoroutine by name can stop it.
+			// Started by name so StopCoroutine by name can stop it; a running one is stopped first.
+			StopCoroutine("IEnumeratorCreateEffect");
 			StartCoroutine("IEnumeratorCreateEffect" , bcData.effectInterval );
 		}
 		else if( createEffect )

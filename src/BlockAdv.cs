@@ -33,6 +33,8 @@ public class BlockAdv : SpriteTile
 	
 	private void OnDisable()
 	{
+		topTrigger.onTriggerTileCollider -= HandleOnTriggerTop;
+		leftTrigger.onTriggerTile -= HandleoOnTriggerLeft;
 	}
 	
 	public override void SetTile (TileData pData, Vector3 levelPos)

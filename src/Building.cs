@@ -52,6 +52,7 @@ public class Building : TriggerObstacle
 		releasing = false;
 		
 		trigger.checkCollision = true;
+		collTransfer.checkCollision = true;
 		
 		currentHP = hpValue;
 		currentPpl = pplValue;

@@ -19,6 +19,10 @@ public static class Line
         return Vector3.Lerp(a, b, u);
     }
 
+    /// <summary>
+    /// The rate of change of Interp at t: the segment's vector times the number of segments, since
+    /// each segment takes an equal share of t.
+    /// </summary>
     public static Vector3 Velocity(Vector3[] pts, float t)
     {
         int numSections = pts.Length - 1;
@@ -28,7 +32,7 @@ public static class Line
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt+1];
         
-        return Vector3.Lerp(a, b, u);
+        return (b - a) * (float)numSections;
     }
 
     public static void GizmoDraw(Vector3[] pts, float t = 0f)

@@ -26,7 +26,7 @@ public class Obstacle : SpriteTile
 		collTransfer.OnAnyColliderEnter += HandleOnAnyColliderEnter;
 	}
 	
-	virtual public void OnDiable()
+	virtual public void OnDisable()
 	{
 		collTransfer.OnAnyColliderEnter -= HandleOnAnyColliderEnter;
 	}

@@ -162,6 +162,8 @@ public class TileSpawnController : MonoBehaviour
         sumDistance = 0;
         targetDis = 0;
         currentPUIdx = 0;
+        currentLavelPos = Vector3.left * tileRoot.position.x;
+        stopAddTile = false;
         DespawnAllTile();
     }
 
@@ -191,7 +193,7 @@ public class TileSpawnController : MonoBehaviour
 
             if (tempTile != null)
             {
-                if (tempTile.GetType() == typeof(SpriteTile))
+                if (tempTile.GetType() == typeof(SpriteTile) || tempTile.GetType().IsSubclassOf(typeof(SpriteTile)))
                 {
                     ((SpriteTile)tempTile).SetSpriteData(currentSpColData);
                 }
@@ -210,9 +212,11 @@ public class TileSpawnController : MonoBehaviour
             return;
 
         // At the end of a level this blocks further spawning until SetNextLevelData clears
-        // stopAddTile, though the current call goes on to read tile 0.
+        // stopAddTile; a handler that sets the next level at once lets the call go on to its tile 0.
         if (currentIdx >= currentLevelData.tiles.Length)
             MoveToNextLevel();
+        if (stopAddTile)
+            return;
 
         tempTileData = currentLevelData.tiles[currentIdx];
         // Tiles are read in x order; the first beyond the target distance ends the recursion.
@@ -331,9 +335,9 @@ public class TileSpawnController : MonoBehaviour
         currentIdx = 0;
         currentPUIdx = 0;
         // Later tiles are offset by the finished level's width, e.g. widths 200 and 150 put level
-        // three at x 350.
+        // three at x 350, from the origin Init set.
         sumDistance += currentLevelData.levelWidth;
-        currentLavelPos = Vector3.right * sumDistance;
+        currentLavelPos = Vector3.left * tileRoot.position.x + Vector3.right * sumDistance;
 
         stopAddTile = true;
 
@@ -364,6 +368,10 @@ public class TileSpawnController : MonoBehaviour
         {
             int tempRandomIdx = Random.Range(0, currentLevelData.powerupsSettings.Length);
             currentPowerupsData = currentLevelData.powerupsSettings[tempRandomIdx];
+        }
+        else
+        {
+            currentPowerupsData = null;
         }
 
         stopAddTile = false;

@@ -10,7 +10,8 @@ public class TriggerObstacle : Obstacle
 		data = pData;
 		cachedTransform.localPosition = levelPos + Vector3.right * data.x + Vector3.up *data.y;
 		
-		// This adds the handler again on every placement, on top of the one added in OnEnable.
+		// Removed first, so a placement keeps the single handler that OnEnable added.
+		trigger.OnAnyColliderEnter -= HandleOnEnterTrigger;
 		trigger.OnAnyColliderEnter += HandleOnEnterTrigger;
 		
 		SetTriggerDistance(data.info.floatVal);
@@ -24,9 +25,9 @@ public class TriggerObstacle : Obstacle
 		trigger.OnAnyColliderEnter += HandleOnEnterTrigger;
 	}
 	
-	override public void OnDiable()
+	override public void OnDisable()
 	{
-		base.OnDiable();
+		base.OnDisable();
 		trigger.OnAnyColliderEnter -= HandleOnEnterTrigger;
 	}
 	

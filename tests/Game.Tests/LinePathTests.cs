@@ -18,6 +18,8 @@ namespace Game.Tests
             Near(Corner[0], LinePath.Interp(Corner, 0.2f, EasingType.Linear, false, false));
             Near(Corner[1], LinePath.Interp(Corner, 0.5f, EasingType.Linear, false, false));
             Near(new Vector3(2, 0.8f, 0), LinePath.Interp(Corner, 0.6f, EasingType.Linear, false, false));
+            // Its rate of change there: the segment (0, 2) walked in a quarter of t.
+            Near(new Vector3(0, 8, 0), LinePath.Velocity(Corner, 0.6f, EasingType.Linear, false, false));
             Near(Corner[2], LinePath.Interp(Corner, 0.8f, EasingType.Linear, false, false));
             // Eased in and out (quadratic): 0.6 becomes 0.68.
             Near(new Vector3(2, 1.44f, 0), LinePath.Interp(Corner, 0.6f, EasingType.OUT_QUAD, true, true));
