@@ -87,7 +87,7 @@ public class HamsterSkill : MonoBehaviour
 	
 	private bool ExertSkill()
 	{
-		if(  pauseSkill && usingSkill )
+		if(  pauseSkill || usingSkill )
 		{
 			return false;
 		}

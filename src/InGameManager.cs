@@ -887,6 +887,10 @@ public class InGameManager : MonoBehaviour
                 // exTimeLife becomes 0.
                 currentTimeLife -= (value - exTimeLife);
                 exTimeLife = 0;
+                if (currentTimeLife < 0)
+                {
+                    currentTimeLife = 0;
+                }
             }
             else
             {
@@ -904,7 +908,7 @@ public class InGameManager : MonoBehaviour
         }
         uiController.UpdateHPTimerBar(currentTimeLife / gameStates.maxTimeLife, exTimeLife / gameStates.maxTimeLife);
 
-        // TimeOver is raised only when the life is exactly zero, which the clamp below guarantees
+        // TimeOver is raised only when the life is exactly zero, which the clamps above guarantee
         // once the extra life is used up.
         if (currentTimeLife == 0)
         {

@@ -75,13 +75,14 @@ public class InGamePowerupsController : MonoBehaviour {
         float t = 0;
         float rate = 1f / time;
         // Drops per tick are the total divided by the tick count. With time 2, 20 drops and
-        // interval 0.2, that is 10 ticks of 2 drops. With time 5 there are 25 ticks, and 20/25
-        // truncates to 0.
-        int intervalQty = (int)(raindropVal / (time / interval));
+        // interval 0.2, that is 10 ticks of 2 drops. With time 5 there are 25 ticks of 0.8: the
+        // fractions add up, so a drop falls on most ticks and 20 in all.
+        float intervalQty = raindropVal / (time / interval);
+        float dropsDue = 0f;
         Vector3 raindropPos = Vector3.zero;
         while(t < 1.0f) {
             t += interval * rate;
-            for(int i = 0; i < intervalQty; ++i) {
+            for(dropsDue += intervalQty; dropsDue >= 1f; --dropsDue) {
                 // A random point inside the collider box, relative to its center. It is converted
                 // from box-local space at the spawn call.
                 raindropPos.x = UnityEngine.Random.Range(0, raindropBox.size.x) - raindropBox.size.x / 2 + raindropBox.center.x;

@@ -75,6 +75,15 @@ public class PulsateNumber : MonoBehaviour {
         StartCoroutine(PendingToAddCoins());
     }
 
+    /// <summary>
+    /// A count stopped by deactivation goes on when the label is active again.
+    /// </summary>
+    private void OnEnable()
+    {
+        if (!finished)
+            StartCoroutine(PendingToAddCoins());
+    }
+
     private IEnumerator PendingToAddCoins()
     {
         // At least 0.1 s, which keeps rate finite; the default of 0.5 s gives rate 2.

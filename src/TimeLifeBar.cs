@@ -76,7 +76,7 @@ public class TimeLifeBar : MonoBehaviour {
 
 			if(barEffect)
 			{
-				valEffectSp.fillAmount = (int)(timeVal * barMaxWidth);
+				valEffectSp.width = (int)(timeVal * barMaxWidth);
 			}
 
 			cursorPos.x = valSp.width;
