@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GoogleFu{	
 	/// <summary>
@@ -27,8 +28,8 @@ namespace GoogleFu{
 			_NAME = __NAME;
 			_TYPE = __TYPE;
 			float __outVALUE;
-			// Culture-dependent float parse, as in the other tables.
-			if(float.TryParse(__VALUE, out __outVALUE)){
+			// Read with the invariant culture, as in the other tables.
+			if(float.TryParse(__VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outVALUE)){
 				_VALUE = __outVALUE;
 			} else {
 				Debug.LogError("Failed To Convert VALUE string: " + __VALUE + " to float");

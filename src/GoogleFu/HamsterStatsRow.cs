@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GoogleFu{	
 	/// <summary>
@@ -72,45 +73,44 @@ namespace GoogleFu{
 				Debug.LogError("Failed To Convert LEVEL string: " + __LEVEL + " to int");
 			};
 			float __outTIMELIFE;
-			// float.TryParse uses the current culture, so "1.5" may fail or misread on a device
-			// whose decimal separator is a comma.
-			if(float.TryParse(__TIMELIFE, out __outTIMELIFE)){
+			// Read with the invariant culture, so "1.5" is read the same on every device.
+			if(float.TryParse(__TIMELIFE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outTIMELIFE)){
 				_TIMELIFE = __outTIMELIFE;
 			} else {
 				Debug.LogError("Failed To Convert TIMELIFE string: " + __TIMELIFE + " to float");
 			};
 			float __outTIMECONSUMSP;
-			if(float.TryParse(__TIMECONSUMSP, out __outTIMECONSUMSP)){
+			if(float.TryParse(__TIMECONSUMSP, NumberStyles.Float, CultureInfo.InvariantCulture, out __outTIMECONSUMSP)){
 				_TIMECONSUMSP = __outTIMECONSUMSP;
 			} else {
 				Debug.LogError("Failed To Convert TIMECONSUMSP string: " + __TIMECONSUMSP + " to float");
 			};
 			float __outTIMEBARSIZE;
-			if(float.TryParse(__TIMEBARSIZE, out __outTIMEBARSIZE)){
+			if(float.TryParse(__TIMEBARSIZE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outTIMEBARSIZE)){
 				_TIMEBARSIZE = __outTIMEBARSIZE;
 			} else {
 				Debug.LogError("Failed To Convert TIMEBARSIZE string: " + __TIMEBARSIZE + " to float");
 			};
 			float __outKATAEN;
-			if(float.TryParse(__KATAEN, out __outKATAEN)){
+			if(float.TryParse(__KATAEN, NumberStyles.Float, CultureInfo.InvariantCulture, out __outKATAEN)){
 				_KATAEN = __outKATAEN;
 			} else {
 				Debug.LogError("Failed To Convert KATAEN string: " + __KATAEN + " to float");
 			};
 			float __outKATABARSIZE;
-			if(float.TryParse(__KATABARSIZE, out __outKATABARSIZE)){
+			if(float.TryParse(__KATABARSIZE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outKATABARSIZE)){
 				_KATABARSIZE = __outKATABARSIZE;
 			} else {
 				Debug.LogError("Failed To Convert KATABARSIZE string: " + __KATABARSIZE + " to float");
 			};
 			float __outKATACONSUMSP;
-			if(float.TryParse(__KATACONSUMSP, out __outKATACONSUMSP)){
+			if(float.TryParse(__KATACONSUMSP, NumberStyles.Float, CultureInfo.InvariantCulture, out __outKATACONSUMSP)){
 				_KATACONSUMSP = __outKATACONSUMSP;
 			} else {
 				Debug.LogError("Failed To Convert KATACONSUMSP string: " + __KATACONSUMSP + " to float");
 			};
 			float __outSPEED;
-			if(float.TryParse(__SPEED, out __outSPEED)){
+			if(float.TryParse(__SPEED, NumberStyles.Float, CultureInfo.InvariantCulture, out __outSPEED)){
 				_SPEED = __outSPEED;
 			} else {
 				Debug.LogError("Failed To Convert SPEED string: " + __SPEED + " to float");
@@ -122,19 +122,19 @@ namespace GoogleFu{
 				Debug.LogError("Failed To Convert JUMP string: " + __JUMP + " to int");
 			};
 			float __outDASHSPEED;
-			if(float.TryParse(__DASHSPEED, out __outDASHSPEED)){
+			if(float.TryParse(__DASHSPEED, NumberStyles.Float, CultureInfo.InvariantCulture, out __outDASHSPEED)){
 				_DASHSPEED = __outDASHSPEED;
 			} else {
 				Debug.LogError("Failed To Convert DASHSPEED string: " + __DASHSPEED + " to float");
 			};
 			float __outDASHTIME;
-			if(float.TryParse(__DASHTIME, out __outDASHTIME)){
+			if(float.TryParse(__DASHTIME, NumberStyles.Float, CultureInfo.InvariantCulture, out __outDASHTIME)){
 				_DASHTIME = __outDASHTIME;
 			} else {
 				Debug.LogError("Failed To Convert DASHTIME string: " + __DASHTIME + " to float");
 			};
 			float __outMAGNETSIZE;
-			if(float.TryParse(__MAGNETSIZE, out __outMAGNETSIZE)){
+			if(float.TryParse(__MAGNETSIZE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outMAGNETSIZE)){
 				_MAGNETSIZE = __outMAGNETSIZE;
 			} else {
 				Debug.LogError("Failed To Convert MAGNETSIZE string: " + __MAGNETSIZE + " to float");

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GoogleFu{	
 	/// <summary>
@@ -48,9 +49,9 @@ namespace GoogleFu{
 				Debug.LogError("Failed To Convert COINQTY string: " + __COINQTY + " to int");
 			};
 			float __outPRICE;
-			// Parsed with the current culture, so a price like "0.99" depends on the device's
-			// decimal separator.
-			if(float.TryParse(__PRICE, out __outPRICE)){
+			// Parsed with the invariant culture, so a price like "0.99" reads the same on every
+			// device.
+			if(float.TryParse(__PRICE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outPRICE)){
 				_PRICE = __outPRICE;
 			} else {
 				Debug.LogError("Failed To Convert PRICE string: " + __PRICE + " to float");

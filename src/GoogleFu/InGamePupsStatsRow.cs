@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GoogleFu{	
 	/// <summary>
@@ -61,8 +62,8 @@ namespace GoogleFu{
 				Debug.LogError("Failed To Convert COIN string: " + __COIN + " to int");
 			};
 			float __outVALUE;
-			// Culture-dependent parse; a comma-decimal device may misread values like "1.5".
-			if(float.TryParse(__VALUE, out __outVALUE)){
+			// Read with the invariant culture, so a comma-decimal device reads "1.5" right.
+			if(float.TryParse(__VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out __outVALUE)){
 				_VALUE = __outVALUE;
 			} else {
 				Debug.LogError("Failed To Convert VALUE string: " + __VALUE + " to float");

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GoogleFu{	
 	/// <summary>
@@ -28,14 +29,14 @@ namespace GoogleFu{
 			string __DISTEXP)
 		{
 			float __outEVENTEXP;
-			// Culture-dependent float parse, as in the other tables.
-			if(float.TryParse(__EVENTEXP, out __outEVENTEXP)){
+			// Read with the invariant culture, as in the other tables.
+			if(float.TryParse(__EVENTEXP, NumberStyles.Float, CultureInfo.InvariantCulture, out __outEVENTEXP)){
 				_EVENTEXP = __outEVENTEXP;
 			} else {
 				Debug.LogError("Failed To Convert EVENTEXP string: " + __EVENTEXP + " to float");
 			};
 			float __outEVENTCOIN;
-			if(float.TryParse(__EVENTCOIN, out __outEVENTCOIN)){
+			if(float.TryParse(__EVENTCOIN, NumberStyles.Float, CultureInfo.InvariantCulture, out __outEVENTCOIN)){
 				_EVENTCOIN = __outEVENTCOIN;
 			} else {
 				Debug.LogError("Failed To Convert EVENTCOIN string: " + __EVENTCOIN + " to float");

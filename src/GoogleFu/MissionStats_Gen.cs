@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 namespace GoogleFu {
 	/// <summary>
 	/// Reward table with one row per MRID_ identifier. Rows are filled in spreadsheet order by
@@ -591,10 +592,9 @@ namespace GoogleFu {
 			Debug.LogError("Failed To Convert EXP string: "+__EXP+" to int");
 		};
 		float float__MULTIPLIER;
-		// float.TryParse uses the current culture. A sheet value such as "1.5" may fail to parse,
-		// or parse differently, on a device whose decimal separator is a comma. A failure leaves
-		// the multiplier at 0.
-		if (float.TryParse(__MULTIPLIER, out float__MULTIPLIER)) {
+		// Read with the invariant culture, as the sheet writes it, on any device. A failure
+		// leaves the multiplier at 0.
+		if (float.TryParse(__MULTIPLIER, NumberStyles.Float, CultureInfo.InvariantCulture, out float__MULTIPLIER)) {
 			_MULTIPLIER = float__MULTIPLIER;
 		}else{
 			Debug.LogError("Failed To Convert MULTIPLIER string: "+__MULTIPLIER+" to float");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 namespace GoogleFu {
@@ -16,7 +17,7 @@ namespace GoogleFu {
 		    ){
 			_TYPE = __TYPE		;			
 			float VALUEResult;
-			if (float.TryParse(__VALUE, out VALUEResult)){	_VALUE = VALUEResult ;}else{ Debug.LogError("Failed To Convert VALUE string: " + __VALUE + " to float");	}
+			if (float.TryParse(__VALUE, NumberStyles.Float, CultureInfo.InvariantCulture, out VALUEResult)){	_VALUE = VALUEResult ;}else{ Debug.LogError("Failed To Convert VALUE string: " + __VALUE + " to float");	}
 
     	}
 

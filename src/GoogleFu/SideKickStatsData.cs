@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 namespace GoogleFu {
@@ -50,10 +51,10 @@ namespace GoogleFu {
 			_SKIN = __SKIN		;			
 			_SKILLTYPE = __SKILLTYPE		;			
 			_SKILLVAL = __SKILLVAL		;			
-			// float.TryParse uses the current culture, so a cell such as "1.5" can fail to parse
-			// where the decimal separator is a comma. When it fails, the cooldown stays 0.
+			// Read with the invariant culture, so "1.5" parses on any device. When it fails, the
+			// cooldown stays 0.
 			float SKILLCDResult;
-			if (float.TryParse(__SKILLCD, out SKILLCDResult)){	_SKILLCD = SKILLCDResult ;}else{ Debug.LogError("Failed To Convert SKILLCD string: " + __SKILLCD + " to float");	}
+			if (float.TryParse(__SKILLCD, NumberStyles.Float, CultureInfo.InvariantCulture, out SKILLCDResult)){	_SKILLCD = SKILLCDResult ;}else{ Debug.LogError("Failed To Convert SKILLCD string: " + __SKILLCD + " to float");	}
 			int COSTResult;
 			if (int.TryParse(__COST, out COSTResult)){	_COST = COSTResult ;}else{ Debug.LogError("Failed To Convert COST string: " + __COST + " to int");	}
 			_DESCRIPTION = __DESCRIPTION		;			

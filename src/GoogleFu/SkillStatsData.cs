@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 namespace GoogleFu {
@@ -30,11 +31,10 @@ namespace GoogleFu {
 			if (int.TryParse(__LEVEL, out LEVELResult)){	_LEVEL = LEVELResult ;}else{ Debug.LogError("Failed To Convert LEVEL string: " + __LEVEL + " to int");	}
 			_TYPE = __TYPE		;			
 			float CDResult;
-			if (float.TryParse(__CD, out CDResult)){	_CD = CDResult ;}else{ Debug.LogError("Failed To Convert CD string: " + __CD + " to float");	}
-			// VAL goes through float.TryParse, which depends on the current culture's decimal
-			// separator.
+			if (float.TryParse(__CD, NumberStyles.Float, CultureInfo.InvariantCulture, out CDResult)){	_CD = CDResult ;}else{ Debug.LogError("Failed To Convert CD string: " + __CD + " to float");	}
+			// VAL is read with the invariant culture, a dot being its decimal separator.
 			float VALResult;
-			if (float.TryParse(__VAL, out VALResult)){	_VAL = VALResult ;}else{ Debug.LogError("Failed To Convert VAL string: " + __VAL + " to float");	}
+			if (float.TryParse(__VAL, NumberStyles.Float, CultureInfo.InvariantCulture, out VALResult)){	_VAL = VALResult ;}else{ Debug.LogError("Failed To Convert VAL string: " + __VAL + " to float");	}
 			_VISUAL = __VISUAL		;			
 
     	}

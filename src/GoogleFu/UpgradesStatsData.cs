@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 namespace GoogleFu {
@@ -34,11 +35,11 @@ namespace GoogleFu {
 			_NAME = __NAME		;			
 			int LEVELResult;
 			if (int.TryParse(__LEVEL, out LEVELResult)){	_LEVEL = LEVELResult ;}else{ Debug.LogError("Failed To Convert LEVEL string: " + __LEVEL + " to int");	}
-			// VALUE1 and VALUE2 are parsed with the current culture's number format.
+			// VALUE1 and VALUE2 are parsed with the invariant culture's number format.
 			float VALUE1Result;
-			if (float.TryParse(__VALUE1, out VALUE1Result)){	_VALUE1 = VALUE1Result ;}else{ Debug.LogError("Failed To Convert VALUE1 string: " + __VALUE1 + " to float");	}
+			if (float.TryParse(__VALUE1, NumberStyles.Float, CultureInfo.InvariantCulture, out VALUE1Result)){	_VALUE1 = VALUE1Result ;}else{ Debug.LogError("Failed To Convert VALUE1 string: " + __VALUE1 + " to float");	}
 			float VALUE2Result;
-			if (float.TryParse(__VALUE2, out VALUE2Result)){	_VALUE2 = VALUE2Result ;}else{ Debug.LogError("Failed To Convert VALUE2 string: " + __VALUE2 + " to float");	}
+			if (float.TryParse(__VALUE2, NumberStyles.Float, CultureInfo.InvariantCulture, out VALUE2Result)){	_VALUE2 = VALUE2Result ;}else{ Debug.LogError("Failed To Convert VALUE2 string: " + __VALUE2 + " to float");	}
 			_DESCRIPTION = __DESCRIPTION		;			
 			// A price cell that does not parse leaves UPGRADECOST at 0, which makes that level
 			// free.

@@ -2,6 +2,7 @@
 // the rules they rest on (M5's among them; M6 is in MenuPowerUpsTests).
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using GamePopup;
 using UnityEngine;
 using Xunit;
@@ -273,6 +274,21 @@ namespace Game.Tests
             Click("RankClose");
             Assert.Null(GameObject.Find("RankPopup(Clone)"));
             Assert.Equal(3350, GameSave.GetInstance().TotalCoins);
+
+            // On a device whose decimal separator is a comma, the tables still read rank 2's "1.02" as 1.02.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Open(() => LastRun(10, 0, 600f));
+                Play.Seconds(1.5f);
+                Click("ResultClose");
+                Assert.Equal("2%", Text("RankPopup(Clone)", "lb_levelBonus"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
