@@ -48,7 +48,7 @@ public class AccountBorad : UIBoard
 		int setValue = intValue;
 		if (setValue != gemNumber.CurrentNum)
 		{
-			AudioManager.PlayInGameSFX(5);
+			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.COIN);
 			// Adds the gap to the target rather than the shown value, so a change arriving
 			// mid-animation is not counted twice.
 			gemNumber.Add(setValue - gemNumber.TargetNum);
@@ -92,7 +92,7 @@ public class AccountBorad : UIBoard
 		int i = 0;
 		while(i < time)
 		{
-			AudioManager.PlayInGameSFX(5);
+			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.COIN);
 			yield return new WaitForSeconds(interval);
 			i++;
 		}
@@ -106,12 +106,12 @@ public class AccountBorad : UIBoard
 
 	private void OnClickAddCoin()
 	{
-		AudioManager.PlayInGameSFX(0);
+		AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 		GamePrepareManager.Instance.PopupController.PopShop();
 	}
 
 	private void OnClickAddGem()
 	{
-		AudioManager.PlayInGameSFX(0);
+		AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 	}
 }

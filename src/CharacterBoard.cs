@@ -30,7 +30,7 @@ public class CharacterBoard : UIBoard
 
 	private void OnClickHamster()
 	{
-		AudioManager.PlayInGameSFX(0);
+		AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 		if(onClickHamster != null)
 		{
 			onClickHamster();
@@ -39,7 +39,7 @@ public class CharacterBoard : UIBoard
 
 	private void OnClickSideKick()
 	{
-		AudioManager.PlayInGameSFX(0);
+		AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 		if(onClickSideKick != null)
 		{
 			onClickSideKick();

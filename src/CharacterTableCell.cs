@@ -54,7 +54,7 @@ public class CharacterTableCell : UIPopupTableCell {
 
     private void HandleOnClickLevelUp()
     {
-        AudioManager.PlayInGameSFX(0);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         if (OnClickLevelUp != null)
         {
             OnClickLevelUp(index);

@@ -179,7 +179,7 @@ public class MenuButtonBorad : UIBoard
 			return;
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
         else
         {
@@ -192,7 +192,7 @@ public class MenuButtonBorad : UIBoard
 	{ 
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
         else
         {
@@ -212,9 +212,9 @@ public class MenuButtonBorad : UIBoard
         if (state)
         {
             if (powerUpMode)
-                AudioManager.PlayInGameSFX(1);
+                AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.BACK);
             else
-                AudioManager.PlayInGameSFX(0);
+                AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 
         }
         else

@@ -899,7 +899,7 @@ public class MenuUIController : MonoBehaviour
 
     void HandleOnClickUpgradesBtn(int intValue)
     {
-        AudioManager.PlayInGameSFX(0);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         currentSelectIdx = intValue;
         selectUpgrades = true;
         selectConsumables = false;
@@ -942,7 +942,7 @@ public class MenuUIController : MonoBehaviour
 
     void HandleOnClickConsumablesBtn(int intValue)
     {
-        AudioManager.PlayInGameSFX(0);
+        AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         ConsumablesType selectedType = this.consumablesBtnSeq[intValue];
         bool state = GameSave.GetInstance().GetConsumablesState(selectedType);
 

@@ -45,7 +45,7 @@ namespace GamePopup
 
 		private void HandleOnClickButton2()
 		{
-			AudioManager.PlayInGameSFX(1);
+			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.BACK);
 			Report(PopupState.EventTrigged, 2);
 		}
 	}

@@ -39,7 +39,7 @@ namespace GamePopup
 
 		private void HandleOnClickClose(GameObject go)
 		{
-			AudioManager.PlayInGameSFX(0);
+			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 			controller.CloseByID(id);
 		}
 

@@ -46,7 +46,7 @@ namespace GamePopup
 
 		private void HandleOnClickButton1()
 		{
-			AudioManager.PlayInGameSFX(0);
+			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 			Report(PopupState.EventTrigged, 1);
 		}
 	}

@@ -46,7 +46,7 @@ namespace GamePopup
 		private void HandleOnPressOption(GameObject go, bool state)
 		{
 			if (state == true)
-				AudioManager.PlayInGameSFX(0);
+				AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 			else{
 				// Matching is by GameObject, so the reported value is the button's position in
 				// btn_Languages, which must line up with the "LANGUAGE" localization index.

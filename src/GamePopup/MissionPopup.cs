@@ -106,7 +106,7 @@ namespace GamePopup
 			// still running.
 			if(canRenew == false) return;
             
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 
 			// The loading popup id is kept so the same one is closed whether or not the request
 			// succeeds.
@@ -126,7 +126,7 @@ namespace GamePopup
 
 		protected virtual void OnClickComplete()
 		{
-            AudioManager.PlayInGameSFX(8);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.GOT_REWARD);
 
             int id = controller.PopLoading();
 

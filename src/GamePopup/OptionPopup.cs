@@ -116,7 +116,7 @@ namespace GamePopup
         private void HandleOnPressOption(GameObject go, bool state)
 		{
 			if (state == true)
-				AudioManager.PlayInGameSFX(0);
+				AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 			else{
 
 				for (int a= 0; a < btn_Options.Length; a++)

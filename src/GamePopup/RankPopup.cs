@@ -47,7 +47,7 @@ namespace GamePopup
 		private void HandleOnPressShare(GameObject go, bool state)
 		{
 			if (state == true)
-				AudioManager.PlayInGameSFX(0);
+				AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
             else
             {
                 if(callback != null)

@@ -139,7 +139,7 @@ namespace GamePopup
 
 		private void HandleSelectPackage(int intValue)
 		{
-            AudioManager.PlayInGameSFX(6);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.PURCHASE);
 		}
 	}
 }
