@@ -43,41 +43,38 @@ public class AccountBorad : UIBoard
 		staminaSlot.Setup ();
 	}
 
-	private void HandleOnMobaCoinsValueChange (int intValue)
+	private void HandleOnMobaCoinsValueChange (int value)
 	{
-		int setValue = intValue;
-		if (setValue != gemNumber.CurrentNum)
+		if (value != gemNumber.CurrentNum)
 		{
 			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.COIN);
 			// Adds the gap to the target rather than the shown value, so a change arriving
 			// mid-animation is not counted twice.
-			gemNumber.Add(setValue - gemNumber.TargetNum);
+			gemNumber.Add(value - gemNumber.TargetNum);
 		}
 	}
 
-	private void HandleOnCoinsValueChange (int intValue)
+	private void HandleOnCoinsValueChange (int value)
 	{
-		int setValue = intValue;
-		if (setValue != coinNumber.CurrentNum)
+		if (value != coinNumber.CurrentNum)
 		{
 			PlayAddCoinSFX();
 			// The delta is taken from TargetNum, so a coin change during a running pulse lands on
 			// the final total, not the displayed one.
-			coinNumber.Add(setValue - coinNumber.TargetNum);
+			coinNumber.Add(value - coinNumber.TargetNum);
 		}
 	}
 
 	void HandleOnCouponValueChange (int value)
 	{
-		int setValue = value;
 		if(couponNumber == null)
 		{
 			Debug.Log("Brute Force Solution at AcountBoard!!");
 			couponNumber = GameObject.Find("Coupon_field").GetComponent<PulsateNumber>();
 		}
-		if(setValue !=  couponNumber.CurrentNum)
+		if(value !=  couponNumber.CurrentNum)
 		{
-			couponNumber.Add(setValue - couponNumber.TargetNum);
+			couponNumber.Add(value - couponNumber.TargetNum);
 		}
 	}
 
@@ -87,10 +84,10 @@ public class AccountBorad : UIBoard
 		StartCoroutine(IEnumeratorPlayAddCoinSFX(10, 0.03f));
 	}
 
-	private IEnumerator IEnumeratorPlayAddCoinSFX(int time, float interval)
+	private IEnumerator IEnumeratorPlayAddCoinSFX(int times, float interval)
 	{
 		int i = 0;
-		while(i < time)
+		while(i < times)
 		{
 			AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.COIN);
 			yield return new WaitForSeconds(interval);
