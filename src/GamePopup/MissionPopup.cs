@@ -110,7 +110,7 @@ namespace GamePopup
 
 			// The loading popup id is kept so the same one is closed whether or not the request
 			// succeeds.
-			int id = controller.PopLoading();
+			int loadingId = controller.PopLoading();
 
 			GamePrepareManager.Instance.MissionManager.RenewMission((bool success)=>{
 				if(success)
@@ -120,7 +120,7 @@ namespace GamePopup
 					RenewMission();
 				}
 					
-				controller.CloseByID(id);
+				controller.CloseByID(loadingId);
 			});
 		}
 
@@ -128,7 +128,7 @@ namespace GamePopup
 		{
             AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.GOT_REWARD);
 
-            int id = controller.PopLoading();
+            int loadingId = controller.PopLoading();
 
 			GamePrepareManager.Instance.MissionManager.CompleteCurrentMission((bool success)=>{
 				if(success)
@@ -140,7 +140,7 @@ namespace GamePopup
 					RenewMission();
 				}
 				
-				controller.CloseByID(id);
+				controller.CloseByID(loadingId);
 			});
 		}
 
