@@ -59,16 +59,16 @@ namespace GamePopup
 			}
 		}
 
-		private void SetFontSizeForDifferentLanaguages()
+		private void SetFontSizeForDifferentLanguages()
         {
             // Japanese text uses labelSize_smaller for the listed labels; every other language
             // resets them to labelSize_original.
             if (Localization.language == "JA")
             {
-                OnSceneDebug.Log("optionPopup.SetFontSizeForDifferentLanaguages() [JP] with JPLabelToScale.Length=" + JPLabelToScale.Length);
+                OnSceneDebug.Log("optionPopup.SetFontSizeForDifferentLanguages() [JP] with JPLabelToScale.Length=" + JPLabelToScale.Length);
                 foreach (UILabel label in JPLabelToScale)
                 {
-                    OnSceneDebug.Log("optionPopup.SetFontSizeForDifferentLanaguages() [Set JP]");
+                    OnSceneDebug.Log("optionPopup.SetFontSizeForDifferentLanguages() [Set JP]");
                     label.fontSize = labelSize_smaller;
                 }
             }
@@ -90,7 +90,7 @@ namespace GamePopup
 				item.GetComponent<UIEventListener>().onPress += HandleOnPressOption;
 			}
 
-            SetFontSizeForDifferentLanaguages();
+            SetFontSizeForDifferentLanguages();
 
             // Subscribed only while enabled so a hidden popup does not react to language switches.
             MenuUIController.OnLanguageChange += OnLanguageChange;
@@ -136,16 +136,16 @@ namespace GamePopup
 				case OptionBtnIndex.Music:
 					// Sprite slot 0 shows the toggled state returned by the save, so the button
 					// always mirrors the stored setting.
-					SetButtonState(0 , GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Music));
-					callback(id, PopupState.EventTrigged, 0);
+					SetButtonState((int)OptionBtnIndex.Music, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Music));
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.Music);
 					break;
 				case OptionBtnIndex.SFX:
-					SetButtonState(1 , GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.SFX));
-					callback(id, PopupState.EventTrigged, 1);
+					SetButtonState((int)OptionBtnIndex.SFX, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.SFX));
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.SFX);
 					break;
 				case OptionBtnIndex.ControlSwitch:
-					SetButtonState( 2, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.ControlSwitch));
-					callback(id, PopupState.EventTrigged, 2);
+					SetButtonState((int)OptionBtnIndex.ControlSwitch, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.ControlSwitch));
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.ControlSwitch);
 					break;
 				case OptionBtnIndex.Opening:
                     {
@@ -168,14 +168,14 @@ namespace GamePopup
 						break;
 					}
 				case OptionBtnIndex.Notification:
-					SetButtonState( 8, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Notification));
-					callback(id, PopupState.EventTrigged, 8);
+					SetButtonState((int)OptionBtnIndex.Notification, GameSave.GetInstance().SwitchGameSettingState(GameGlobal.SettingOption.Notification));
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.Notification);
 					break;
 				case OptionBtnIndex.Crdits:
-					callback(id, PopupState.EventTrigged, 4);
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.Crdits);
 					break;
 				case OptionBtnIndex.Languages:
-					callback(id, PopupState.EventTrigged, 7);
+					callback(id, PopupState.EventTrigged, (int)OptionBtnIndex.Languages);
 					break;
 				
 				default:
@@ -196,10 +196,10 @@ namespace GamePopup
 		/// </summary>
 		public void SetButtonStates()
 		{
-			SetButtonState(0, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music));
-			SetButtonState(1, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.SFX));
-			SetButtonState(2, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.ControlSwitch));
-			SetButtonState(8, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Notification));
+			SetButtonState((int)OptionBtnIndex.Music, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music));
+			SetButtonState((int)OptionBtnIndex.SFX, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.SFX));
+			SetButtonState((int)OptionBtnIndex.ControlSwitch, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.ControlSwitch));
+			SetButtonState((int)OptionBtnIndex.Notification, GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Notification));
 		}
 		private void SetButtonState(int idx, bool state)
 		{
@@ -208,8 +208,8 @@ namespace GamePopup
 
         private void OnLanguageChange()
         {
-            OnSceneDebug.Log("optionPopup.OnLanaguageChange() with Localtization.language=" + Localization.language);
-            SetFontSizeForDifferentLanaguages();
+            OnSceneDebug.Log("optionPopup.OnLanguageChange() with Localization.language=" + Localization.language);
+            SetFontSizeForDifferentLanguages();
         }
         
         
