@@ -18,7 +18,7 @@ public class UIGate : MonoBehaviour {
     public void CloseAndReopen(float time, float delay, GameDelegate.BoolDelegate callback)
     {
         StopAllCoroutines();
-        resetCateUnit();
+        ResetGateUnits();
 
         Close(time, () => {
 
@@ -35,7 +35,7 @@ public class UIGate : MonoBehaviour {
     /// <summary>
     /// Marks the gate open and empties every unit so that Close always animates again from scratch.
     /// </summary>
-    private void resetCateUnit() {
+    private void ResetGateUnits() {
         isOpen = true;
         for (int i = 0; i < gateUnits.Length; i++)
         {

@@ -27,17 +27,15 @@ public class UIScorePanel : MonoBehaviour {
     void OnEnable () {
         cachedGameObject = gameObject;
 
-        addFriendListener.onPress   += HeandleOnPressAddFriend;
+        addFriendListener.onPress   += HandleOnPressAddFriend;
     }
     
     void OnDisable () {
-        addFriendListener.onPress -= HeandleOnPressAddFriend;
+        addFriendListener.onPress -= HandleOnPressAddFriend;
     }
 
     public void SetupScore(List<object> scoreData)
     {
-
-        Transform parent = grid.transform;
 
         // Asks the grid to lay out its children again on its next update.
         grid.repositionNow = true;
@@ -52,7 +50,7 @@ public class UIScorePanel : MonoBehaviour {
         return item;
     }
 
-    void HeandleOnPressAddFriend (GameObject go, bool state) {
+    void HandleOnPressAddFriend (GameObject go, bool state) {
         
         // Fires on release (state false), not on press.
         if(!state) {

@@ -57,7 +57,6 @@ public class UpgradeBoard : UIBoard {
         // Maps consumable type to button index so quantity events reach the right button. Add
         // throws if one type appears twice.
         consumablesTypeDict.Clear();
-        int consumableStates = GameSave.GetInstance().GetConsumablesStates();
 
         for (int i =0; i < btn_consumables.Length; i++) {
             if(i < consumablesList.Length) {
