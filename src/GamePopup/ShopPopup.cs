@@ -103,18 +103,18 @@ namespace GamePopup
 					Destroy(cell.gameObject);
 			
 			//顯示官方訊息
-			bool sdm = false;
+			bool hasSpecialDeal = false;
 			// The special-deal message shows if any package is highlighted.
 			foreach (var item in packageDataList)
 			{
 				if (item._HIGHLIGHT)
 				{
-					sdm = true;
+					hasSpecialDeal = true;
 				}
 			}
-			go_sdmsg.SetActive(sdm);
+			go_sdmsg.SetActive(hasSpecialDeal);
 			
-			Transform myTransform = uiGrid.transform;
+			Transform gridTransform = uiGrid.transform;
 
 			// Old cells are destroyed above and replaced, so repeated opens do not accumulate
 			// rows.
@@ -122,22 +122,22 @@ namespace GamePopup
 
 			for (int i = 0; i < packageDataList.Length; i ++)
 			{
-				PackageTableCell _go = Instantiate(cellPefabs) as PackageTableCell;
+				PackageTableCell cell = Instantiate(cellPefabs) as PackageTableCell;
 				
-				_go.cachedTransform.parent = myTransform;
-				_go.cachedTransform.localScale = Vector3.one;
+				cell.cachedTransform.parent = gridTransform;
+				cell.cachedTransform.localScale = Vector3.one;
 				
-				_go.SetupCell(i, packageDataList[i]);
+				cell.SetupCell(i, packageDataList[i]);
 				
-				_go.OnClickSelect = HandleSelectPackage;
-				cellList[i] = _go;
+				cell.OnClickSelect = HandleSelectPackage;
+				cellList[i] = cell;
 			}
 
 			// Asks the grid to lay out the new children on its next update.
 			uiGrid.repositionNow = true;
 		}
 
-		private void HandleSelectPackage(int intValue)
+		private void HandleSelectPackage(int idx)
 		{
             AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.PURCHASE);
 		}

@@ -91,7 +91,7 @@ public class SideKickPopup : BasicPopup {
     {
         base.SetPopupData(pId, pPopupData, pController, pCallback);
         
-        Transform tTran = uiGrid.transform;
+        Transform gridTransform = uiGrid.transform;
 
         onSelectSideKick = pPopupData[POPUP_KEY.DELEGATE_1] as GameDelegate.IntDelegate;
         onLevelUpSideKick = pPopupData[POPUP_KEY.DELEGATE_2] as GameDelegate.IntDelegate;
@@ -104,7 +104,7 @@ public class SideKickPopup : BasicPopup {
         for (int i = 0; i < tSideKickdataSet.Length; i++)
         {
             SideKickTableCell tSlot = Instantiate(cellPefabs) as SideKickTableCell;
-            tSlot.cachedTransform.parent = tTran;
+            tSlot.cachedTransform.parent = gridTransform;
             tSlot.cachedTransform.localScale = Vector3.one;
 
             tSlot.SetupCell(i, tSideKickdataSet[i]);
@@ -169,11 +169,11 @@ public class SideKickPopup : BasicPopup {
         }
     }
 
-    private void HandleLevelUpSideKick(int intValue)
+    private void HandleLevelUpSideKick(int idx)
     {
         if (onLevelUpSideKick != null)
         {
-            onLevelUpSideKick(intValue);
+            onLevelUpSideKick(idx);
         }
     }
 
@@ -183,17 +183,17 @@ public class SideKickPopup : BasicPopup {
         cellList[idx].Selectable = selectable;
     }
 
-    private void HandleSelectSideKick(int intValue)
+    private void HandleSelectSideKick(int idx)
     {
         // Clicking the already selected cell does not notify the owner.
-        if (intValue == selectedSideKickIndex)
+        if (idx == selectedSideKickIndex)
         {
             return;
         }
 
         if (onSelectSideKick != null)
         {
-            onSelectSideKick(intValue);
+            onSelectSideKick(idx);
         }
     }
 }
