@@ -71,14 +71,14 @@ public class MenuUIController : MonoBehaviour
         // 事件註冊
         GameSave.GetInstance().OnAllTimeHighesScoreChange += HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton += HandleOnClickButtonInButtonBorad;
-        board_leader.OnClickButton += HandleOnClickButtonInLeaderBorad;
+        board_leader.OnClickButton += HandleOnClickButtonInLeaderBoard;
     }
 
     void OnDisable()
     {
         GameSave.GetInstance().OnAllTimeHighesScoreChange -= HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton -= HandleOnClickButtonInButtonBorad;
-        board_leader.OnClickButton -= HandleOnClickButtonInLeaderBorad;
+        board_leader.OnClickButton -= HandleOnClickButtonInLeaderBoard;
     }
 
     void Awake()
@@ -169,9 +169,9 @@ public class MenuUIController : MonoBehaviour
 
     #region Events Handlers
 
-    private void HandleOnClickButtonInButtonBorad(int intValue)
+    private void HandleOnClickButtonInButtonBorad(int buttonId)
     {
-        switch ((MenuButtonBorad.ButtonID)intValue)
+        switch ((MenuButtonBorad.ButtonID)buttonId)
         {
             case MenuButtonBorad.ButtonID.START:
                 StartInGame();
@@ -383,9 +383,9 @@ public class MenuUIController : MonoBehaviour
     }
 
 
-    private void HandleOnClickButtonInLeaderBorad(int intValue)
+    private void HandleOnClickButtonInLeaderBoard(int buttonId)
     {
-        switch ((LeaderBoard.ButtonID)intValue)
+        switch ((LeaderBoard.ButtonID)buttonId)
         {
             case LeaderBoard.ButtonID.DAILYBONUS:
                 {
@@ -677,7 +677,7 @@ public class MenuUIController : MonoBehaviour
         UpdateExp(rank, GameSave.GetInstance().PlayerExp, GamePrepareManager.Instance.PlayerDataManager.GetRankStatsRow(rank)._EXP);
     }
 
-    public void UpdateAccountBoardd()
+    public void UpdateAccountBoard()
     {
 
     }
@@ -743,9 +743,9 @@ public class MenuUIController : MonoBehaviour
         board_leader.LocalScore = GameSave.GetInstance().HighestGameScoreAllTime.ToString("N0");
     }
 
-    void HandleOnAllTimeHighesScoreChange (int intValue)
+    void HandleOnAllTimeHighesScoreChange (int score)
     {
-        board_leader.LocalScore = intValue.ToString("N0");
+        board_leader.LocalScore = score.ToString("N0");
     }
 
     public void SetupLeaderBoardScore()
@@ -897,10 +897,10 @@ public class MenuUIController : MonoBehaviour
         }
     }
 
-    void HandleOnClickUpgradesBtn(int intValue)
+    void HandleOnClickUpgradesBtn(int idx)
     {
         AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
-        currentSelectIdx = intValue;
+        currentSelectIdx = idx;
         selectUpgrades = true;
         selectConsumables = false;
 
@@ -940,10 +940,10 @@ public class MenuUIController : MonoBehaviour
         }
     }
 
-    void HandleOnClickConsumablesBtn(int intValue)
+    void HandleOnClickConsumablesBtn(int idx)
     {
         AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
-        ConsumablesType selectedType = this.consumablesBtnSeq[intValue];
+        ConsumablesType selectedType = this.consumablesBtnSeq[idx];
         bool state = GameSave.GetInstance().GetConsumablesState(selectedType);
 
         UnityEngine.Debug.Log("HandleOnClickConsumablesBtn ConsumablesType:" + Enum.GetName(typeof(ConsumablesType), selectedType) + " state:" + state);
@@ -955,42 +955,42 @@ public class MenuUIController : MonoBehaviour
                 UnityEngine.Debug.Log("HandleOnClickConsumablesBtn TempBuy");
                 // Turning off a temporary buy gives its cost back to the reserved total. Turning
                 // off an owned item changes no coins.
-                GameSave.GetInstance().TampUsedCoins -= this.consumablesList[intValue].cost;
+                GameSave.GetInstance().TampUsedCoins -= this.consumablesList[idx].cost;
                 GameSave.GetInstance().SetConsumableTempBuy(selectedType, false);
                 state = false;
-                UpdateConsumable(intValue, state);
+                UpdateConsumable(idx, state);
             }
             else
             {
                 UnityEngine.Debug.Log("HandleOnClickConsumablesBtn Not TempBuy");
                 state = false;
-                UpdateConsumable(intValue, state);
+                UpdateConsumable(idx, state);
             }
         }
         else
         {
-            int ty = GameSave.GetInstance().GetConsumableQty(selectedType, true);
-            if (ty > 0)
+            int qty = GameSave.GetInstance().GetConsumableQty(selectedType, true);
+            if (qty > 0)
             {
-                UnityEngine.Debug.Log("HandleOnClickConsumablesBtn ty > 0");
+                UnityEngine.Debug.Log("HandleOnClickConsumablesBtn qty > 0");
                 state = true;
-                UpdateConsumable(intValue, state);
+                UpdateConsumable(idx, state);
             }
             else
             {
-                UnityEngine.Debug.Log("HandleOnClickConsumablesBtn ty < 0");
+                UnityEngine.Debug.Log("HandleOnClickConsumablesBtn qty < 0");
                 // This compares against TotalCoins, while TempPurchaseConsumables compares against
                 // Coins.
-                if (GameSave.GetInstance().TotalCoins < this.consumablesList[intValue].cost)
+                if (GameSave.GetInstance().TotalCoins < this.consumablesList[idx].cost)
                 {
-                    GamePrepareManager.Instance.PopupController.PopNotEnoughCurrency(GameCurrency.COIN, this.consumablesList[intValue].cost);
+                    GamePrepareManager.Instance.PopupController.PopNotEnoughCurrency(GameCurrency.COIN, this.consumablesList[idx].cost);
                 }
                 else
                 {
-                    GameSave.GetInstance().SetConsumableTempBuy(this.consumablesList[intValue].type, true);
-                    GameSave.GetInstance().TampUsedCoins += this.consumablesList[intValue].cost;
+                    GameSave.GetInstance().SetConsumableTempBuy(this.consumablesList[idx].type, true);
+                    GameSave.GetInstance().TampUsedCoins += this.consumablesList[idx].cost;
                     state = true;
-                    UpdateConsumable(intValue, state);
+                    UpdateConsumable(idx, state);
                 }
             }
         }
@@ -1000,17 +1000,17 @@ public class MenuUIController : MonoBehaviour
     /// Writes the toggle to both the button and the save, and makes the consumable the current
     /// selection for the info panel.
     /// </summary>
-    void UpdateConsumable(int intValue, bool state)
+    void UpdateConsumable(int idx, bool state)
     {
-        UnityEngine.Debug.Log("UpdateConsumable :" + Enum.GetName(typeof(ConsumablesType), this.consumablesBtnSeq[intValue]) + " state:" + state);
-        board_upgrade.UpdateConsumablesButtonState(intValue, state);
-        GameSave.GetInstance().SetConsumablesState(this.consumablesBtnSeq[intValue], state);
-        currentSelectIdx = intValue;
+        UnityEngine.Debug.Log("UpdateConsumable :" + Enum.GetName(typeof(ConsumablesType), this.consumablesBtnSeq[idx]) + " state:" + state);
+        board_upgrade.UpdateConsumablesButtonState(idx, state);
+        GameSave.GetInstance().SetConsumablesState(this.consumablesBtnSeq[idx], state);
+        currentSelectIdx = idx;
         selectUpgrades = false;
         selectConsumables = true;
 
-        UnityEngine.Debug.Log("ShowConsumablesContent :" + Enum.GetName(typeof(ConsumablesType), this.consumablesList[intValue].type) + " state:" + state);
-        board_leader.ShowConsumablesContent(this.consumablesList[intValue], true);
+        UnityEngine.Debug.Log("ShowConsumablesContent :" + Enum.GetName(typeof(ConsumablesType), this.consumablesList[idx].type) + " state:" + state);
+        board_leader.ShowConsumablesContent(this.consumablesList[idx], true);
     }
 
     #endregion
