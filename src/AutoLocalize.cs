@@ -51,9 +51,9 @@ public class AutoLocalize {
         {
             AndroidJavaClass cls_Locale = new AndroidJavaClass("java.util.Locale");
             AndroidJavaObject obj_Locale = cls_Locale.CallStatic<AndroidJavaObject>("getDefault");
-            string country = obj_Locale.Call<string>("getLanguage");
+            string language = obj_Locale.Call<string>("getLanguage");
 
-            return country;
+            return language;
         }
         catch (Exception)
         {

@@ -11,12 +11,12 @@ public class LoadingController : MonoBehaviour {
     {
         // Tips are numbered from 1 to numOfTips. Numbers 14, 20 and 21 are replaced by 3, so those
         // tips never appear.
-        int num = UnityEngine.Random.Range(0, numOfTips) + 1;
-        if (num == 14 || num == 20 || num == 21)
+        int tipNo = UnityEngine.Random.Range(0, numOfTips) + 1;
+        if (tipNo == 14 || tipNo == 20 || tipNo == 21)
         {
-            num = 3;
+            tipNo = 3;
         }
-        return num;
+        return tipNo;
     }
 
     // Use this for initialization

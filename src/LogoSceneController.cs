@@ -16,12 +16,12 @@ public class LogoSceneController : MonoBehaviour {
     /// </summary>
     private IEnumerator WaitToNextScene(float fadeTime, float stayTime) {
         float t = 0f;
-        float rF = 1f/fadeTime;
+        float rate = 1f/fadeTime;
 
-        foreach(UITexture tt in logos) {
+        foreach(UITexture logo in logos) {
             while(t < 1.0f) {
-                t += Time.deltaTime * rF;
-                tt.alpha = Mathf.Lerp(0f, 1f, t);
+                t += Time.deltaTime * rate;
+                logo.alpha = Mathf.Lerp(0f, 1f, t);
                 yield return null;
             }
 
@@ -29,8 +29,8 @@ public class LogoSceneController : MonoBehaviour {
 
             t = 0f;
             while(t < 1.0f) {
-                t += Time.deltaTime * rF;
-                tt.alpha = 1f - Mathf.Lerp(0f, 1f, t);
+                t += Time.deltaTime * rate;
+                logo.alpha = 1f - Mathf.Lerp(0f, 1f, t);
                 yield return null;
             }
 
