@@ -34,7 +34,7 @@ public class ExpBar : MonoBehaviour {
 		// Text is capped at 99%, so a full bar never reads 100%. A maxExp of zero gives a division
 		// by zero here.
 		float percent = Mathf.Min(99f, (float)current / maxExp * 100f);
-		lb_exp.text = string.Empty + percent.ToString("0") + "%";
+		lb_exp.text = percent.ToString("0") + "%";
 		// The fill starts at barOffset: offset 0.1, max 1, half the experience gives 0.1 + 0.9 *
 		// 0.5 = 0.55.
 		sp_exp.fillAmount = barOffset + (barMax - barOffset) * ((float)current / maxExp);

@@ -28,15 +28,9 @@ namespace GamePopup
 			// otherwise the previous text stays.
 			if ((lb_title != null) && (pPopupData.ContainsKey(POPUP_KEY.TITLE)))
 				lb_title.text = (string)pPopupData[POPUP_KEY.TITLE];
-			else
-			{
-			}
 			
 			if ((lb_msg != null) && (pPopupData.ContainsKey(POPUP_KEY.MSG)))
 				lb_msg.text = (string)pPopupData[POPUP_KEY.MSG];
-			else
-			{
-			}
 		}
 	}
 }

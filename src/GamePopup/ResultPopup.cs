@@ -50,7 +50,7 @@ namespace GamePopup
         protected override void OnDisable()
         {
             base.OnDisable();
-            btn_share.GetComponent<UIEventListener>().onPress -= HandleOnPressShare;
+            btn_share.onPress -= HandleOnPressShare;
         }
 		
 		private void HandleOnPressShare(GameObject go, bool state)

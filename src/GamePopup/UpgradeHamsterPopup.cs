@@ -80,7 +80,7 @@ public class UpgradeHamsterPopup : PurchasePopup {
             }
             else
             {
-                lb_price.text = string.Empty + priceData._GEM.ToString("N0");
+                lb_price.text = priceData._GEM.ToString("N0");
                 sp_currency.spriteName = "UI_Gem";
             }
         }
