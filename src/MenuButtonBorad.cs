@@ -122,15 +122,15 @@ public class MenuButtonBorad : UIBoard
 		// buttonSPName needs at least 6 entries, since indices 4 and 5 are read.
 		if(powerUpMode)
 		{
-			btn_play.icon.spriteName = Localization.Get(buttonSPName[0]);
-			btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[4]);
-			btn_mission.icon.spriteName = Localization.Get(buttonSPName[1]);
+			btn_play.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.START]);
+			btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.BACK]);
+			btn_mission.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.MISSION]);
 		}
 		else
 		{
-			btn_play.icon.spriteName = Localization.Get(buttonSPName[0]);
-			btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[5]);
-			btn_mission.icon.spriteName = Localization.Get(buttonSPName[1]);
+			btn_play.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.START]);
+			btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.POWERUP]);
+			btn_mission.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.MISSION]);
 		}
 		// Forced to 0 because the int cast truncates, so the last shrink frame may leave a small
 		// height.
@@ -161,15 +161,15 @@ public class MenuButtonBorad : UIBoard
     {
         if (powerUpMode)
         {
-            btn_play.icon.spriteName = Localization.Get(buttonSPName[0]);
-            btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[4]);
-            btn_mission.icon.spriteName = Localization.Get(buttonSPName[1]);
+            btn_play.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.START]);
+            btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.BACK]);
+            btn_mission.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.MISSION]);
         }
         else
         {
-            btn_play.icon.spriteName = Localization.Get(buttonSPName[0]);
-            btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[5]);
-            btn_mission.icon.spriteName = Localization.Get(buttonSPName[1]);
+            btn_play.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.START]);
+            btn_powerUp.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.POWERUP]);
+            btn_mission.icon.spriteName = Localization.Get(buttonSPName[(int)ButtonID.MISSION]);
         }
     }
 

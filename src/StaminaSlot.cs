@@ -32,14 +32,14 @@ public class StaminaSlot : MonoBehaviour {
 		GameTimeManager.RemoveStaminaTimerDelegate(HandleOnStaminaTimerChange);
 	}
 
-	private void HandleOnStaminaValueChange(int intValue)
+	private void HandleOnStaminaValueChange(int stamina)
 	{
 		SetupHearts();
 	}
 
-	private void HandleOnStaminaTimerChange(string stringValue)
+	private void HandleOnStaminaTimerChange(string timerText)
 	{
-		lb_ex.text = stringValue;
+		lb_ex.text = timerText;
 
 		// With stamina over the cap the surplus count replaces the refill timer text.
 		if (currentHeart > GameTimeManager.MAX_HEART) {
