@@ -106,11 +106,11 @@ namespace GamePopup
 			// still running.
 			if(canRenew == false) return;
             
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
 
 			// The loading popup id is kept so the same one is closed whether or not the request
 			// succeeds.
-			int id = controller.PopLoading();
+			int loadingId = controller.PopLoading();
 
 			GamePrepareManager.Instance.MissionManager.RenewMission((bool success)=>{
 				if(success)
@@ -120,15 +120,15 @@ namespace GamePopup
 					RenewMission();
 				}
 					
-				controller.CloseByID(id);
+				controller.CloseByID(loadingId);
 			});
 		}
 
 		protected virtual void OnClickComplete()
 		{
-            AudioManager.PlayInGameSFX(8);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.GOT_REWARD);
 
-            int id = controller.PopLoading();
+            int loadingId = controller.PopLoading();
 
 			GamePrepareManager.Instance.MissionManager.CompleteCurrentMission((bool success)=>{
 				if(success)
@@ -140,7 +140,7 @@ namespace GamePopup
 					RenewMission();
 				}
 				
-				controller.CloseByID(id);
+				controller.CloseByID(loadingId);
 			});
 		}
 

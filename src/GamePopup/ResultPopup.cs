@@ -50,13 +50,13 @@ namespace GamePopup
         protected override void OnDisable()
         {
             base.OnDisable();
-            btn_share.GetComponent<UIEventListener>().onPress -= HandleOnPressShare;
+            btn_share.onPress -= HandleOnPressShare;
         }
 		
 		private void HandleOnPressShare(GameObject go, bool state)
 		{
 			if (state == true)
-				AudioManager.PlayInGameSFX(0);
+				AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
             else
             {
                 if (callback != null)
