@@ -368,7 +368,7 @@ public class GamePrepareManager : MonoBehaviour {
 			PopupController.PopImmediate(popupPackage, delegate(int id, PopupState state, int returnVal){
 				if (state == PopupState.Popping)
 				{
-					AudioManager.PlayInGameSFX(7);
+					AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.LEVELUP);
 				}
 				if (state == PopupState.Disappear)
 				{

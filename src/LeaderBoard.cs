@@ -155,7 +155,7 @@ public class LeaderBoard : UIBoard
 	{
         if (state)
         {
-            AudioManager.PlayInGameSFX(6);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.PURCHASE);
         }
 		else
 		{
@@ -168,7 +168,7 @@ public class LeaderBoard : UIBoard
     {
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
         else
         {
@@ -181,7 +181,7 @@ public class LeaderBoard : UIBoard
 	{
         if(state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
 		else
 		{
@@ -194,7 +194,7 @@ public class LeaderBoard : UIBoard
 	{
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
 		else
 		{
@@ -206,7 +206,7 @@ public class LeaderBoard : UIBoard
 	{
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
 		else
 		{
@@ -219,7 +219,7 @@ public class LeaderBoard : UIBoard
 	{
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
 		else
 		{
@@ -231,7 +231,7 @@ public class LeaderBoard : UIBoard
     {
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
         else
         {
@@ -244,7 +244,7 @@ public class LeaderBoard : UIBoard
     {
         if (state)
         {
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.NEXT);
         }
         else
         {
@@ -400,8 +400,7 @@ public class LeaderBoard : UIBoard
         // typeVal is compared against the enum cast to int.
         if (infoPanel.cachedGameObject.activeSelf && currentShowConsumable != null && (int)currentShowConsumable.type == typeVal)
         {
-            int currentconsumableNum = qtyVal;
-            lb_qty.text = string.Format(Localization.Get("CURRENT_PU"), currentconsumableNum);
+            lb_qty.text = string.Format(Localization.Get("CURRENT_PU"), qtyVal);
         }
     }
     /// <summary>
