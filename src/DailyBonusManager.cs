@@ -144,7 +144,7 @@ public class DailyBonusManager : MonoBehaviour
 		GoogleFu.DailyBonusStatsRow row = GetDailyBonusStatsRow(bonusID);
 		if (row._TYPE == "Currency") {
 			// _SUBTYPE must equal a GameCurrency name exactly, or Enum.Parse throws.
-			GameCurrency currency = (GameCurrency)(int)Enum.Parse(typeof(GameCurrency), row._SUBTYPE);
+			GameCurrency currency = (GameCurrency)Enum.Parse(typeof(GameCurrency), row._SUBTYPE);
 			if (currency == GameCurrency.COIN) {
 				GameSave.AddCurrency(GameCurrency.COIN, row._QTY, (int intVal, bool success) => {
 				});
@@ -157,7 +157,7 @@ public class DailyBonusManager : MonoBehaviour
 			}
 		}
 		else if (row._TYPE == "Item") {
-			ConsumablesType cType = (ConsumablesType)(int)Enum.Parse(typeof(ConsumablesType), row._SUBTYPE);
+			ConsumablesType cType = (ConsumablesType)Enum.Parse(typeof(ConsumablesType), row._SUBTYPE);
 			GameSave.GetInstance().AddConsumableQty(cType, row._QTY, (bool success) => {
 				if (success) {
 					GamePrepareManager.Instance.MenuUIController.UpdateConsumables(cType);

@@ -398,7 +398,7 @@ public class GamePrepareManager : MonoBehaviour {
 		data.skin = skData._SKIN;
 		data.skillCD = skData._SKILLCD;		
 		// _SKILLTYPE must exactly match an SKSkillType name; otherwise Enum.Parse throws.
-		data.skillType = (SKSkillType)(int)Enum.Parse(typeof(SKSkillType), skData._SKILLTYPE);
+		data.skillType = (SKSkillType)Enum.Parse(typeof(SKSkillType), skData._SKILLTYPE);
 		data.skillVal = skData._SKILLVAL;
 		
 		if(data.skillType == SKSkillType.POWERUP)
