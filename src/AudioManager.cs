@@ -137,16 +137,16 @@ public class AudioManager : MonoBehaviour
     private GameObject thisObj;
 
     public bool playSFX;
-    public static void PlayMuisc()
+    public static void PlayMusic()
     {
-        PlayMuisc(0);
+        PlayMusic(0);
     }
 
     /// <summary>
     /// Ignored while music is already playing from a live source; use ChangeBGM to switch tracks.
     /// trackId must index musicList.
     /// </summary>
-    public static void PlayMuisc(int trackId)
+    public static void PlayMusic(int trackId)
     {
 
         if ((!audioManager.playingMusic || audioManager.musicSource == null) && audioManager.musicList != null
@@ -158,7 +158,7 @@ public class AudioManager : MonoBehaviour
         }
     }
 
-    public static void StopMuisc()
+    public static void StopMusic()
     {
         if (audioManager.playingMusic && audioManager.musicSource != null)
         {
@@ -215,7 +215,7 @@ public class AudioManager : MonoBehaviour
         {
             if (!audioManager.playingMusic || audioManager.musicSource == null)
             {
-                PlayMuisc(trackId);
+                PlayMusic(trackId);
             }
             else
             {

@@ -210,9 +210,9 @@ public class GamePrepareManager : MonoBehaviour {
 
     private void SetupSound() {
 		if (GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music)) {
-			AudioManager.PlayMuisc();
+			AudioManager.PlayMusic();
 		} else {
-			AudioManager.StopMuisc();
+			AudioManager.StopMusic();
 		}
 		AudioManager.PlaySFX = GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.SFX);
 	}

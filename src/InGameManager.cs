@@ -283,7 +283,7 @@ public class InGameManager : MonoBehaviour
         uiController.itemStateBoard.SetItemState(gameStates.consStates);
 
         AudioManager.PlaySFX = gameStates.playSFX;
-        if (gameStates.playBGM) AudioManager.PlayMuisc(Random.Range(0, 3));
+        if (gameStates.playBGM) AudioManager.PlayMusic(Random.Range(0, 3));
 
         // if tutorial is END, start recording missions
         if(GameSave.GetInstance().MenuTutorialProcess == GameSave.MenuTutorialState.END)

@@ -260,11 +260,11 @@ public class MenuUIController : MonoBehaviour
                     {
                         if (GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music))
                         {
-                            AudioManager.PlayMuisc();
+                            AudioManager.PlayMusic();
                         }
                         else
                         {
-                            AudioManager.StopMuisc();
+                            AudioManager.StopMusic();
                         }
                         break;
                     }
