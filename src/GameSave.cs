@@ -37,7 +37,7 @@ public class GameSave {
 		return _inst;
 	}
 
-	public event GameDelegate.IntDelegate OnAllTimeHighesScoreChange;
+	public event GameDelegate.IntDelegate OnAllTimeHighestScoreChange;
 	public event GameDelegate.IntDelegate OnCoinsValueChange;
 	public event GameDelegate.IntDelegate OnCouponValueChange;
 	public event GameDelegate.IntDelegate OnStaminaValueChange;
@@ -222,7 +222,7 @@ public class GameSave {
 	/// <summary>
 	/// Coins set aside for consumables bought for the next run; PurchaseTempConsumables takes them.
 	/// </summary>
-	public int TampUsedCoins {
+	public int TempUsedCoins {
 		get { return PlayerPrefs.GetInt("TampUsedCoins", 0); }
 		set {
 			PlayerPrefs.SetInt("TampUsedCoins", value);
@@ -236,7 +236,7 @@ public class GameSave {
 	/// The coins that can still be spent: owned less reserved.
 	/// </summary>
 	public int TotalCoins {
-		get { return Coins - TampUsedCoins; }
+		get { return Coins - TempUsedCoins; }
 	}
 
 	public int Coupons {
@@ -359,8 +359,8 @@ public class GameSave {
 			bool changed = value != HighestGameScoreAllTime;
 			PlayerPrefs.SetInt("HighestGameScoreAllTime", value);
 			PlayerPrefs.Save();
-			if (changed && OnAllTimeHighesScoreChange != null) {
-				OnAllTimeHighesScoreChange(value);
+			if (changed && OnAllTimeHighestScoreChange != null) {
+				OnAllTimeHighestScoreChange(value);
 			}
 		}
 	}
@@ -547,7 +547,7 @@ public class GameSave {
 	/// Buys the reserved items: the reserved coins are taken and each reserved item is added once.
 	/// </summary>
 	public void PurchaseTempConsumables(GameDelegate.BoolDelegate callback) {
-		int reserved = TampUsedCoins;
+		int reserved = TempUsedCoins;
 		PlayerPrefs.SetInt("TampUsedCoins", 0);
 		SetCoins(Coins - reserved);
 		foreach (ConsumablesType type in Enum.GetValues(typeof(ConsumablesType))) {
@@ -622,7 +622,7 @@ public class GameSave {
 		PlayerPrefs.SetInt("MissionProcess_" + type, process);
 	}
 
-	public void SaveMisstionData(GameDelegate.BoolDelegate callback) {
+	public void SaveMissionData(GameDelegate.BoolDelegate callback) {
 		Save(callback);
 	}
 

@@ -69,14 +69,14 @@ public class MenuUIController : MonoBehaviour
     void OnEnable()
     {
         // 事件註冊
-        GameSave.GetInstance().OnAllTimeHighesScoreChange += HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange += HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton += HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton += HandleOnClickButtonInLeaderBorad;
     }
 
     void OnDisable()
     {
-        GameSave.GetInstance().OnAllTimeHighesScoreChange -= HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange -= HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton -= HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton -= HandleOnClickButtonInLeaderBorad;
     }
@@ -910,8 +910,8 @@ public class MenuUIController : MonoBehaviour
     public void TempPurchaseConsumables()
     {
         // This runs only when at least one consumable is enabled and nothing is reserved yet
-        // (TampUsedCoins == 0), so re-entering the page never double-reserves.
-        if (GameSave.GetInstance().GetConsumablesStates() != 0 && GameSave.GetInstance().TampUsedCoins == 0)
+        // (TempUsedCoins == 0), so re-entering the page never double-reserves.
+        if (GameSave.GetInstance().GetConsumablesStates() != 0 && GameSave.GetInstance().TempUsedCoins == 0)
         {
             int total = 0;
 
@@ -936,7 +936,7 @@ public class MenuUIController : MonoBehaviour
                 GameSave.GetInstance().ResetConsumablesTempBuy();
             }
             else
-                GameSave.GetInstance().TampUsedCoins = total;
+                GameSave.GetInstance().TempUsedCoins = total;
         }
     }
 
@@ -955,7 +955,7 @@ public class MenuUIController : MonoBehaviour
                 UnityEngine.Debug.Log("HandleOnClickConsumablesBtn TempBuy");
                 // Turning off a temporary buy gives its cost back to the reserved total. Turning
                 // off an owned item changes no coins.
-                GameSave.GetInstance().TampUsedCoins -= this.consumablesList[intValue].cost;
+                GameSave.GetInstance().TempUsedCoins -= this.consumablesList[intValue].cost;
                 GameSave.GetInstance().SetConsumableTempBuy(selectedType, false);
                 state = false;
                 UpdateConsumable(intValue, state);
@@ -988,7 +988,7 @@ public class MenuUIController : MonoBehaviour
                 else
                 {
                     GameSave.GetInstance().SetConsumableTempBuy(this.consumablesList[intValue].type, true);
-                    GameSave.GetInstance().TampUsedCoins += this.consumablesList[intValue].cost;
+                    GameSave.GetInstance().TempUsedCoins += this.consumablesList[intValue].cost;
                     state = true;
                     UpdateConsumable(intValue, state);
                 }

@@ -162,7 +162,7 @@ public class MissionManager : MonoBehaviour {
 
     /// <summary>
     /// The next mission always has a different type from the current one, and its reward type is
-    /// rerolled. The new id is only set here; callers persist it through SaveMisstionData.
+    /// rerolled. The new id is only set here; callers persist it through SaveMissionData.
     /// </summary>
     public void NextMission() {
         string rndID = GameSave.GetInstance().CurrentMissionId;
@@ -195,7 +195,7 @@ public class MissionManager : MonoBehaviour {
                 if(success) {
                     FlurryManager.LogMissionSkipped(Enum.GetName(typeof(MissionType), currentMission.type), currentMission.level, Enum.GetName(typeof(MissionRewardType), currentMission.reward.type));
                     NextMission();
-                    GameSave.GetInstance().SaveMisstionData(callback);
+                    GameSave.GetInstance().SaveMissionData(callback);
                 }
                 else {
                     callback(false);
@@ -232,14 +232,14 @@ public class MissionManager : MonoBehaviour {
                 // process. This also runs when AddCurrency reports failure.
                 CompleteMission(currentMission);
                 NextMission();
-                GameSave.GetInstance().SaveMisstionData(callback);
+                GameSave.GetInstance().SaveMissionData(callback);
             });
         }
         else if(currentMission.reward.type == MissionRewardType.Coupons) {
             GameSave.AddCurrency(GameCurrency.COUPON, currentMission.reward.value, delegate(int intVal, bool success) {
                 CompleteMission(currentMission);
                 NextMission();
-                GameSave.GetInstance().SaveMisstionData(callback);
+                GameSave.GetInstance().SaveMissionData(callback);
             });
         }
     }

@@ -43,7 +43,7 @@ namespace Game.Tests
             Open(null);
             Click("btn_powerUp");
             Click("Cons_ADDLIFE");
-            Assert.Equal(300, Save.TampUsedCoins);
+            Assert.Equal(300, Save.TempUsedCoins);
             Assert.Equal("2,700", Text("Coin_field"));
             Assert.Equal("Extra Life", Text("lb_name"));
             Assert.Equal("Owned: 0", Text("lb_qty"));
@@ -129,7 +129,7 @@ namespace Game.Tests
 
             Click("Cons_ADDLIFE");
             Assert.Equal("Not enough coins.", Text("ConfirmPopup(Clone)", "lb_msg"));
-            Assert.Equal(0, Save.TampUsedCoins);
+            Assert.Equal(0, Save.TempUsedCoins);
             Assert.False(Save.GetConsumablesState(ConsumablesType.ADDLIFE));
         }
 
@@ -140,14 +140,14 @@ namespace Game.Tests
             Click("btn_powerUp");
             Click("Cons_ADDLIFE");
             Click("Cons_ADDLIFE");
-            Assert.Equal(0, Save.TampUsedCoins);
+            Assert.Equal(0, Save.TempUsedCoins);
             Assert.Equal("3,000", Text("Coin_field"));
             Assert.False(Find("Cons_ADDLIFE").transform.Find("contentGroup/toggleSp").GetComponent<UISprite>().enabled);
 
             // An owned item just toggles, for nothing.
             Assert.Equal("FREE", Text("Cons_PUPSEX", "contentGroup/lb_qty"));
             Click("Cons_PUPSEX");
-            Assert.Equal(0, Save.TampUsedCoins);
+            Assert.Equal(0, Save.TempUsedCoins);
 
             Tap("btn_play");
             Assert.Equal(3000, Save.Coins);
