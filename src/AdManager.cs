@@ -23,8 +23,8 @@ public class AdManager : MonoBehaviour
 		try
 		{
 			AndroidJavaClass localeClass = new AndroidJavaClass("java.util.Locale");
-			AndroidJavaObject defaultLocal = localeClass.CallStatic<AndroidJavaObject>("getDefault", new object[] { });
-			string country = defaultLocal.Call<string>("getCountry", new object[] { });
+			AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault", new object[] { });
+			string country = defaultLocale.Call<string>("getCountry", new object[] { });
 			return country;
 		}
 		catch (System.Exception)
@@ -83,11 +83,11 @@ public class AdManager : MonoBehaviour
 
 			if (shouldShowInterstitial && interstitialShowed == false && interstitialReady == true)
 			{
-				ShowInterstitalAd();
+				ShowInterstitialAd();
 			}
 			else if (interstitialReady == false)
 			{
-				LoadInterstitalAd();
+				LoadInterstitialAd();
 			}
 		}
 	}
@@ -110,10 +110,10 @@ public class AdManager : MonoBehaviour
 	//in seconds
 	public float bannerReloadInterval = 10.0f;
 
-	private string _mopobBannerAdUnitId = "YOUR_MOPUB_BANNER_AD_UNIT_ID"; 
-	private string _mopobInterstitialAdUnitId = "YOUR_MOPUB_INTERSTITIAL_AD_UNIT_ID";
+	private string _mopubBannerAdUnitId = "YOUR_MOPUB_BANNER_AD_UNIT_ID"; 
+	private string _mopubInterstitialAdUnitId = "YOUR_MOPUB_INTERSTITIAL_AD_UNIT_ID";
 
-	private string _mopobBannerAdUnitIdCN = "YOUR_MOPUB_BANNER_AD_UNIT_ID_CN"; 
+	private string _mopubBannerAdUnitIdCN = "YOUR_MOPUB_BANNER_AD_UNIT_ID_CN"; 
 
 	private string _chartboostAppID = "YOUR_CHARTBOOST_APP_ID";
 	private string _chartboostSignature = "YOUR_CHARTBOOST_APP_SIGNATURE";
@@ -298,7 +298,7 @@ public class AdManager : MonoBehaviour
 		
 		if (shouldShowInterstitial)
 		{
-			ShowInterstitalAd();
+			ShowInterstitialAd();
 		}		
 
 	}
@@ -362,7 +362,7 @@ public class AdManager : MonoBehaviour
 		
 		if (shouldShowInterstitial)
 		{
-			ShowInterstitalAd();
+			ShowInterstitialAd();
 		}		
 	}
 	
@@ -414,12 +414,12 @@ public class AdManager : MonoBehaviour
 		{
 			if(GetCountry() == "CN")
 			{
-				MoPubAndroid.createBanner(_mopobBannerAdUnitIdCN, MoPubAdPlacement.BottomCenter);
+				MoPubAndroid.createBanner(_mopubBannerAdUnitIdCN, MoPubAdPlacement.BottomCenter);
 			}
 			else
 			{
 				OnSceneDebug.Log ("AdManager.LoadBannerAd() trying to create Banner");
-			MoPubAndroid.createBanner(_mopobBannerAdUnitId, MoPubAdPlacement.BottomCenter);
+			MoPubAndroid.createBanner(_mopubBannerAdUnitId, MoPubAdPlacement.BottomCenter);
 			}
 			
 			bannerRequested = true;
@@ -482,7 +482,7 @@ public class AdManager : MonoBehaviour
 
 
 
-	public void LoadInterstitalAd()
+	public void LoadInterstitialAd()
 	{
 		// interstitialRequested blocks duplicate cache calls until a cache or fail event clears
 		// it.
@@ -499,7 +499,7 @@ public class AdManager : MonoBehaviour
 	/// When nothing is ready this only starts caching; the cache callback shows the ad if
 	/// shouldShowInterstitial is still true.
 	/// </summary>
-	public void ShowInterstitalAd()
+	public void ShowInterstitialAd()
 	{
 		if (interstitialReady)
 		{
@@ -507,7 +507,7 @@ public class AdManager : MonoBehaviour
 		}		
 		else
 		{
-			LoadInterstitalAd();
+			LoadInterstitialAd();
 		}
 	}
 
