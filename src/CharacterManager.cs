@@ -32,7 +32,7 @@ public class CharacterManager : MonoBehaviour {
 	
 	private int selectPopupId;
 	
-	private int upgradPopupId;
+	private int upgradePopupId;
 	
 	private int targetUpgradeIdx;
 
@@ -411,44 +411,44 @@ public class CharacterManager : MonoBehaviour {
 		GamePrepareManager.Instance.PopupController.CloseByID(selectPopupId);
 	}
 
-	private void OnSelectSideKick(int intValue) {
+	private void OnSelectSideKick(int index) {
 		// A sidekick that is not owned opens the buy/upgrade popup rather than being selected.
-		if(GameSave.GetInstance().GetSidekickLevel(sidekickDataList[intValue]._SIDEKICKID) < 1) {
-			ShowSideKickUpgradePopup(intValue);
+		if(GameSave.GetInstance().GetSidekickLevel(sidekickDataList[index]._SIDEKICKID) < 1) {
+			ShowSideKickUpgradePopup(index);
 		}else {
 			object popupObj = GamePrepareManager.Instance.PopupController.GetPopupByID(selectPopupId);
 			// A direct cast throws if the queued popup is some other type. It is null only when no
 			// popup has that id.
 			GamePopup.SideKickPopup p = (GamePopup.SideKickPopup)popupObj;
 			if(p != null) {
-				p.SelectSideKick(intValue);
-				GameSave.GetInstance().SelectedSidekickIDX = intValue;
+				p.SelectSideKick(index);
+				GameSave.GetInstance().SelectedSidekickIDX = index;
 				GameSave.GetInstance().SaveSidekickData();
-				GamePrepareManager.Instance.MenuUIController.ChangeSidekick(sidekickDataList[intValue]._SKIN, true);
+				GamePrepareManager.Instance.MenuUIController.ChangeSidekick(sidekickDataList[index]._SKIN, true);
 			}
 		}
 	}
 
-	private void OnLevelUpSideKick(int intValue) {
-		ShowSideKickUpgradePopup(intValue);
+	private void OnLevelUpSideKick(int index) {
+		ShowSideKickUpgradePopup(index);
 	}
 	
-	public void ShowSideKickUpgradePopup(int intValue) {
+	public void ShowSideKickUpgradePopup(int index) {
 		// Stored for use once the asynchronous upgrade completes. A second popup opened before
 		// then overwrites it.
-		targetUpgradeIdx = intValue;
+		targetUpgradeIdx = index;
 		Hashtable info = new Hashtable();
 		info.Add(GamePopup.POPUP_KEY.TYPE, GamePopup.PopupType.UpgradeSideKick);
-		info.Add(GamePopup.POPUP_KEY.SIDEKICK_DATA, sidekickDataList[intValue]);
+		info.Add(GamePopup.POPUP_KEY.SIDEKICK_DATA, sidekickDataList[index]);
 		info.Add(GamePopup.POPUP_KEY.DELEGATE_1, new GameDelegate.StringDelegate(OnUpgradeSideKick));
 		info.Add(GamePopup.POPUP_KEY.SHOW_BANNER, true);
-		upgradPopupId = GamePrepareManager.Instance.PopupController.PopImmediate(info, (int targetId, GamePopup.PopupState state, int returnVal) => {
+		upgradePopupId = GamePrepareManager.Instance.PopupController.PopImmediate(info, (int targetId, GamePopup.PopupState state, int returnVal) => {
 			
 		});
 	}
 	
 	public void CloseUpgradePopup() {
-		GamePrepareManager.Instance.PopupController.CloseByID(upgradPopupId);
+		GamePrepareManager.Instance.PopupController.CloseByID(upgradePopupId);
 	}
 	
 	private void OnUpgradeSideKick(string sidekickId) {
@@ -470,7 +470,7 @@ public class CharacterManager : MonoBehaviour {
 				var skData = GamePrepareManager.Instance.CharacterManager.sidekickStats.GetRow(selectSK);
 				GamePrepareManager.Instance.MenuUIController.ChangeSidekick(skData._SKIN, true);
 				sidekickDataList[targetUpgradeIdx] = skData;
-				GamePrepareManager.Instance.PopupController.CloseByID(upgradPopupId);
+				GamePrepareManager.Instance.PopupController.CloseByID(upgradePopupId);
 				object popupObj = GamePrepareManager.Instance.PopupController.GetPopupByID(selectPopupId);
 				GamePopup.SideKickPopup p = (GamePopup.SideKickPopup)popupObj;
 				if(p != null) {
