@@ -104,7 +104,7 @@ public class MissionManager : MonoBehaviour {
         return missionRewardShortName + "_" + id.ToString("00");
     }
 
-    public MissionReward GetMissionReward(MissionStatsRow statsRow, bool reramdon) {
+    public MissionReward GetMissionReward(MissionStatsRow statsRow, bool rerandom) {
         MissionRewardType type = MissionRewardType.Coins;
         int val = 0;
         string missionRId = GetMissionRewardStatsID(statsRow._REWARDID);
@@ -112,8 +112,8 @@ public class MissionManager : MonoBehaviour {
         int currentRewardType = GameSave.GetInstance().CurrentRewardType;
 
         // The chosen reward type is saved. Rebuilding the same mission after a reload keeps it
-        // unless reramdon is set. A negative saved value means none is stored yet.
-        if(currentRewardType < 0 || reramdon) {
+        // unless rerandom is set. A negative saved value means none is stored yet.
+        if(currentRewardType < 0 || rerandom) {
             // The weight index is cast to MissionRewardType, so Coins must be 0 and Coupons 2.
             // Value 1 has weight 0 and is never picked.
             type = (MissionRewardType)GameTools.ChooseWithRates(new int[] { rewardRow._COINSRATE, 0, rewardRow._COUPONSRATE });
@@ -150,8 +150,8 @@ public class MissionManager : MonoBehaviour {
             GameSave.GetInstance().CurrentMissionId = rndID;
         }
 
-        MissionStatsRow test = missionStats.GetRow(rndID);
-        currentMission = new Mission(rndID, test, GetMissionReward(test, false));
+        MissionStatsRow row = missionStats.GetRow(rndID);
+        currentMission = new Mission(rndID, row, GetMissionReward(row, false));
         return currentMission;
     }
 
