@@ -29,14 +29,14 @@ public class DailyBonusManager : MonoBehaviour
 
 	public static bool IsDailyBonusDefined(int week, int id)
 	{
-		string colID = GetDailyBonusID(week, id);
-		return IsDailyBonusDefined(colID);
+		string bonusID = GetDailyBonusID(week, id);
+		return IsDailyBonusDefined(bonusID);
 	}
 
 	public static bool IsDailyBonusDefined(int id)
 	{
-		string colID = GetDailyBonusID(id);
-		return IsDailyBonusDefined(colID);
+		string bonusID = GetDailyBonusID(id);
+		return IsDailyBonusDefined(bonusID);
 	}
 
 	public static bool IsDailyBonusDefined(string id)
