@@ -74,17 +74,17 @@ public class PowerupsManager : MonoBehaviour
 
     public Upgrades GetUpgrades(UpgradesType type, int level)
     {
-        string tempID = GetUpgradesID(type, level);
-        UpgradesStatsRow tempRow = upgradesStats.GetRow(tempID);
+        string id = GetUpgradesID(type, level);
+        UpgradesStatsRow row = upgradesStats.GetRow(id);
 
-        return new Upgrades(tempID, tempRow);
+        return new Upgrades(id, row);
     }
 
     public Upgrades GetUpgrades(UpgradesType type)
     {
-        int tempLevel = GameSave.GetInstance().GetUpgradesLevel(type, true);
+        int level = GameSave.GetInstance().GetUpgradesLevel(type, true);
 
-        return GetUpgrades(type, tempLevel);
+        return GetUpgrades(type, level);
     }
 
     public void PurchaseUpgrades(UpgradesType type, GameDelegate.BoolDelegate callback)
@@ -101,17 +101,17 @@ public class PowerupsManager : MonoBehaviour
         GameSave.GetInstance().AddUpgradesLevel(type, callback);
     }
     public bool IsUpgradesDefined(UpgradesType type, int level) {
-        string tempID = GetUpgradesID(type, level);
+        string id = GetUpgradesID(type, level);
         // Row IDs are generated enum names, so a level is defined only if that ID exists as a
         // member.
-        return System.Enum.IsDefined(typeof(UpgradesStats.rowIds), tempID);
+        return System.Enum.IsDefined(typeof(UpgradesStats.rowIds), id);
     }
 
     public Consumables GetConsumables(ConsumablesType type)
     {
-        string tempID = System.Enum.GetName(typeof(ConsumablesType), type);
-        ConsumablesStatsRow tempRow = consumablesStats.GetRow(tempID);
+        string id = System.Enum.GetName(typeof(ConsumablesType), type);
+        ConsumablesStatsRow row = consumablesStats.GetRow(id);
 
-        return new Consumables(tempID, tempRow);
+        return new Consumables(id, row);
     }
 }
