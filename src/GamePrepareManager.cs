@@ -210,9 +210,9 @@ public class GamePrepareManager : MonoBehaviour {
 
     private void SetupSound() {
 		if (GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music)) {
-			AudioManager.PlayMuisc();
+			AudioManager.PlayMusic();
 		} else {
-			AudioManager.StopMuisc();
+			AudioManager.StopMusic();
 		}
 		AudioManager.PlaySFX = GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.SFX);
 	}
@@ -368,7 +368,7 @@ public class GamePrepareManager : MonoBehaviour {
 			PopupController.PopImmediate(popupPackage, delegate(int id, PopupState state, int returnVal){
 				if (state == PopupState.Popping)
 				{
-					AudioManager.PlayInGameSFX(7);
+					AudioManager.PlayInGameSFX((int)AudioManager.MenuSFXIdx.LEVELUP);
 				}
 				if (state == PopupState.Disappear)
 				{
@@ -398,7 +398,7 @@ public class GamePrepareManager : MonoBehaviour {
 		data.skin = skData._SKIN;
 		data.skillCD = skData._SKILLCD;		
 		// _SKILLTYPE must exactly match an SKSkillType name; otherwise Enum.Parse throws.
-		data.skillType = (SKSkillType)(int)Enum.Parse(typeof(SKSkillType), skData._SKILLTYPE);
+		data.skillType = (SKSkillType)Enum.Parse(typeof(SKSkillType), skData._SKILLTYPE);
 		data.skillVal = skData._SKILLVAL;
 		
 		if(data.skillType == SKSkillType.POWERUP)

@@ -69,14 +69,14 @@ public class MenuUIController : MonoBehaviour
     void OnEnable()
     {
         // 事件註冊
-        GameSave.GetInstance().OnAllTimeHighesScoreChange += HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange += HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton += HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton += HandleOnClickButtonInLeaderBoard;
     }
 
     void OnDisable()
     {
-        GameSave.GetInstance().OnAllTimeHighesScoreChange -= HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange -= HandleOnAllTimeHighesScoreChange;
         board_btn.OnClickButton -= HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton -= HandleOnClickButtonInLeaderBoard;
     }
@@ -260,11 +260,11 @@ public class MenuUIController : MonoBehaviour
                     {
                         if (GameSave.GetInstance().GetGameSettingState(GameGlobal.SettingOption.Music))
                         {
-                            AudioManager.PlayMuisc();
+                            AudioManager.PlayMusic();
                         }
                         else
                         {
-                            AudioManager.StopMuisc();
+                            AudioManager.StopMusic();
                         }
                         break;
                     }
@@ -910,8 +910,8 @@ public class MenuUIController : MonoBehaviour
     public void TempPurchaseConsumables()
     {
         // This runs only when at least one consumable is enabled and nothing is reserved yet
-        // (TampUsedCoins == 0), so re-entering the page never double-reserves.
-        if (GameSave.GetInstance().GetConsumablesStates() != 0 && GameSave.GetInstance().TampUsedCoins == 0)
+        // (TempUsedCoins == 0), so re-entering the page never double-reserves.
+        if (GameSave.GetInstance().GetConsumablesStates() != 0 && GameSave.GetInstance().TempUsedCoins == 0)
         {
             int total = 0;
 
@@ -936,7 +936,7 @@ public class MenuUIController : MonoBehaviour
                 GameSave.GetInstance().ResetConsumablesTempBuy();
             }
             else
-                GameSave.GetInstance().TampUsedCoins = total;
+                GameSave.GetInstance().TempUsedCoins = total;
         }
     }
 
@@ -955,7 +955,7 @@ public class MenuUIController : MonoBehaviour
                 UnityEngine.Debug.Log("HandleOnClickConsumablesBtn TempBuy");
                 // Turning off a temporary buy gives its cost back to the reserved total. Turning
                 // off an owned item changes no coins.
-                GameSave.GetInstance().TampUsedCoins -= this.consumablesList[idx].cost;
+                GameSave.GetInstance().TempUsedCoins -= this.consumablesList[idx].cost;
                 GameSave.GetInstance().SetConsumableTempBuy(selectedType, false);
                 state = false;
                 UpdateConsumable(idx, state);
@@ -988,7 +988,7 @@ public class MenuUIController : MonoBehaviour
                 else
                 {
                     GameSave.GetInstance().SetConsumableTempBuy(this.consumablesList[idx].type, true);
-                    GameSave.GetInstance().TampUsedCoins += this.consumablesList[idx].cost;
+                    GameSave.GetInstance().TempUsedCoins += this.consumablesList[idx].cost;
                     state = true;
                     UpdateConsumable(idx, state);
                 }
