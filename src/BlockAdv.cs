@@ -11,10 +11,10 @@ public class BlockAdv : SpriteTile
 	private void OnEnable()
 	{
 		topTrigger.onTriggerTileCollider += HandleOnTriggerTop;	
-		leftTrigger.onTriggerTile += HandleoOnTriggerLeft;
+		leftTrigger.onTriggerTile += HandleOnTriggerLeft;
 	}
 	
-	void HandleoOnTriggerLeft ()
+	void HandleOnTriggerLeft ()
 	{
 		if(triggered) return;
 		
@@ -34,7 +34,7 @@ public class BlockAdv : SpriteTile
 	private void OnDisable()
 	{
 		topTrigger.onTriggerTileCollider -= HandleOnTriggerTop;
-		leftTrigger.onTriggerTile -= HandleoOnTriggerLeft;
+		leftTrigger.onTriggerTile -= HandleOnTriggerLeft;
 	}
 	
 	public override void SetTile (TileData pData, Vector3 levelPos)
