@@ -31,7 +31,7 @@ public class Block : SpriteTile
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.gameObject.layer == 14)
+        if (coll.gameObject.layer == (int)GameGlobal.GameLayer.PlayerChecker)
         {
             // Compares the entering object's pivot with the top edge of the trigger box, which is
             // the position plus the centre plus half the height.

@@ -194,12 +194,12 @@ public class Building : TriggerObstacle
 		if(!sendCollision) return;
 		// Layer 8 reports a collision only once per placement and never after a crash. Layer 16
 		// reports on every contact.
-		if(!collided && !crashed && collValue.gameObject.layer == 8)
+		if(!collided && !crashed && collValue.gameObject.layer == (int)GameGlobal.GameLayer.Player)
 		{
 			collided = true;
 			InGameManager.Instance.CollideBuilding(this);
 		}
-		else if(collValue.gameObject.layer == 16)
+		else if(collValue.gameObject.layer == (int)GameGlobal.GameLayer.Hook)
 		{
 			InGameManager.Instance.AttackBuilding(this);
 		}
@@ -250,7 +250,7 @@ public class Building : TriggerObstacle
 		// Reuses the crowd sound while it is still playing, so it is not stacked once per released
 		// person.
 		if(crowdAudio == null || !crowdAudio.inUse) 
-			crowdAudio = AudioManager.PlayInGameSFX(23);
+			crowdAudio = AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_CROWD);
 		pplToRelease--;
 		InGameManager.Instance.peopleManager.ReleaseCharacter(this);
 	}

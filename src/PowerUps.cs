@@ -112,7 +112,7 @@ public class PowerUps : SpriteTile
 		// 15) ignores them.
 		if(antiMagnetic)
 		{
-			if(coll.gameObject.layer == 19)
+			if(coll.gameObject.layer == (int)GameGlobal.GameLayer.PlayerBody)
 			{
 				cachedCollider.enabled = false;
 				InGameManager.Instance.PickPowerUps(this);
@@ -121,12 +121,12 @@ public class PowerUps : SpriteTile
 		}
 		
 		
-		if(coll.gameObject.layer == 19)
+		if(coll.gameObject.layer == (int)GameGlobal.GameLayer.PlayerBody)
 		{
 			cachedCollider.enabled = false;
 			InGameManager.Instance.PickPowerUps(this);
 		}
-		else if(!pulled && coll.gameObject.layer == 15)
+		else if(!pulled && coll.gameObject.layer == (int)GameGlobal.GameLayer.Magnetic)
 		{
 			//activate magnetic animation
 			InGameManager.Instance.PullPowerUps(this);
@@ -137,12 +137,12 @@ public class PowerUps : SpriteTile
 	{
 		// Picks up again while the player stays in contact, catching items that were missed on
 		// entry.
-		if(coll.gameObject.layer == 19)
+		if(coll.gameObject.layer == (int)GameGlobal.GameLayer.PlayerBody)
 		{
 			cachedCollider.enabled = false;
 			InGameManager.Instance.PickPowerUps(this);
 		}
-		else if(!antiMagnetic && !pulled && !disappear && coll.gameObject.layer == 15)
+		else if(!antiMagnetic && !pulled && !disappear && coll.gameObject.layer == (int)GameGlobal.GameLayer.Magnetic)
 		{
 			InGameManager.Instance.PullPowerUps(this);
 		}

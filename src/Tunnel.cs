@@ -46,7 +46,7 @@ public class Tunnel : Tile
 	{
 		if(closed) return;
 		
-		if(coll.gameObject.layer != 19)
+		if(coll.gameObject.layer != (int)GameGlobal.GameLayer.PlayerBody)
 		{
 			return;
 		}
