@@ -55,7 +55,7 @@ public class PowerUps : SpriteTile
 	
 	public float magnetMoveTime = 1;
 	public float magnetMoveTimeDash = 0.5f;
-	private float pullVal = 10;
+	private float pullTime = 10;
 	
 	public override void SetTile (TileData pData, Vector3 levelPos)
 	{
@@ -150,17 +150,17 @@ public class PowerUps : SpriteTile
 	
 	public void PlayMagneticAnimation(Transform target, bool speedUp)
 	{
-		// Here pullVal is the flight time in seconds; a shorter time while dashing makes the item
+		// Here pullTime is the flight time in seconds; a shorter time while dashing makes the item
 		// fly faster.
 		if(speedUp)
-			pullVal = magnetMoveTimeDash;
+			pullTime = magnetMoveTimeDash;
 		else
-			pullVal = magnetMoveTime;
+			pullTime = magnetMoveTime;
 		
 		magnetTran = target;
 		pulled = true;
 		
-		StartCoroutine(MoveTile(cachedTransform.position, pullVal));
+		StartCoroutine(MoveTile(cachedTransform.position, pullTime));
 	}
 	
 	IEnumerator MoveTile(Vector3 startPos, float time)
@@ -188,7 +188,7 @@ public class PowerUps : SpriteTile
 	/// intVal decodes as path*10000 + type*100 + subtype. For example 20305 gives path 2, type 3
 	/// (DASH), subtype 5 (E) and igpID 305.
 	/// </summary>
-	void PartType(int intVal)
+	void ParseType(int intVal)
 	{
 		igpID = intVal%10000;
 		sType = (PowerUpsSubType)(intVal%100);
@@ -204,7 +204,7 @@ public class PowerUps : SpriteTile
 	
 	public virtual void SetType(int pType, float pValue, string pString)
 	{
-		PartType(pType);
+		ParseType(pType);
 		value = pValue;
 		
 		animater.enabled = true;
@@ -261,7 +261,7 @@ public class PowerUps : SpriteTile
 	
 	IEnumerator UpdatePosOnPath(PathMoveManager.PathType mType, GameDelegate.VoidDelegate callback)
 	{
-		PathMoveData temp = InGameManager.Instance.pathMoveManager.GetPathMoveData(mType, cachedTransform.localPosition, pathScale);
+		PathMoveData pathData = InGameManager.Instance.pathMoveManager.GetPathMoveData(mType, cachedTransform.localPosition, pathScale);
 		
 		float t = 0;
 		while(true)
@@ -284,10 +284,10 @@ public class PowerUps : SpriteTile
 				if(t>1) break;
 				t += Time.deltaTime*speed;
 			}
-			if(temp.isCurve)
-				cachedTransform.localPosition = Spline.Interp((Spline.Path)temp.movePath, t, temp.easingType, true, true);
+			if(pathData.isCurve)
+				cachedTransform.localPosition = Spline.Interp((Spline.Path)pathData.movePath, t, pathData.easingType, true, true);
 			else
-				cachedTransform.localPosition = LinePath.Interp(temp.movePath, t, temp.easingType, true, true);
+				cachedTransform.localPosition = LinePath.Interp(pathData.movePath, t, pathData.easingType, true, true);
 			yield return null;
 		}
 		if(callback != null)
