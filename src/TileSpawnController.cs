@@ -40,7 +40,7 @@ public class TileSpawnController : MonoBehaviour
     public PowerUps lastSpawnPowerUps = null;
 
     private SpawnPool tilePool;
-    private Dictionary<int, Tile> prefasDict;
+    private Dictionary<int, Tile> prefabsDict;
 
     private TileData tempTileData;
 
@@ -63,7 +63,7 @@ public class TileSpawnController : MonoBehaviour
 
         // This pool will be used to spawn tiles
         tilePool = PoolManager.Pools.Create(gameObject.name, gameObject);
-        prefasDict = new Dictionary<int, Tile>();
+        prefabsDict = new Dictionary<int, Tile>();
     }
 
     public void InitLevel(LevelData startLevelData)
@@ -72,12 +72,12 @@ public class TileSpawnController : MonoBehaviour
         currentSpColData = currentLevelData.tileSpColData;
         for (int i = 0; i < defaultTilePrefabList.Length; i++)
         {
-            PrepareTileInPrefasDict(defaultTilePrefabList[i], i, true);
+            PrepareTileInPrefabsDict(defaultTilePrefabList[i], i, true);
         }
 
         for (int i = 0; i < currentLevelData.extraPrefabs.Length; i++)
         {
-            PrepareTileInPrefasDict(currentLevelData.extraPrefabs[i], defaultTilePrefabList.Length + i, false);
+            PrepareTileInPrefabsDict(currentLevelData.extraPrefabs[i], defaultTilePrefabList.Length + i, false);
         }
 
         if (currentLevelData.powerupsSettings.Length > 0)
@@ -86,7 +86,7 @@ public class TileSpawnController : MonoBehaviour
             currentPowerupsData = currentLevelData.powerupsSettings[tempRandomIdx];
             // Power-ups prefab is kept under key 99, so default and extra prefabs must stay below
             // that.
-            PrepareTileInPrefasDict(defaultPowerUpsPrefab, 99, true);
+            PrepareTileInPrefabsDict(defaultPowerUpsPrefab, 99, true);
         }
     }
     #endregion
@@ -98,22 +98,22 @@ public class TileSpawnController : MonoBehaviour
     /// <param name="targetTile">The tile prefab that wants be added.</param>
     /// <param name="id">The key value in dictionary.</param>
     /// <param name="usePool">Determined the tile if use pool.</param>
-    public void PrepareTileInPrefasDict(Tile targetTile, int id, bool usePool)
+    public void PrepareTileInPrefabsDict(Tile targetTile, int id, bool usePool)
     {
         // Adding an ID already present throws, so each key is prepared once per level.
-        prefasDict.Add(id, targetTile);
+        prefabsDict.Add(id, targetTile);
         if (usePool)
         {
-            CreateTilePool(prefasDict[id].cachedTransform, prefasDict[id].maxPoolNum, prefasDict[id].preloadNum);
+            CreateTilePool(prefabsDict[id].cachedTransform, prefabsDict[id].maxPoolNum, prefabsDict[id].preloadNum);
         }
     }
     /// <summary>
     /// Remove a tile that id match to key in dictionary.
     /// </summary>
     /// <param name="id"></param>
-    public void RemoveTileInPrefasDict(int id)
+    public void RemoveTileInPrefabsDict(int id)
     {
-        prefasDict.Remove(id);
+        prefabsDict.Remove(id);
     }
 
     /// <summary>
@@ -138,20 +138,20 @@ public class TileSpawnController : MonoBehaviour
     }
 
     /// <summary>
-    /// Spwan tile from dictionary by key.
+    /// Spawn tile from dictionary by key.
     /// </summary>
     /// <param name="id">The id of tile in dictionary.</param>
     /// <param name="stageRoot">Select the level that root root.</param>
     /// <returns>Return a tile.</returns>
-    public Tile SpwanTile(int id, Transform stageRoot)
+    public Tile SpawnTile(int id, Transform stageRoot)
     {
-        if (!prefasDict.ContainsKey(id))
+        if (!prefabsDict.ContainsKey(id))
             return null;
 
-        if (prefasDict[id].usePool)
-            return tilePool.Spawn(prefasDict[id].cachedTransform, stageRoot).GetComponent<Tile>();
+        if (prefabsDict[id].usePool)
+            return tilePool.Spawn(prefabsDict[id].cachedTransform, stageRoot).GetComponent<Tile>();
 
-        return Instantiate(prefasDict[id]) as Tile;
+        return Instantiate(prefabsDict[id]) as Tile;
     }
     #endregion
 
@@ -189,7 +189,7 @@ public class TileSpawnController : MonoBehaviour
         for (int i=14; i>0; i--) {
             safetyZoneFloorData.x = tEndX - 2*i;
 
-            var tempTile = SpwanTile(safetyZoneFloorData.id, tileRoot);
+            var tempTile = SpawnTile(safetyZoneFloorData.id, tileRoot);
 
             if (tempTile != null)
             {
@@ -224,7 +224,7 @@ public class TileSpawnController : MonoBehaviour
             return;
 
         currentDis = tempTileData.x + sumDistance;
-        var tempTile = SpwanTile(tempTileData.id, tileRoot);
+        var tempTile = SpawnTile(tempTileData.id, tileRoot);
         if (tempTile != null)
         {
             spawnCount ++;
@@ -294,8 +294,8 @@ public class TileSpawnController : MonoBehaviour
         // values pick that one index.
         if (data.info.intVal < 0) data.info.intVal = 0;
         if (data.info.floatVal > currentPowerupsData.powerUpsSets.Length) data.info.floatVal = currentPowerupsData.powerUpsSets.Length;
-        if (data.info.floatVal == data.info.intVal) tempIdx = (int)data.info.intVal;
-        else tempIdx = Random.Range((int)data.info.intVal, (int)data.info.floatVal);
+        if (data.info.floatVal == data.info.intVal) tempIdx = data.info.intVal;
+        else tempIdx = Random.Range(data.info.intVal, (int)data.info.floatVal);
         Vector3 tempPos = currentLavelPos + Vector3.right * data.x + Vector3.up * data.y;
 
         var tempPowerUpsData = currentPowerupsData.powerUpsSets[tempIdx].GetTiles();
@@ -350,7 +350,7 @@ public class TileSpawnController : MonoBehaviour
         //Remove prefab for previous level
         for (int i = 0; i < currentLevelData.extraPrefabs.Length; i++)
         {
-            RemoveTileInPrefasDict(defaultTilePrefabList.Length + i);
+            RemoveTileInPrefabsDict(defaultTilePrefabList.Length + i);
         }
 
         //load next level data
@@ -361,7 +361,7 @@ public class TileSpawnController : MonoBehaviour
         }
         for (int i = 0; i < currentLevelData.extraPrefabs.Length; i++)
         {
-            PrepareTileInPrefasDict(currentLevelData.extraPrefabs[i], defaultTilePrefabList.Length + i, false);
+            PrepareTileInPrefabsDict(currentLevelData.extraPrefabs[i], defaultTilePrefabList.Length + i, false);
         }
 
         if (currentLevelData.powerupsSettings.Length > 0)
