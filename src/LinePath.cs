@@ -31,11 +31,11 @@ public static class LinePath
     {
         t = Mathf.Clamp01(t);
         if (easeIn && easeOut)
-            t = Easing.EaseInOut((double)t, ease);
+            t = Easing.EaseInOut(t, ease);
         else if (easeIn)
-            t = Easing.EaseIn((double)t, ease);
+            t = Easing.EaseIn(t, ease);
         else if (easeOut)
-            t = Easing.EaseOut((double)t, ease);
+            t = Easing.EaseOut(t, ease);
         return t;
     }
 
@@ -46,38 +46,38 @@ public static class LinePath
     /// </summary>
     public static Vector3 MoveOnPath(Vector3[] pts, Vector3 currentPosition, ref float pathPosition, float maxSpeed = 1f, float smoothnessFactor = 100f, EasingType ease = EasingType.OUT_QUAD, bool easeIn = true, bool easeOut = true)
     {
-        Vector3 vector3_1 = currentPosition;
+        Vector3 position = currentPosition;
         maxSpeed *= Time.deltaTime;
         pathPosition = Mathf.Clamp01(pathPosition);
-        Vector3 vector3_2 = LinePath.Interp(pts, pathPosition, ease, easeIn, easeOut);
+        Vector3 next = Interp(pts, pathPosition, ease, easeIn, easeOut);
         float f;
         // Uses up the frame's distance budget on whole path samples until the next sample is
         // farther than the budget or the end is reached.
-        for (; (f = (vector3_2 - vector3_1).magnitude) <= maxSpeed && (double)pathPosition < 1.0; vector3_2 = LinePath.Interp(pts, pathPosition, ease, easeIn, easeOut))
+        for (; (f = (next - position).magnitude) <= maxSpeed && pathPosition < 1f; next = Interp(pts, pathPosition, ease, easeIn, easeOut))
         {
-            vector3_1 = vector3_2;
+            position = next;
             maxSpeed -= f;
             pathPosition = Mathf.Clamp01(pathPosition + 1f / smoothnessFactor);
         }
         // The rest of the budget moves part of the way toward the next sample. A zero gap means
         // the position already sits on it.
-        if ((double)f != 0.0)
-            vector3_1 = Vector3.MoveTowards(vector3_1, vector3_2, maxSpeed);
-        return vector3_1;
+        if (f != 0f)
+            position = Vector3.MoveTowards(position, next, maxSpeed);
+        return position;
     }
 
     public static Vector3 MoveOnPath(Vector3[] pts, Vector3 currentPosition, ref float pathPosition, ref Quaternion rotation, float maxSpeed = 1f, float smoothnessFactor = 100f, EasingType ease = EasingType.OUT_QUAD, bool easeIn = true, bool easeOut = true)
     {
-        Vector3 vector3 = LinePath.MoveOnPath(pts, currentPosition, ref pathPosition, maxSpeed, smoothnessFactor, ease, easeIn, easeOut);
+        Vector3 position = MoveOnPath(pts, currentPosition, ref pathPosition, maxSpeed, smoothnessFactor, ease, easeIn, easeOut);
         // With no movement, identity is returned, because LookRotation on a zero vector has no
         // direction.
-        rotation = vector3.Equals((object)currentPosition) ? Quaternion.identity : Quaternion.LookRotation(vector3 - currentPosition);
-        return vector3;
+        rotation = position.Equals(currentPosition) ? Quaternion.identity : Quaternion.LookRotation(position - currentPosition);
+        return position;
     }
 
     public static Quaternion RotationBetween(Vector3[] pts, float t1, float t2, EasingType ease = EasingType.OUT_QUAD, bool easeIn = true, bool easeOut = true)
     {
-        return Quaternion.LookRotation(LinePath.Interp(pts, t2, ease, easeIn, easeOut) - LinePath.Interp(pts, t1, ease, easeIn, easeOut));
+        return Quaternion.LookRotation(Interp(pts, t2, ease, easeIn, easeOut) - Interp(pts, t1, ease, easeIn, easeOut));
     }
 
     /// <summary>
@@ -101,6 +101,6 @@ public static class LinePath
     /// </summary>
     public static Vector3[] Wrap(Vector3[] path)
     {
-        return new Vector3[] { path[0] }.Concat(path).Concat(new Vector3[] { path[path.Length - 1] }).ToArray<Vector3>();
+        return new Vector3[] { path[0] }.Concat(path).Concat(new Vector3[] { path[path.Length - 1] }).ToArray();
     }
 }
