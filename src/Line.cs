@@ -27,7 +27,6 @@ public static class Line
     {
         int numSections = pts.Length - 1;
         int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
 
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt+1];
