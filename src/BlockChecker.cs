@@ -31,21 +31,21 @@ public class BlockChecker : MonoBehaviour
 		
 		// Stores the other box's world rect as x=left, y=top, z=right, w=bottom. Example: at
 		// (10,2), center (0,0), size (4,2) it gives (8,3,12,1).
-		Vector4 temp = Vector4.zero;
-		temp.x = collPos.x + box.center.x - box.size.x/2f;
-		temp.y = collPos.y + box.center.y + box.size.y/2f;
-		temp.z = temp.x + box.size.x;
-		temp.w = temp.y - box.size.y;
+		Vector4 rect = Vector4.zero;
+		rect.x = collPos.x + box.center.x - box.size.x/2f;
+		rect.y = collPos.y + box.center.y + box.size.y/2f;
+		rect.z = rect.x + box.size.x;
+		rect.w = rect.y - box.size.y;
 
 		//on top && not touching side
-		if(temp.y -0.5f <= cachedTransform.position.y  && temp.x -0.5f <= cachedTransform.position.x && 
-			temp.z -0.5f > cachedTransform.position.x)
+		if(rect.y -0.5f <= cachedTransform.position.y  && rect.x -0.5f <= cachedTransform.position.x && 
+			rect.z -0.5f > cachedTransform.position.x)
 		{
 			targetBlock = coll;
 			// Once the checker is on the block, the block turns solid so the player can stand on
 			// it.
 			targetBlock.isTrigger = false;
-			blockLevel = temp.y;
+			blockLevel = rect.y;
 			if(OnBlock!=null) OnBlock(true, blockLevel);
 		}
 	}
@@ -56,9 +56,9 @@ public class BlockChecker : MonoBehaviour
 		if(targetBlock != coll) return;
 		
 		BoxCollider2D box = (BoxCollider2D) coll;
-		float minY = coll.transform.position.y + box.center.y + box.size.y/2f;
+		float blockTop = coll.transform.position.y + box.center.y + box.size.y/2f;
 		
-		if(OnBlock!=null) OnBlock( false, minY);
+		if(OnBlock!=null) OnBlock( false, blockTop);
 	}
 	
 	/// <summary>
