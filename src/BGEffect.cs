@@ -16,9 +16,9 @@ public class BGEffect : MonoBehaviour
 	/// </summary>
 	public void PlayEffect( float scaleTime, float fadeTime, GameDelegate.TransformDelegate callback )
 	{
-		Vector3 tempVel = Vector3.zero;
-		tempVel.x = Random.Range(randXFrom, randXTo);
-		cachedTransform.localPosition = tempVel;
+		Vector3 pos = Vector3.zero;
+		pos.x = Random.Range(randXFrom, randXTo);
+		cachedTransform.localPosition = pos;
 		
 		float rndDelay = Random.Range(0.0f , delayMax);
 		if( effectSpIDs.Length > 0 )
