@@ -98,7 +98,7 @@ public class StageManager : MonoBehaviour
     /// <summary>
     /// Ignored during a mode switch so the inactive spawner does not stream tiles.
     /// </summary>
-    public void AddTileWhenPlayerMove(float floatValue)
+    public void AddTileWhenPlayerMove(float distance)
     {
         if (InGameManager.Instance.inModeTransition == true)
             return;
@@ -106,13 +106,13 @@ public class StageManager : MonoBehaviour
         switch (InGameManager.Instance.gameMode)
         {
             case GameGlobal.GameMode.Normal:
-                normalTileSpawner.LoadTileToDis((int) floatValue);
+                normalTileSpawner.LoadTileToDis((int) distance);
                 break;
             case GameGlobal.GameMode.Bonus:
-                bonusTileSpawner.LoadTileToDis((int) floatValue);
+                bonusTileSpawner.LoadTileToDis((int) distance);
                 break;
             case GameGlobal.GameMode.Kata:
-                kataTileSpawner.LoadTileToDis((int) floatValue);
+                kataTileSpawner.LoadTileToDis((int) distance);
                 break;
         }
     }
