@@ -10,7 +10,7 @@ public class GameBackGroundData : ScriptableObject
 	public int[] bgOrders;
 	public float[] bgSpeeds;
 	/// <summary>
-	/// Stored as ints, not bools, so each entry is a per-layer flag value.
+	/// Indices of the layers that scroll at their own speed, whatever the character's speed.
 	/// </summary>
 	public int[] ignoreSpeedFactors;
 	public bool useEffect;
