@@ -298,7 +298,7 @@ public class InGameManager : MonoBehaviour
                 {
                     GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.DASHSTART);
                     currentPlayer.UltraDash(gameStates.dashStartTime);
-                    AudioManager.PlayInGameSFX(28);
+                    AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ROCKET);
                 }
             });
         }
@@ -520,7 +520,7 @@ public class InGameManager : MonoBehaviour
             inModeTransition = false;
 
             if (gameStates.playBGM)
-                AudioManager.ChangeBGM(4, 0.5f);
+                AudioManager.ChangeBGM((int)AudioManager.GameBGM.BONUS, 0.5f);
         });
     }
 
@@ -599,7 +599,7 @@ public class InGameManager : MonoBehaviour
                 stageManager.normalTileSpawner.DespawnAllTile();
 
                 if (gameStates.playBGM)
-                    AudioManager.ChangeBGM(3, 0.5f);   
+                    AudioManager.ChangeBGM((int)AudioManager.GameBGM.KATA, 0.5f);   
 
                 // change background
                 uiController.LoadBG(LevelManager.Instance.GetKataLevelData().bgData);
@@ -694,7 +694,7 @@ public class InGameManager : MonoBehaviour
         switch (gameMode)
         {
             case GameGlobal.GameMode.Normal:
-                AudioManager.PlayInGameSFX(10);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.PIT);
                 // Hitting a region in normal mode ends the game at once, without waiting and
                 // without the end label.
                 currentPlayer.Expire();
@@ -750,38 +750,38 @@ public class InGameManager : MonoBehaviour
             case PowerUps.PowerUpsType.SEED:
                 numOfCollectSeeds++;
                 missionRecorder.ChangeMissionRecord(numOfCollectSeeds, MissionType.CollectSeeds);
-                AudioManager.PlayInGameSFX(4);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.SEED);
                 break;
             case PowerUps.PowerUpsType.DASH:
-                AudioManager.PlayInGameSFX(6);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DASH);
                 if(gameStates.powerupExtend)
                     currentPlayer.Dash(GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.DASH)._VALUE);
                 else
                     currentPlayer.Dash(0);
                 break;
             case PowerUps.PowerUpsType.DASH_SK:
-                AudioManager.PlayInGameSFX(6);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DASH);
                 currentPlayer.Dash(gameStates.inGamePowupsValueList[id], 0, false);
                 break;
             case PowerUps.PowerUpsType.MAGNET:
-                AudioManager.PlayInGameSFX(7);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.MAGNET);
                 if (gameStates.powerupExtend)
                     currentPlayer.Magnet(gameStates.magnetTime + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.MAGNET)._VALUE, true);
                 else
                     currentPlayer.Magnet(gameStates.magnetTime, true);
                 break;
             case PowerUps.PowerUpsType.MAGNET_SK:
-                AudioManager.PlayInGameSFX(7);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.MAGNET);
                 currentPlayer.Magnet(gameStates.inGamePowupsValueList[id], false);
                 break;
             case PowerUps.PowerUpsType.RANDOM:
-                AudioManager.PlayInGameSFX(5);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ITEM);
                 // The random type reuses the original id, so value-based types read the value list
                 // at the random pickup's id.
                 PickPowerUps(pupsController.PickRandomPowerUps(),id);
                 break;
             case PowerUps.PowerUpsType.LIFE:
-                AudioManager.PlayInGameSFX(13);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.TIME);
                 if (gameStates.powerupExtend)
                     AddCurrentTimeLife(gameStates.inGamePowupsValueList[id] + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.LIFE)._VALUE);
                 else
@@ -791,7 +791,7 @@ public class InGameManager : MonoBehaviour
                 
                 break;
             case PowerUps.PowerUpsType.RAIN:
-                AudioManager.PlayInGameSFX(5);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ITEM);
                 if (gameStates.powerupExtend)
                     pupsController.MakeItRain(gameStates.inGamePowupsValueList[id] + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.RAIN)._VALUE, PowerUps.PowerUpsType.COIN);
                 else
@@ -827,11 +827,11 @@ public class InGameManager : MonoBehaviour
         if (value < 10)
         {
              
-            AudioManager.PlayInGameSFX(2);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
            }
         else
         {
-            AudioManager.PlayInGameSFX(3);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.GOLD);
         }
 
 
@@ -925,7 +925,7 @@ public class InGameManager : MonoBehaviour
         // damage. Hits are skipped while tunneling.
         if (currentPlayer.CheckCrash())
         {
-            AudioManager.PlayInGameSFX(9);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DESTROY_OBS);
 
             numOfDestroyObs ++;
             missionRecorder.ChangeMissionRecord(numOfDestroyObs, MissionType.DestroyObs);
@@ -933,7 +933,7 @@ public class InGameManager : MonoBehaviour
         }
         else if (currentPlayer.CurrentState != GameGlobal.PlayerState.TUNNELING && currentPlayer.CheckHit())
         {
-            AudioManager.PlayInGameSFX(8);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COLLISION);
 
             // The damage goes through ReduceTimeLife, so revive and ultra dash protect against it
             // too.

@@ -516,7 +516,7 @@ public class Player : MonoBehaviour
             jumpCount++;
             currentSpeed.y = jumpSpeed;
             InGameManager.Instance.PlayerJump();
-            AudioManager.PlayInGameSFX(0);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.JUMP);
         }
     }
 
@@ -529,7 +529,7 @@ public class Player : MonoBehaviour
             standCollider.enabled = false;
             CurrentState = GameGlobal.PlayerState.SLIDE;
             ChangeAnimation(CurrentState, jumpCount);
-            AudioManager.PlayInGameSFX(1);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.SLIDE);
         }
     }
 
@@ -611,7 +611,7 @@ public class Player : MonoBehaviour
         }
         if (CurrentState != GameGlobal.PlayerState.EXPIRE)
         {
-            AudioManager.PlayInGameSFX(11);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DEATH);
             ChangeAnimation(GameGlobal.PlayerState.EXPIRE, jumpCount);
         }
         CurrentState = GameGlobal.PlayerState.EXPIRE;
@@ -627,7 +627,7 @@ public class Player : MonoBehaviour
 
     public void Revive()
     {
-        AudioManager.PlayInGameSFX(12);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.REVIVE);
         CurrentState = GameGlobal.PlayerState.REVIVE;
         ChangeAnimation(CurrentState, jumpCount);
     }
@@ -783,7 +783,7 @@ public class Player : MonoBehaviour
 
     public void EnterTunnel()
     {
-        AudioManager.PlayInGameSFX(14);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.TUNNEL);
         InvincibleEnd();
         CurrentState = GameGlobal.PlayerState.TUNNELING;
         ChangeAnimation(CurrentState, jumpCount);
@@ -823,7 +823,7 @@ public class Player : MonoBehaviour
         invincible = true;
         CurrentState = GameGlobal.PlayerState.KATA;
         ChangeAnimation(CurrentState, jumpCount);
-        AudioManager.PlayInGameSFX(16);
+        AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.KT_TRANS);
         StopCoroutine("UpdateScale");
         StartCoroutine(UpdateScale(1f, 5f, 0.3f, callback));
     }
