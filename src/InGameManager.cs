@@ -318,13 +318,13 @@ public class InGameManager : MonoBehaviour
          *  Bit =  0    1    2    3    4    5    6    7   8     9
          *         x |  B1 | B2 | BC | Ex | H+ | F+ | X2  | B3 | B4
          */
-        if (((stateValue >> 1) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.ADDLIFE) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.ADDLIFE);
 
-        if (((stateValue >> 4) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.EXTRAEXP) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.EXTRAEXP);
 
-        if (((stateValue >> 2) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.PUPSEX) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.PUPSEX);
     }
 

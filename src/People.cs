@@ -44,7 +44,7 @@ public class People : MonoBehaviour
 
         // The random part has 0.1 steps. With _SPEEDDEV 0.5, integer Random.Range(0, 5) gives an
         // extra 0 to 0.4 on top of _SPEED.
-        speed = (float)data._SPEED + Random.Range( 0, data._SPEEDDEV*10)/10f;
+        speed = data._SPEED + Random.Range( 0, data._SPEEDDEV*10)/10f;
 
         isDead = false;
         isCatched = false;
@@ -78,14 +78,14 @@ public class People : MonoBehaviour
         if (isCatched || isDead)
             return;
 
-        if( coll.gameObject.layer == 16)
+        if( coll.gameObject.layer == (int)GameGlobal.GameLayer.Hook)
         {
             if(OnCatched!=null)
             {
                 OnCatched(this);
             }
         }
-        else if(coll.gameObject.layer == 18)
+        else if(coll.gameObject.layer == (int)GameGlobal.GameLayer.Foot)
         {
             Dead();
         }

@@ -309,7 +309,7 @@ public class Player : MonoBehaviour
             return;
         }
         // Layers 9 and 10 count as ground. Only falling or hit players land.
-        if (coll.gameObject.layer == 9 || coll.gameObject.layer == 10)
+        if (coll.gameObject.layer == (int)GameGlobal.GameLayer.Ground || coll.gameObject.layer == (int)GameGlobal.GameLayer.Blocks)
         {
             if (CurrentState == GameGlobal.PlayerState.FALLING || CurrentState == GameGlobal.PlayerState.HIT)
             {
