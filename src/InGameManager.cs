@@ -970,10 +970,10 @@ public class InGameManager : MonoBehaviour
     }
 
 
-    public void CatchCharater(People character)
+    public void CatchCharacter(People character)
     {
         if (!kataPlayer.GetState(KataPlayer.KataPlayerState.BLOCKED))
-            kataPlayer.CatchCharater(character);
+            kataPlayer.CatchCharacter(character);
     }
     #endregion
 

@@ -215,12 +215,12 @@ public class KataPlayer : MonoBehaviour
         else if (e.Data.Name=="L_Eat_End")
         {
             leftHandCollider.enabled=false;
-            DigestCharaters();
+            DigestCharacters();
         }
         else if (e.Data.Name=="R_Eat_End")
         {
             rightHandCollider.enabled=false;
-            DigestCharaters();
+            DigestCharacters();
         }
         else if (e.Data.Name=="Foot_Thump")
         {
@@ -538,7 +538,7 @@ public class KataPlayer : MonoBehaviour
     /// Nothing is caught while attacking a building. The CATCH sound is not restarted while the
     /// last one is still playing, so several catches in a row play it once.
     /// </summary>
-    public void CatchCharater(People character)
+    public void CatchCharacter(People character)
     {
         if(GetState(KataPlayerState.ATTACK))
         {
@@ -562,7 +562,7 @@ public class KataPlayer : MonoBehaviour
     /// Each caught person queues one coin drop and adds score right away, then the list is emptied
     /// for the next bite.
     /// </summary>
-    private void DigestCharaters()
+    private void DigestCharacters()
     {
         if(charList.Count>0)
         {
@@ -586,9 +586,9 @@ public class KataPlayer : MonoBehaviour
     /// Only one drain coroutine runs at a time; later values just join the queue and come out 0.2 s
     /// apart.
     /// </summary>
-    private void AddToPoopList(int charVal)
+    private void AddToPoopList(int coinVal)
     {
-        poopList.Enqueue(charVal);
+        poopList.Enqueue(coinVal);
         if(isPendingToPool)
             return;
         StartCoroutine(PendingToPoolCoins());

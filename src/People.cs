@@ -97,10 +97,10 @@ public class People : MonoBehaviour
 
         isDead = true;
         animater.Play(peopleData._SKIN + "_fall");
-        StartCoroutine(Diying(2f));        
+        StartCoroutine(Dying(2f));        
     }
 
-    IEnumerator Diying(float time)
+    IEnumerator Dying(float time)
     {
         float t = 0f;
         float rate = 1f / time;

@@ -98,7 +98,7 @@ public class PeopleManager : MonoBehaviour {
         // The row index, later used to look up peopleCollectFlags on catch.
         people.collectFlagIdx = selectIdx;
 
-        people.OnCatched = HandleOnCatchePeople;
+        people.OnCatched = HandleOnCatchPeople;
         people.OnRemove = HandleOnRemovePeople;
         people.cachedTransform.position = targetPos;
 
@@ -111,7 +111,7 @@ public class PeopleManager : MonoBehaviour {
         }
     }
 
-    private void HandleOnCatchePeople(People target) {
+    private void HandleOnCatchPeople(People target) {
         // Records people not yet collected. The key check keeps repeated catches from adding
         // duplicates.
         if(!GameStateManager.Instance.CurrentStates.peopleCollectFlags[target.collectFlagIdx]) {
@@ -119,7 +119,7 @@ public class PeopleManager : MonoBehaviour {
                 unlockPeople.Add(target.peopleData._ID, 1);
             }
         }
-        InGameManager.Instance.CatchCharater(target);
+        InGameManager.Instance.CatchCharacter(target);
     }
 
     private void HandleOnRemovePeople(People target) {
