@@ -292,9 +292,9 @@ public class InGameManager : MonoBehaviour
         if (gameStates.canDashStart)
         {
             // Using the dash start is charged only when the prompt is accepted.
-            uiController.ShowInGameItem(ConsumablesType.DASHSTART, 0.5f, 3, (boolValue) =>
+            uiController.ShowInGameItem(ConsumablesType.DASHSTART, 0.5f, 3, (accepted) =>
             {
-                if (boolValue)
+                if (accepted)
                 {
                     GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.DASHSTART);
                     currentPlayer.UltraDash(gameStates.dashStartTime);
@@ -336,9 +336,9 @@ public class InGameManager : MonoBehaviour
         // spent this session, and the price is reviveCouponCost (1).
         if (!isRevived && GameSave.GetInstance().Coupons + currentCoupon >= reviveCouponCost)
         {
-            uiController.ShowInGameItem(ConsumablesType.RESURRECT, 0.0f, 3, (boolValue) =>
+            uiController.ShowInGameItem(ConsumablesType.RESURRECT, 0.0f, 3, (accepted) =>
             {
-                if (boolValue)
+                if (accepted)
                 {
                     FlurryManager.LogPaidResurrectButton();
                     // The spend is kept in currentCoupon, which may go negative, and
@@ -359,40 +359,40 @@ public class InGameManager : MonoBehaviour
         }
     }
 
-    void HandleOnKataSpeedChange(float floatValue)
+    void HandleOnKataSpeedChange(float speedFactor)
     {
         // Each form drives the background speed only while its own mode is active.
         if (gameMode == GameGlobal.GameMode.Kata)
         {
-            uiController.bgController.ChangeBGSpeedFactor(floatValue);
+            uiController.bgController.ChangeBGSpeedFactor(speedFactor);
         }
     }
 
-    void HandleOnHamsterSpeedChange(float floatValue)
+    void HandleOnHamsterSpeedChange(float speedFactor)
     {
         if (gameMode == GameGlobal.GameMode.Normal || gameMode == GameGlobal.GameMode.Bonus)
         {
-            uiController.bgController.ChangeBGSpeedFactor(floatValue);
+            uiController.bgController.ChangeBGSpeedFactor(speedFactor);
         }
     }
 
-    void HandleOnPlayerMove(float floatValue)
+    void HandleOnPlayerMove(float distance)
     {
         if (!inLevelEditor)
         {
-            stageManager.AddTileWhenPlayerMove(floatValue);
+            stageManager.AddTileWhenPlayerMove(distance);
         }
         
         // The stored distance only grows, so a smaller reported position never lowers the mission
         // record.
-        numOfRunDistance = Mathf.Max(numOfRunDistance, floatValue);
+        numOfRunDistance = Mathf.Max(numOfRunDistance, distance);
         missionRecorder.ChangeMissionRecord(numOfRunDistance, MissionType.RunDistance);
     }
 
-    void HandleOnKataPlayerMove(float floatValue)
+    void HandleOnKataPlayerMove(float distance)
     {
         if (!inLevelEditor)
-            stageManager.AddTileWhenPlayerMove(floatValue);
+            stageManager.AddTileWhenPlayerMove(distance);
     }
 
     void HandleOnDigestPeople(People target)
@@ -419,30 +419,30 @@ public class InGameManager : MonoBehaviour
     }
     #endregion
 
-    private void HandleOnUIButtonStateChange(int intValue, bool boolValue)
+    private void HandleOnUIButtonStateChange(int buttonIndex, bool pressed)
     {
         if (gameMode == GameGlobal.GameMode.Kata)
         {
             // Button 0 passes true and button 1 passes false. Input goes to whichever form is
             // active, and other ids are ignored.
-            if (intValue == 0)
+            if (buttonIndex == 0)
             {
-                kataPlayer.UpdateControlState(true, boolValue);
+                kataPlayer.UpdateControlState(true, pressed);
             }
-            else if (intValue == 1)
+            else if (buttonIndex == 1)
             {
-                kataPlayer.UpdateControlState(false, boolValue);
+                kataPlayer.UpdateControlState(false, pressed);
             }
         }
         else
         {
-            if (intValue == 0)
+            if (buttonIndex == 0)
             {
-                currentPlayer.UpdateControlState(true, boolValue);
+                currentPlayer.UpdateControlState(true, pressed);
             }
-            else if (intValue == 1)
+            else if (buttonIndex == 1)
             {
-                currentPlayer.UpdateControlState(false, boolValue);
+                currentPlayer.UpdateControlState(false, pressed);
             }
         }
 

@@ -58,19 +58,19 @@ public class InGameTutorialManager : MonoBehaviour {
 		GameSave.GetInstance().InGameTutorialProcess = GameSave.InGameTutState.STARTED;
 	}
 	
-	void HandleOnPlayerMove(float floatValue)
+	void HandleOnPlayerMove(float distance)
 	{
 		// Only the current step is checked, so a later step can only fire after the earlier ones
 		// have ended.
-		if(floatValue >= normalTutorialSteps[normalStepIndex].targetDistance)
+		if(distance >= normalTutorialSteps[normalStepIndex].targetDistance)
 		{			
 			ProcessTutorialStep(normalTutorialSteps[normalStepIndex]);
 		}
 	}
 	
-	void HandleOnKataMove(float floatValue)
+	void HandleOnKataMove(float distance)
 	{
-		if(floatValue >= normalTutorialSteps[normalStepIndex].targetDistance)
+		if(distance >= normalTutorialSteps[normalStepIndex].targetDistance)
 		{			
 			ProcessTutorialStep(normalTutorialSteps[normalStepIndex]);
 		}
