@@ -379,25 +379,24 @@ public class KataPlayer : MonoBehaviour
         }
 
         lastPos = cachedTransform.localPosition;
-        Vector3 v = lastPos;
-        float t = Time.deltaTime;
+        Vector3 pos = lastPos;
         if(runTime<1)
         {
-            float m = 1 / (accTime );
-            runTime +=  (Time.deltaTime * m);
+            float rate = 1 / (accTime );
+            runTime +=  (Time.deltaTime * rate);
         }
         else{
             runTime = 1;
         }
         if(GetState(KataPlayerState.MOVE))
         {
-            float n = Easing.EaseOut(runTime, EasingType.Sine);
+            float speedFactor = Easing.EaseOut(runTime, EasingType.Sine);
             if(OnSpeedChange!=null)
-                OnSpeedChange(n);
-            v.x +=  n * maxSpeed * t;
+                OnSpeedChange(speedFactor);
+            pos.x +=  speedFactor * maxSpeed * Time.deltaTime;
         }
 
-        cachedTransform.localPosition = v;
+        cachedTransform.localPosition = pos;
         if(OnPlayerMove != null)
             OnPlayerMove(cachedTransform.localPosition.x);
     }
