@@ -12,8 +12,7 @@ public class CharEffect : MonoBehaviour
 	/// </summary>
 	public void PlayEffect( float scaleTime, float fadeTime, GameDelegate.TransformDelegate callback )
 	{
-		Vector3 tempVel = Vector3.zero;
-		cachedTransform.localPosition = tempVel;
+		cachedTransform.localPosition = Vector3.zero;
 		
 		if( effectSpIDs.Length > 0 )
 		{

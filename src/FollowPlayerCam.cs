@@ -22,9 +22,9 @@ public class FollowPlayerCam : MonoBehaviour
 		}
 	}
 	
-	public void SetFollowOffset( Vector3 statePos )
+	public void SetFollowOffset( Vector3 offset )
 	{
-		followoffset = statePos;
+		followoffset = offset;
 	}
 
 	/// <summary>

@@ -1011,10 +1011,10 @@ public class InGameManager : MonoBehaviour
         }
     }
 
-    private IEnumerator WaitToEndGame(float s)
+    private IEnumerator WaitToEndGame(float seconds)
     {
         // WaitForSeconds uses scaled time, so this wait does not elapse while timeScale is 0.
-        yield return new WaitForSeconds(s);
+        yield return new WaitForSeconds(seconds);
         Application.LoadLevel("Menu");
     }
 

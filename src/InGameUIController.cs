@@ -273,13 +273,13 @@ public class InGameUIController:MonoBehaviour
 
 	private IEnumerator IEnumeratorTimeWarning()
 	{
-		float a = 0;
+		float alpha = 0;
 		while(showWarning)
 		{
 			// Time.time drives the blink, so it stops moving while the time scale is zero.
-			a = Mathf.PingPong(Time.time, 1);
-			warningLSprite.alpha = a;
-			warningRSprite.alpha = a;
+			alpha = Mathf.PingPong(Time.time, 1);
+			warningLSprite.alpha = alpha;
+			warningRSprite.alpha = alpha;
 			yield return null;
 		}
 		warningLSprite.alpha = 0f;
@@ -304,10 +304,10 @@ public class InGameUIController:MonoBehaviour
 
 		// The callback gets true if the item button is tapped within time seconds after delay,
 		// false otherwise, exactly once.
-		StartCoroutine(WaitToDisactiveItem(delay, time,callback));
+		StartCoroutine(WaitToDeactivateItem(delay, time,callback));
 	}
 
-	private IEnumerator WaitToDisactiveItem(float delay,float time,GameDelegate.BoolDelegate callback)
+	private IEnumerator WaitToDeactivateItem(float delay,float time,GameDelegate.BoolDelegate callback)
 	{
 		if(delay != 0)
 			yield return new WaitForSeconds(delay);

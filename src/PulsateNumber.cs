@@ -108,7 +108,7 @@ public class PulsateNumber : MonoBehaviour {
         finished = true;
     }
 
-    private IEnumerator ShowCoinsAnimation(int num, bool addLable, bool scaleAni)
+    private IEnumerator ShowCoinsAnimation(int num, bool addLabel, bool scaleAni)
     {
         if (num == 0)
             yield break;
@@ -124,7 +124,7 @@ public class PulsateNumber : MonoBehaviour {
         Vector3 endPos =  Vector3.zero;
         Color startColor = Color.white;
 
-        if(addLable)
+        if(addLabel)
         {
              lb = Instantiate(numText) as UILabel;
 
@@ -152,7 +152,7 @@ public class PulsateNumber : MonoBehaviour {
         {
             t += Time.deltaTime * rate;
 
-            if(addLable)
+            if(addLabel)
             {
                 lb.cachedTransform.localPosition = Vector3.Lerp(startPos, endPos, t);
                 // Alpha fades from full to zero as t goes 0 to 1.
@@ -168,7 +168,7 @@ public class PulsateNumber : MonoBehaviour {
             yield return null;
         }
 
-         if(addLable)
+         if(addLabel)
         {
             Destroy(lb.cachedGameObject);
         }

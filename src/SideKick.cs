@@ -117,10 +117,10 @@ public class SideKick : MonoBehaviour {
         while (true)
         {
             //wait powerups move near
-            float dis = target.cachedTransform.position.x - cachedTransform.position.x;
+            float distance = target.cachedTransform.position.x - cachedTransform.position.x;
             // The pet waits until the power-up is less than 14 units ahead in x before leaving its
             // follow point.
-            if(dis < 14f){
+            if(distance < 14f){
                 break;
             }
             yield return null;
@@ -214,8 +214,8 @@ public class SideKick : MonoBehaviour {
 		// so the pet hovers.
 		pos.x = Mathf.Lerp(cachedTransform.position.x, followPoint.position.x, Time.deltaTime*followSpeed.x );
 
-        float rate = Mathf.Sin(Time.time*3f)/2;
-		pos.y = Mathf.Lerp(cachedTransform.position.y, followPoint.position.y+ rate, Time.deltaTime*followSpeed.y );
+        float bob = Mathf.Sin(Time.time*3f)/2;
+		pos.y = Mathf.Lerp(cachedTransform.position.y, followPoint.position.y+ bob, Time.deltaTime*followSpeed.y );
         cachedTransform.position = pos;
     }
 }

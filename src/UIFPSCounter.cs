@@ -30,7 +30,7 @@ public class UIFPSCounter : MonoBehaviour
             // Advancing from the previous target, not from Time.time, keeps updates on a steady
             // grid of 0.25 s steps.
             nextUpdate += 1f / updateRate;
-            fps = (float)frameCount * (float)updateRate;
+            fps = frameCount * updateRate;
             frameCount = 0;
 
             text.text = fps.ToString("00");
