@@ -64,8 +64,7 @@ public class People : MonoBehaviour
                 break;
             case PeopleState.Run:
                 Vector3 p = cachedTransform.localPosition;
-                float t = Time.deltaTime;
-                p.x += speed * t;
+                p.x += speed * Time.deltaTime;
                 cachedTransform.localPosition = p;
                 break;
 
