@@ -292,13 +292,13 @@ public class InGameManager : MonoBehaviour
         if (gameStates.canDashStart)
         {
             // Using the dash start is charged only when the prompt is accepted.
-            uiController.ShowInGameItem(ConsumablesType.DASHSTART, 0.5f, 3, (boolValue) =>
+            uiController.ShowInGameItem(ConsumablesType.DASHSTART, 0.5f, 3, (accepted) =>
             {
-                if (boolValue)
+                if (accepted)
                 {
                     GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.DASHSTART);
                     currentPlayer.UltraDash(gameStates.dashStartTime);
-                    AudioManager.PlayInGameSFX(28);
+                    AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ROCKET);
                 }
             });
         }
@@ -318,13 +318,13 @@ public class InGameManager : MonoBehaviour
          *  Bit =  0    1    2    3    4    5    6    7   8     9
          *         x |  B1 | B2 | BC | Ex | H+ | F+ | X2  | B3 | B4
          */
-        if (((stateValue >> 1) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.ADDLIFE) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.ADDLIFE);
 
-        if (((stateValue >> 4) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.EXTRAEXP) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.EXTRAEXP);
 
-        if (((stateValue >> 2) & 1) == 1)
+        if (((stateValue >> (int)ConsumablesType.PUPSEX) & 1) == 1)
             GameSave.GetInstance().UsedConsumableInGame(ConsumablesType.PUPSEX);
     }
 
@@ -336,9 +336,9 @@ public class InGameManager : MonoBehaviour
         // spent this session, and the price is reviveCouponCost (1).
         if (!isRevived && GameSave.GetInstance().Coupons + currentCoupon >= reviveCouponCost)
         {
-            uiController.ShowInGameItem(ConsumablesType.RESURRECT, 0.0f, 3, (boolValue) =>
+            uiController.ShowInGameItem(ConsumablesType.RESURRECT, 0.0f, 3, (accepted) =>
             {
-                if (boolValue)
+                if (accepted)
                 {
                     FlurryManager.LogPaidResurrectButton();
                     // The spend is kept in currentCoupon, which may go negative, and
@@ -359,40 +359,40 @@ public class InGameManager : MonoBehaviour
         }
     }
 
-    void HandleOnKataSpeedChange(float floatValue)
+    void HandleOnKataSpeedChange(float speedFactor)
     {
         // Each form drives the background speed only while its own mode is active.
         if (gameMode == GameGlobal.GameMode.Kata)
         {
-            uiController.bgController.ChangeBGSpeedFactor(floatValue);
+            uiController.bgController.ChangeBGSpeedFactor(speedFactor);
         }
     }
 
-    void HandleOnHamsterSpeedChange(float floatValue)
+    void HandleOnHamsterSpeedChange(float speedFactor)
     {
         if (gameMode == GameGlobal.GameMode.Normal || gameMode == GameGlobal.GameMode.Bonus)
         {
-            uiController.bgController.ChangeBGSpeedFactor(floatValue);
+            uiController.bgController.ChangeBGSpeedFactor(speedFactor);
         }
     }
 
-    void HandleOnPlayerMove(float floatValue)
+    void HandleOnPlayerMove(float distance)
     {
         if (!inLevelEditor)
         {
-            stageManager.AddTileWhenPlayerMove(floatValue);
+            stageManager.AddTileWhenPlayerMove(distance);
         }
         
         // The stored distance only grows, so a smaller reported position never lowers the mission
         // record.
-        numOfRunDistance = Mathf.Max(numOfRunDistance, floatValue);
+        numOfRunDistance = Mathf.Max(numOfRunDistance, distance);
         missionRecorder.ChangeMissionRecord(numOfRunDistance, MissionType.RunDistance);
     }
 
-    void HandleOnKataPlayerMove(float floatValue)
+    void HandleOnKataPlayerMove(float distance)
     {
         if (!inLevelEditor)
-            stageManager.AddTileWhenPlayerMove(floatValue);
+            stageManager.AddTileWhenPlayerMove(distance);
     }
 
     void HandleOnDigestPeople(People target)
@@ -419,30 +419,30 @@ public class InGameManager : MonoBehaviour
     }
     #endregion
 
-    private void HandleOnUIButtonStateChange(int intValue, bool boolValue)
+    private void HandleOnUIButtonStateChange(int buttonIndex, bool pressed)
     {
         if (gameMode == GameGlobal.GameMode.Kata)
         {
             // Button 0 passes true and button 1 passes false. Input goes to whichever form is
             // active, and other ids are ignored.
-            if (intValue == 0)
+            if (buttonIndex == 0)
             {
-                kataPlayer.UpdateControlState(true, boolValue);
+                kataPlayer.UpdateControlState(true, pressed);
             }
-            else if (intValue == 1)
+            else if (buttonIndex == 1)
             {
-                kataPlayer.UpdateControlState(false, boolValue);
+                kataPlayer.UpdateControlState(false, pressed);
             }
         }
         else
         {
-            if (intValue == 0)
+            if (buttonIndex == 0)
             {
-                currentPlayer.UpdateControlState(true, boolValue);
+                currentPlayer.UpdateControlState(true, pressed);
             }
-            else if (intValue == 1)
+            else if (buttonIndex == 1)
             {
-                currentPlayer.UpdateControlState(false, boolValue);
+                currentPlayer.UpdateControlState(false, pressed);
             }
         }
 
@@ -520,7 +520,7 @@ public class InGameManager : MonoBehaviour
             inModeTransition = false;
 
             if (gameStates.playBGM)
-                AudioManager.ChangeBGM(4, 0.5f);
+                AudioManager.ChangeBGM((int)AudioManager.GameBGM.BONUS, 0.5f);
         });
     }
 
@@ -599,7 +599,7 @@ public class InGameManager : MonoBehaviour
                 stageManager.normalTileSpawner.DespawnAllTile();
 
                 if (gameStates.playBGM)
-                    AudioManager.ChangeBGM(3, 0.5f);   
+                    AudioManager.ChangeBGM((int)AudioManager.GameBGM.KATA, 0.5f);   
 
                 // change background
                 uiController.LoadBG(LevelManager.Instance.GetKataLevelData().bgData);
@@ -694,7 +694,7 @@ public class InGameManager : MonoBehaviour
         switch (gameMode)
         {
             case GameGlobal.GameMode.Normal:
-                AudioManager.PlayInGameSFX(10);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.PIT);
                 // Hitting a region in normal mode ends the game at once, without waiting and
                 // without the end label.
                 currentPlayer.Expire();
@@ -750,38 +750,38 @@ public class InGameManager : MonoBehaviour
             case PowerUps.PowerUpsType.SEED:
                 numOfCollectSeeds++;
                 missionRecorder.ChangeMissionRecord(numOfCollectSeeds, MissionType.CollectSeeds);
-                AudioManager.PlayInGameSFX(4);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.SEED);
                 break;
             case PowerUps.PowerUpsType.DASH:
-                AudioManager.PlayInGameSFX(6);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DASH);
                 if(gameStates.powerupExtend)
                     currentPlayer.Dash(GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.DASH)._VALUE);
                 else
                     currentPlayer.Dash(0);
                 break;
             case PowerUps.PowerUpsType.DASH_SK:
-                AudioManager.PlayInGameSFX(6);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DASH);
                 currentPlayer.Dash(gameStates.inGamePowupsValueList[id], 0, false);
                 break;
             case PowerUps.PowerUpsType.MAGNET:
-                AudioManager.PlayInGameSFX(7);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.MAGNET);
                 if (gameStates.powerupExtend)
                     currentPlayer.Magnet(gameStates.magnetTime + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.MAGNET)._VALUE, true);
                 else
                     currentPlayer.Magnet(gameStates.magnetTime, true);
                 break;
             case PowerUps.PowerUpsType.MAGNET_SK:
-                AudioManager.PlayInGameSFX(7);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.MAGNET);
                 currentPlayer.Magnet(gameStates.inGamePowupsValueList[id], false);
                 break;
             case PowerUps.PowerUpsType.RANDOM:
-                AudioManager.PlayInGameSFX(5);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ITEM);
                 // The random type reuses the original id, so value-based types read the value list
                 // at the random pickup's id.
                 PickPowerUps(pupsController.PickRandomPowerUps(),id);
                 break;
             case PowerUps.PowerUpsType.LIFE:
-                AudioManager.PlayInGameSFX(13);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.TIME);
                 if (gameStates.powerupExtend)
                     AddCurrentTimeLife(gameStates.inGamePowupsValueList[id] + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.LIFE)._VALUE);
                 else
@@ -791,7 +791,7 @@ public class InGameManager : MonoBehaviour
                 
                 break;
             case PowerUps.PowerUpsType.RAIN:
-                AudioManager.PlayInGameSFX(5);
+                AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.ITEM);
                 if (gameStates.powerupExtend)
                     pupsController.MakeItRain(gameStates.inGamePowupsValueList[id] + GoogleFu.PowerupExtendStats.Instance.GetRow(GoogleFu.PowerupExtendStats.rowIds.RAIN)._VALUE, PowerUps.PowerUpsType.COIN);
                 else
@@ -827,11 +827,11 @@ public class InGameManager : MonoBehaviour
         if (value < 10)
         {
              
-            AudioManager.PlayInGameSFX(2);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COIN);
            }
         else
         {
-            AudioManager.PlayInGameSFX(3);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.GOLD);
         }
 
 
@@ -925,7 +925,7 @@ public class InGameManager : MonoBehaviour
         // damage. Hits are skipped while tunneling.
         if (currentPlayer.CheckCrash())
         {
-            AudioManager.PlayInGameSFX(9);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.DESTROY_OBS);
 
             numOfDestroyObs ++;
             missionRecorder.ChangeMissionRecord(numOfDestroyObs, MissionType.DestroyObs);
@@ -933,7 +933,7 @@ public class InGameManager : MonoBehaviour
         }
         else if (currentPlayer.CurrentState != GameGlobal.PlayerState.TUNNELING && currentPlayer.CheckHit())
         {
-            AudioManager.PlayInGameSFX(8);
+            AudioManager.PlayInGameSFX((int)AudioManager.InGameSFXIdx.COLLISION);
 
             // The damage goes through ReduceTimeLife, so revive and ultra dash protect against it
             // too.
@@ -970,10 +970,10 @@ public class InGameManager : MonoBehaviour
     }
 
 
-    public void CatchCharater(People character)
+    public void CatchCharacter(People character)
     {
         if (!kataPlayer.GetState(KataPlayer.KataPlayerState.BLOCKED))
-            kataPlayer.CatchCharater(character);
+            kataPlayer.CatchCharacter(character);
     }
     #endregion
 
@@ -1011,10 +1011,10 @@ public class InGameManager : MonoBehaviour
         }
     }
 
-    private IEnumerator WaitToEndGame(float s)
+    private IEnumerator WaitToEndGame(float seconds)
     {
         // WaitForSeconds uses scaled time, so this wait does not elapse while timeScale is 0.
-        yield return new WaitForSeconds(s);
+        yield return new WaitForSeconds(seconds);
         Application.LoadLevel("Menu");
     }
 

@@ -44,7 +44,7 @@ public class People : MonoBehaviour
 
         // The random part has 0.1 steps. With _SPEEDDEV 0.5, integer Random.Range(0, 5) gives an
         // extra 0 to 0.4 on top of _SPEED.
-        speed = (float)data._SPEED + Random.Range( 0, data._SPEEDDEV*10)/10f;
+        speed = data._SPEED + Random.Range( 0, data._SPEEDDEV*10)/10f;
 
         isDead = false;
         isCatched = false;
@@ -64,8 +64,7 @@ public class People : MonoBehaviour
                 break;
             case PeopleState.Run:
                 Vector3 p = cachedTransform.localPosition;
-                float t = Time.deltaTime;
-                p.x += speed * t;
+                p.x += speed * Time.deltaTime;
                 cachedTransform.localPosition = p;
                 break;
 
@@ -78,14 +77,14 @@ public class People : MonoBehaviour
         if (isCatched || isDead)
             return;
 
-        if( coll.gameObject.layer == 16)
+        if( coll.gameObject.layer == (int)GameGlobal.GameLayer.Hook)
         {
             if(OnCatched!=null)
             {
                 OnCatched(this);
             }
         }
-        else if(coll.gameObject.layer == 18)
+        else if(coll.gameObject.layer == (int)GameGlobal.GameLayer.Foot)
         {
             Dead();
         }
@@ -97,10 +96,10 @@ public class People : MonoBehaviour
 
         isDead = true;
         animater.Play(peopleData._SKIN + "_fall");
-        StartCoroutine(Diying(2f));        
+        StartCoroutine(Dying(2f));        
     }
 
-    IEnumerator Diying(float time)
+    IEnumerator Dying(float time)
     {
         float t = 0f;
         float rate = 1f / time;
