@@ -69,14 +69,14 @@ public class MenuUIController : MonoBehaviour
     void OnEnable()
     {
         // 事件註冊
-        GameSave.GetInstance().OnAllTimeHighestScoreChange += HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange += HandleOnAllTimeHighestScoreChange;
         board_btn.OnClickButton += HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton += HandleOnClickButtonInLeaderBoard;
     }
 
     void OnDisable()
     {
-        GameSave.GetInstance().OnAllTimeHighestScoreChange -= HandleOnAllTimeHighesScoreChange;
+        GameSave.GetInstance().OnAllTimeHighestScoreChange -= HandleOnAllTimeHighestScoreChange;
         board_btn.OnClickButton -= HandleOnClickButtonInButtonBorad;
         board_leader.OnClickButton -= HandleOnClickButtonInLeaderBoard;
     }
@@ -743,7 +743,7 @@ public class MenuUIController : MonoBehaviour
         board_leader.LocalScore = GameSave.GetInstance().HighestGameScoreAllTime.ToString("N0");
     }
 
-    void HandleOnAllTimeHighesScoreChange (int score)
+    void HandleOnAllTimeHighestScoreChange (int score)
     {
         board_leader.LocalScore = score.ToString("N0");
     }
